@@ -1,0 +1,32 @@
+using UnityEngine;
+
+
+public class ConsumableViewFactory : ItemViewFactory
+{
+    [SerializeField] private IntSpriteDictionary itemUiIcons;
+
+    /// <summary>
+    /// A missing icon falls back to the type 301 icon. If that is also absent, null is returned.
+    /// </summary>
+    public override Sprite getItemUIIcon(int type)
+    {
+        Sprite sprite;
+        this.itemUiIcons.TryGetValue(type, out sprite);
+
+        if (sprite == null)
+        {
+            this.itemUiIcons.TryGetValue(301, out sprite);
+        }
+
+        return sprite;
+    }
+
+    public override InventoryItemSlotView GetInventoryItemView(GazItem item, Transform parent)
+    {
+        InventoryItemSlotView view = GameObject.Instantiate(this.InvetoryItemViewPrefab, parent);
+        // There is no fallback here: an unmapped type passes a null sprite to init.
+        this.itemUiIcons.TryGetValue(item.type, out Sprite sprite);
+        view.init(item, sprite);
+        return view;
+    }
+}

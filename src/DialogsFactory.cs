@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class DialogsFactory : MonoBehaviour
+{
+    [SerializeField]
+    private IntGameobjectDictionary prefabs;
+    private WorldSceneObjectsAccessor _worldSceneObjectsAccessor;
+    
+    /// <summary>
+    /// Returns null when no prefab is registered for the type.
+    /// </summary>
+    public GameObject GetDialog(int type)
+    {
+        GameObject prefab;
+        prefabs.TryGetValue(type,out prefab);
+        return prefab;
+    }
+
+    public GameObject createDialog(int dialogType, Transform parent)
+    {
+        // An unregistered type passes null to Instantiate, which Unity rejects with an exception.
+        GameObject dialogGameObject = Instantiate(GetDialog(dialogType),parent);
+        return dialogGameObject;
+    }
+}

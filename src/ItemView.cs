@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+
+public class ItemView : MonoBehaviour
+{
+    void Start()
+    {
+      
+    }
+
+    void Update()
+    {
+      
+    }
+
+
+    
+}

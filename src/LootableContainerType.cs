@@ -1,0 +1,7 @@
+public class LootableContainerType
+{
+    /// <summary>
+    /// Stored in the container's type field by LootableContainerFactory.
+    /// </summary>
+    public const int CHEST = 0;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MountainsGenerator
+{
+    public void generateMountains()
+    {
+        
+    }
+}

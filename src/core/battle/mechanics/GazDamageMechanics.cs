@@ -1,0 +1,195 @@
+using System;
+using com.quarevex;
+using core.battle.unit;
+using core.common.perk;
+using core.rpg.unit;
+using UnityEngine;
+
+namespace core.battle.mechanics
+{
+    public class GazDamageMechanics : DamageMechanics
+    {
+        public override AttackResult tryDealDamage(BattleUnit targetUnit, Perk perk)
+        {
+            // Checks run in a fixed order: dead target, hit roll, evasion, then damage. Each roll
+            // draws from perk.random().
+            AttackResult attackResult = new AttackResult();
+
+            if (targetUnit.dead)
+            {
+                attackResult.status = AttackStatus.THE_TARGET_WAS_DEAD;
+                return attackResult;
+            }
+
+            if (isMiss(perk, targetUnit))
+            {
+                attackResult.status = AttackStatus.MISS;
+                return attackResult;
+            }
+
+            if (isEvaded(targetUnit, perk))
+            {
+                attackResult.status = AttackStatus.EVADED;
+                return attackResult;
+            }
+
+            Damage damage = getDamage(perk, targetUnit);
+            // This only reduces damage.Value for armour. HP is changed by the caller.
+            dealDamage(targetUnit, damage);
+            attackResult.damageDealt = damage;
+            attackResult.status = AttackStatus.DEALT;
+
+            return attackResult;
+        }
+
+        public Damage getDamage(Perk perk, Unit targetUnit)
+        {
+            Unit ownerUnit = perk.ownerUnit;
+
+            if (!(ownerUnit is BattleUnit))
+            {
+                Debug.Log("Non battle unit can't deal damage");
+                return null;
+            }
+
+            BattleUnit unit = (BattleUnit) ownerUnit;
+
+            double minimumDamage = 0;
+            minimumDamage = unit.getModifiedAttribute(A.MINIMUMDAMAGE);
+
+            double perkMinDamage = perk.getModifiedAttribute(A.MINIMUMDAMAGE);
+            // A MINIMUMDAMAGE of -1 means unset. The unit's -1 becomes 0 and the perk's -1 is
+            // skipped, so unit -1 with perk 4 gives 4.
+            if (minimumDamage == -1)
+            {
+                minimumDamage = 0;
+            }
+
+            if (perkMinDamage != -1)
+            {
+                minimumDamage += perkMinDamage;
+            }
+
+            GazAttackSkill skill = (GazAttackSkill) unit.currentWeapon;
+            if (skill.weaponClass == GazWeaponClass.WITHOUT_WEAPON ||
+                skill.weaponClass == GazWeaponClass.MELEE)
+            {
+                // Unarmed and melee hits add power above 3, divided by 3 and rounded. Power 9 adds
+                // 2; power 3 or less adds 0.
+                minimumDamage += Math.Round(Math.Max(0, unit.getModifiedAttribute(A.POWER) - 3) / 3);
+            }
+            
+            
+            bool isCritical = false;
+            double critChance = 0;
+            
+            if (skill.Weapon != null)
+            {
+                // Crit chance is in percent: weapon chance plus 1 plus 0.4 per unit crit point.
+                // Weapon 5 and unit crit 10 give 5 + 5 = 10%. With no weapon the chance stays 0.
+                critChance = skill.Weapon.getModifiedAttribute(A.CRIT_HIT_CHANCE)
+                             + (1 + unit.getModifiedAttribute(A.CRITICAL_HIT_CHANCE)*0.4f);
+            }
+            
+            if (perk.random()*100 < critChance)
+            {
+                isCritical = true;
+                // A critical hit multiplies damage by 1.5.
+                minimumDamage = minimumDamage*1.5;
+                }
+
+            int stunTime = 0;
+
+            Damage damage = new Damage
+            {
+                Damager = unit,
+                StunTime = stunTime,
+                Value = minimumDamage,
+                Point = null,
+                Critical = isCritical,
+                Perk = perk
+            };
+            return damage;
+        }
+
+        private void dealDamage(BattleUnit targetUnit, Damage damage)
+        {
+            if (damage.Perk.hasTag(DamageType.PHYSICAL))
+            {
+                // Absorption and penetration are truncated to int. Absorption is floored at 0 and
+                // damage at 1: damage 6, absorption 5 and penetration 2 leave 3.
+                int absorption = (int) targetUnit.getModifiedAttribute(A.ABSORPTION);
+                int armorPenetration = (int) damage.Perk.getModifiedAttribute(A.ARMOR_PENETRATION);
+                int damageAbsorbed = VGMath.maxAB(absorption - armorPenetration, 0);
+                damage.Value = VGMath.maxAB(1, damage.Value - damageAbsorbed);
+
+            }
+        }
+
+        public double calcChanceToHit(Hero hero, BattleUnit targetUnit)
+        {
+            // Both attacker and target must be Hero, since the casts throw otherwise.
+            Hero targetHero = (Hero)targetUnit;
+            GazAttackSkill skill = (GazAttackSkill) hero.currentWeapon;
+            double shotType = 1;
+            // Unarmed and melee use doubled OFFHANDACCURACY.
+            if (skill.weaponClass == GazWeaponClass.WITHOUT_WEAPON || skill.weaponClass == GazWeaponClass.MELEE)
+            {
+                shotType = hero.getModifiedAttribute(A.OFFHANDACCURACY)*2;
+            }
+            else if (skill.weaponClass == GazWeaponClass.PLASMAGUN)
+            {
+                shotType = hero.getModifiedAttribute(A.OFFHANDACCURACY);
+            }
+            else if (skill.weaponClass == GazWeaponClass.FLAMETHROWER)
+            {
+                shotType = hero.getModifiedAttribute(A.ARTILLERYFIRINGACCURACY);
+            }
+            else
+            {
+                shotType = hero.getModifiedAttribute(A.AIMEDACCURACY);
+            }
+
+            
+            // World x and z are divided by 5 into grid fields, and the distance is truncated to
+            // whole fields.
+            Vector2Int heroLocation = new Vector2Int((int)(hero.x / 5), (int)(hero.z / 5));
+            Vector2Int targetLocation = new Vector2Int((int)(targetHero.x / 5), (int)(targetHero.z / 5));
+            
+            int fieldsDistance = (int) Vector2Int.Distance(heroLocation, targetLocation);
+            int weaponRange = (int) skill.Weapon.getModifiedAttribute(A.MEDIUM_RANGE);
+            
+            int bonusDistance = Math.Max(0, fieldsDistance - weaponRange);
+
+            double spread = skill.Weapon.getModifiedAttribute(A.MAX_SPREAD);
+
+            // With shotType 40, dexterity 6 and spread 50: 20 + (20 + 30) * 50 / 100 = 45. At 7
+            // fields with range 5, subtract 2*4 and 7*2 for 23. Capped at 95, with no lower bound.
+            double chanceToHit = (20 + (((shotType/2) + hero.getModifiedAttribute(A.DEXTERITY)*5))*spread/100) - bonusDistance*4 -
+                         fieldsDistance*2;
+            
+            return Math.Min(95, chanceToHit);
+        }
+
+        bool isMiss(Perk perk, BattleUnit targetUnit)
+        {
+            Hero unit = (Hero) perk.ownerUnit;
+            double chance = calcChanceToHit(unit, targetUnit);
+            // A chance of exactly -1 is treated as a sure hit.
+            if (chance == -1)
+            {
+                return false;
+            }
+            
+            return perk.random()*100 > chance;
+        }
+
+        bool isEvaded(BattleUnit targetUnit, Perk perk)
+        {
+            double evasion = targetUnit.getModifiedAttribute(A.EVASION);
+            
+            // Evasion is a percent on the same 0..100 scale as the hit roll.
+            return perk.random()*100 < evasion;
+        }
+    }
+}

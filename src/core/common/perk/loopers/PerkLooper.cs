@@ -1,0 +1,41 @@
+using core.common.perk;
+using com.quarevex;
+
+namespace core.common.perk.loopers
+{
+    public class PerkLooper : VGObject
+    {
+        protected Perk _perk;
+
+        protected int _numWaves;
+
+        protected int _wavesPeriod;
+
+        /// <summary>
+        /// Waves are counted from 1.
+        /// </summary>
+        protected int _currentWave = 1;
+
+        public PerkLooper() { }
+
+        public virtual void tick() { }
+
+        public virtual void resetCounters()
+        {
+            _currentWave = 1;
+        }
+
+        public Perk perk {
+            get { return _perk; }
+            set
+            {
+                _perk = value;
+                // Wave count is attribute 307. The period, attribute 308, is read only with more
+                // than one wave and stays 0 otherwise.
+                _numWaves = (int)_perk.getModifiedAttribute(307);
+                if (_numWaves > 1)
+                    _wavesPeriod = (int)_perk.getModifiedAttribute(308);
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using com.quarevex;
+
+namespace core.rpg.attribute {
+/// <summary>
+/// Base attribute table. When no instance is set, every attribute reports type 5 and is read as an
+/// int.
+/// </summary>
+public class Attribute : VGObject {
+    static Attribute _instance;
+
+    public Attribute() {}
+
+    public virtual VGVector<int> getAttributeList() {
+        return new VGVector<int>();
+    }
+
+    public virtual int getType(int attribute) {
+        return 5;
+    }
+
+    /// <summary>
+    /// While unset, the getter returns a new Attribute on each call and never stores it.
+    /// </summary>
+    public static Attribute instance {
+        get {
+            if (_instance != null) {
+                return _instance;
+            }
+            return new Attribute();
+        }
+
+        set => _instance = value;
+    }
+}
+}
