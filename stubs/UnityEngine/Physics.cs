@@ -1,0 +1,251 @@
+// Stand-in for Unity's physics queries and Animator. Colliders: boxes and spheres from their bounds,
+// mesh colliders against their mesh's triangles; Raycast, Linecast and OverlapSphere against them with
+// layer masks. Animator: holds its parameters and fires the animation events that the host registered
+// for a trigger or state, after the clip's length.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+
+    public partial struct RaycastHit
+    {
+        public Vector3 point, normal;
+        public float distance;
+        public Collider collider { get; internal set; }
+        public Transform transform => collider?.transform;
+        public Rigidbody rigidbody => collider?.GetComponent<Rigidbody>();
+    }
+
+    public abstract partial class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+        public Bounds bounds => WorldBounds();
+        protected abstract Bounds WorldBounds();
+        internal virtual bool Raycast(Ray ray, float max, out RaycastHit hit)
+        {
+            hit = default;
+            if (!WorldBounds().IntersectRay(ray, out var d) || d > max) return false;
+            hit = new RaycastHit { point = ray.GetPoint(d), distance = d, normal = -ray.direction, collider = this };
+            return true;
+        }
+        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray, maxDistance, out hit);
+        public Vector3 ClosestPoint(Vector3 p) => WorldBounds().ClosestPoint(p);
+        internal Vector3 Scale => transform.lossyScale;
+    }
+
+    public partial class BoxCollider : Collider
+    {
+        public Vector3 center, size = Vector3.one;
+        protected override Bounds WorldBounds()
+        {
+            var s = Scale;
+            var b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+            for (int i = 0; i < 8; i++)
+                b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
+            return b;
+        }
+    }
+
+    public partial class SphereCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f;
+        float WorldRadius => radius * Math.Max(Math.Abs(Scale.x), Math.Max(Math.Abs(Scale.y), Math.Abs(Scale.z)));
+        protected override Bounds WorldBounds() => new Bounds(transform.TransformPoint(center), Vector3.one * WorldRadius * 2);
+        internal override bool Raycast(Ray ray, float max, out RaycastHit hit)
+        {
+            hit = default;
+            var c = transform.TransformPoint(center); var r = WorldRadius;
+            var oc = ray.origin - c;
+            float b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r, disc = b * b - q;
+            if (disc < 0) return false;
+            float t = -b - Mathf.Sqrt(disc);
+            if (t < 0) t = -b + Mathf.Sqrt(disc);
+            if (t < 0 || t > max) return false;
+            var p = ray.GetPoint(t);
+            hit = new RaycastHit { point = p, distance = t, normal = (p - c).normalized, collider = this };
+            return true;
+        }
+    }
+
+    public partial class CapsuleCollider : Collider
+    {
+        public Vector3 center;
+        public float radius = 0.5f, height = 2f;
+        public int direction = 1;
+        protected override Bounds WorldBounds()
+        {
+            var size = new Vector3(radius * 2, radius * 2, radius * 2); size[direction] = Math.Max(height, radius * 2);
+            return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, Scale));
+        }
+    }
+
+    public partial class MeshCollider : Collider
+    {
+        public Mesh sharedMesh;
+        public bool convex;
+        protected override Bounds WorldBounds()
+        {
+            if (sharedMesh is null || sharedMesh.vertices.Length == 0) return new Bounds(transform.position, Vector3.zero);
+            var b = new Bounds(transform.TransformPoint(sharedMesh.vertices[0]), Vector3.zero);
+            foreach (var v in sharedMesh.vertices) b.Encapsulate(transform.TransformPoint(v));
+            return b;
+        }
+        internal override bool Raycast(Ray ray, float max, out RaycastHit hit)
+        {
+            hit = default;
+            if (sharedMesh is null || !WorldBounds().IntersectRay(ray, out var bd) || bd > max) return false;
+            // In the mesh's own space, then back.
+            var o = transform.InverseTransformPoint(ray.origin);
+            var d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+            var v = sharedMesh.vertices; var t = sharedMesh.triangles;
+            float best = float.MaxValue; int bestI = -1;
+            for (int i = 0; i + 2 < t.Length; i += 3)
+                if (Intersect(o, d, v[t[i]], v[t[i + 1]], v[t[i + 2]], out var s) && s < best) { best = s; bestI = i; }
+            if (bestI < 0) return false;
+            var p = transform.TransformPoint(o + d * best);
+            var dist = Vector3.Distance(ray.origin, p);
+            if (dist > max) return false;
+            var n = Vector3.Cross(v[t[bestI + 1]] - v[t[bestI]], v[t[bestI + 2]] - v[t[bestI]]);
+            hit = new RaycastHit { point = p, distance = dist, normal = transform.TransformDirection(n).normalized, collider = this };
+            return true;
+        }
+        static bool Intersect(Vector3 o, Vector3 d, Vector3 a, Vector3 b, Vector3 c, out float t)
+        {
+            t = 0;
+            Vector3 e1 = b - a, e2 = c - a, p = Vector3.Cross(d, e2);
+            float det = Vector3.Dot(e1, p);
+            if (Math.Abs(det) < 1e-9f) return false;
+            float inv = 1 / det; var s = o - a;
+            float u = Vector3.Dot(s, p) * inv; if (u < 0 || u > 1) return false;
+            var q = Vector3.Cross(s, e1);
+            float w = Vector3.Dot(d, q) * inv; if (w < 0 || u + w > 1) return false;
+            t = Vector3.Dot(e2, q) * inv;
+            return t >= 0;
+        }
+    }
+
+    public static partial class Physics
+    {
+        public const int DefaultRaycastLayers = ~(1 << 2);
+        public const int AllLayers = -1;
+        public const int IgnoreRaycastLayer = 1 << 2;
+        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
+        public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { var k = (Math.Min(a, b), Math.Max(a, b)); if (ignore) s_Ignored.Add(k); else s_Ignored.Remove(k); }
+        public static bool GetIgnoreLayerCollision(int a, int b) => s_Ignored.Contains((Math.Min(a, b), Math.Max(a, b)));
+
+        static IEnumerable<Collider> Colliders(int mask, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+            => Object.FindObjectsOfType<Collider>().Where(c => c.enabled && (mask & (1 << c.gameObject.layer)) != 0 && !(c.isTrigger && q == QueryTriggerInteraction.Ignore));
+
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            var hits = new List<RaycastHit>();
+            foreach (var c in Colliders(layerMask, q))
+                if (c.Raycast(ray, maxDistance, out var h)) hits.Add(h);
+            return hits.OrderBy(h => h.distance).ToArray();
+        }
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            var all = RaycastAll(ray, maxDistance, layerMask, q);
+            hit = all.FirstOrDefault();
+            return all.Length > 0;
+        }
+        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, maxDistance, layerMask);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Linecast(start, end, out _, layerMask);
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(start, end - start), out hit, Vector3.Distance(start, end), layerMask);
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+            => Colliders(layerMask, q).Where(c => c.bounds.SqrDistance(position) <= radius * radius).ToArray();
+        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers)
+        {
+            var all = OverlapSphere(position, radius, layerMask);
+            int n = Math.Min(all.Length, results.Length);
+            Array.Copy(all, results, n);
+            return n;
+        }
+        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) => OverlapSphere(position, radius, layerMask).Length > 0;
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default, int layerMask = AllLayers)
+            => Colliders(layerMask).Where(c => c.bounds.Intersects(new Bounds(center, halfExtents * 2))).ToArray();
+    }
+
+    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+    public partial struct AnimatorStateInfo
+    {
+        internal string m_Name; internal float m_Time, m_Length;
+        public bool IsName(string name) => m_Name == name || (m_Name != null && m_Name.EndsWith("." + name));
+        public float normalizedTime => m_Length <= 0 ? 1 : m_Time / m_Length;
+        public float length => m_Length;
+        public int shortNameHash => m_Name?.GetHashCode() ?? 0;
+    }
+    public partial class RuntimeAnimatorController : Object { }
+
+    /// <summary>An animation event the host registered as data: when a trigger is set (or a bool or state
+    /// becomes true), the named method is called on the animator's object after the clip's length.</summary>
+    public sealed class AnimationEventClip
+    {
+        public string parameter;     // the trigger or bool that plays the clip
+        public string function;      // the method the animation event calls
+        public float time;           // seconds into the clip
+        public object argument;
+    }
+
+    public partial class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
+        readonly Dictionary<int, float> m_LayerWeights = new Dictionary<int, float>();
+        public RuntimeAnimatorController runtimeAnimatorController;
+        public float speed = 1f;
+        public bool applyRootMotion;
+        public string currentState = "Idle";
+        float m_StateTime;
+        /// <summary>Host data: the events of the clips that each parameter plays.</summary>
+        public static readonly Dictionary<string, List<AnimationEventClip>> Clips = new Dictionary<string, List<AnimationEventClip>>();
+        /// <summary>Host data: the layer names of this animator's controller.</summary>
+        public List<string> layerNames = new List<string> { "Base Layer" };
+
+        public void SetBool(string n, bool v)
+        {
+            bool was = GetBool(n);
+            m_Params[n] = v;
+            if (v && !was) Play(n);
+        }
+        public bool GetBool(string n) => m_Params.TryGetValue(n, out var v) && v is bool b && b;
+        public void SetFloat(string n, float v) => m_Params[n] = v;
+        public void SetFloat(string n, float v, float dampTime, float deltaTime) => m_Params[n] = v;
+        public float GetFloat(string n) => m_Params.TryGetValue(n, out var v) && v is float f ? f : 0;
+        public void SetInteger(string n, int v) => m_Params[n] = v;
+        public int GetInteger(string n) => m_Params.TryGetValue(n, out var v) && v is int i ? i : 0;
+        public void SetTrigger(string n) { m_Params[n] = true; Play(n); }
+        public void ResetTrigger(string n) => m_Params.Remove(n);
+        public void SetLayerWeight(int layer, float w) => m_LayerWeights[layer] = w;
+        public float GetLayerWeight(int layer) => m_LayerWeights.TryGetValue(layer, out var w) ? w : layer == 0 ? 1 : 0;
+        public int GetLayerIndex(string name) => layerNames.IndexOf(name);
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0)
+        {
+            currentState = stateName;
+            m_StateTime = Time.time;
+            if (!Clips.TryGetValue(stateName, out var events)) return;
+            foreach (var e in events) PlayerLoop.Schedule(e.time, () =>
+            {
+                if (this && gameObject.activeInHierarchy && currentState == stateName)
+                    foreach (var mb in GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, e.function, e.argument);
+            });
+        }
+        public void CrossFade(string stateName, float duration) => Play(stateName);
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
+        {
+            float len = Clips.TryGetValue(currentState, out var ev) && ev.Count > 0 ? ev.Max(x => x.time) : 1f;
+            return new AnimatorStateInfo { m_Name = currentState, m_Time = Time.time - m_StateTime, m_Length = len };
+        }
+        public static int StringToHash(string name) => PlayerLoop.StableHash(name);
+        public void Rebind() => m_Params.Clear();
+        public void Update(float deltaTime) { }
+    }
+}
