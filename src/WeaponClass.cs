@@ -10,4 +10,7 @@ public class WeaponClass {
     public const int EXPLOSIVES = 5;
     public const int SPECIAL = 6;
     public const int HANDS = 7;
+    // Named by the hit chance of GazDamageMechanics; no weapon here has them.
+    public const int PLASMAGUN = 8;
+    public const int FLAMETHROWER = 9;
 }

@@ -3,6 +3,7 @@ using com.quarevex;
 using core.battle.unit;
 using core.common.perk;
 using core.rpg.unit;
+using core.rpg.attribute;
 using UnityEngine;
 
 namespace core.battle.mechanics
@@ -17,19 +18,19 @@ namespace core.battle.mechanics
 
             if (targetUnit.dead)
             {
-                attackResult.status = AttackStatus.THE_TARGET_WAS_DEAD;
+                attackResult.status = AttackResult.ALREADY_DEAD;
                 return attackResult;
             }
 
             if (isMiss(perk, targetUnit))
             {
-                attackResult.status = AttackStatus.MISS;
+                attackResult.status = AttackResult.MISS;
                 return attackResult;
             }
 
             if (isEvaded(targetUnit, perk))
             {
-                attackResult.status = AttackStatus.EVADED;
+                attackResult.status = AttackResult.EVASION;
                 return attackResult;
             }
 
@@ -37,7 +38,7 @@ namespace core.battle.mechanics
             // This only reduces damage.Value for armour. HP is changed by the caller.
             dealDamage(targetUnit, damage);
             attackResult.damageDealt = damage;
-            attackResult.status = AttackStatus.DEALT;
+            attackResult.status = AttackResult.DAMAGE_DEALT;
 
             return attackResult;
         }
@@ -55,10 +56,10 @@ namespace core.battle.mechanics
             BattleUnit unit = (BattleUnit) ownerUnit;
 
             double minimumDamage = 0;
-            minimumDamage = unit.getModifiedAttribute(A.MINIMUMDAMAGE);
+            minimumDamage = unit.getModifiedAttribute(RPGAttribute.DAMAGE);
 
-            double perkMinDamage = perk.getModifiedAttribute(A.MINIMUMDAMAGE);
-            // A MINIMUMDAMAGE of -1 means unset. The unit's -1 becomes 0 and the perk's -1 is
+            double perkMinDamage = perk.getModifiedAttribute(RPGAttribute.DAMAGE);
+            // A DAMAGE of -1 means unset. The unit's -1 becomes 0 and the perk's -1 is
             // skipped, so unit -1 with perk 4 gives 4.
             if (minimumDamage == -1)
             {
@@ -71,12 +72,12 @@ namespace core.battle.mechanics
             }
 
             GazAttackSkill skill = (GazAttackSkill) unit.currentWeapon;
-            if (skill.weaponClass == GazWeaponClass.WITHOUT_WEAPON ||
-                skill.weaponClass == GazWeaponClass.MELEE)
+            if (skill.weaponClass == WeaponClass.HANDS ||
+                skill.weaponClass == WeaponClass.MELEE)
             {
                 // Unarmed and melee hits add power above 3, divided by 3 and rounded. Power 9 adds
                 // 2; power 3 or less adds 0.
-                minimumDamage += Math.Round(Math.Max(0, unit.getModifiedAttribute(A.POWER) - 3) / 3);
+                minimumDamage += Math.Round(Math.Max(0, unit.getModifiedAttribute(RPGAttribute.POWER) - 3) / 3);
             }
             
             
@@ -87,8 +88,8 @@ namespace core.battle.mechanics
             {
                 // Crit chance is in percent: weapon chance plus 1 plus 0.4 per unit crit point.
                 // Weapon 5 and unit crit 10 give 5 + 5 = 10%. With no weapon the chance stays 0.
-                critChance = skill.Weapon.getModifiedAttribute(A.CRIT_HIT_CHANCE)
-                             + (1 + unit.getModifiedAttribute(A.CRITICAL_HIT_CHANCE)*0.4f);
+                critChance = skill.Weapon.getModifiedAttribute(RPGAttribute.CRITICAL_HIT_CHANCE)
+                             + (1 + unit.getModifiedAttribute(RPGAttribute.CRITICAL_HIT_CHANCE)*0.4f);
             }
             
             if (perk.random()*100 < critChance)
@@ -114,12 +115,12 @@ namespace core.battle.mechanics
 
         private void dealDamage(BattleUnit targetUnit, Damage damage)
         {
-            if (damage.Perk.hasTag(DamageType.PHYSICAL))
+            if (damage.Perk.hasTag(PerkTag.PHYSICAL))
             {
                 // Absorption and penetration are truncated to int. Absorption is floored at 0 and
                 // damage at 1: damage 6, absorption 5 and penetration 2 leave 3.
-                int absorption = (int) targetUnit.getModifiedAttribute(A.ABSORPTION);
-                int armorPenetration = (int) damage.Perk.getModifiedAttribute(A.ARMOR_PENETRATION);
+                int absorption = (int) targetUnit.getModifiedAttribute(RPGAttribute.ARMOR);
+                int armorPenetration = (int) damage.Perk.getModifiedAttribute(RPGAttribute.ARMOR_PENETRATION);
                 int damageAbsorbed = VGMath.maxAB(absorption - armorPenetration, 0);
                 damage.Value = VGMath.maxAB(1, damage.Value - damageAbsorbed);
 
@@ -132,22 +133,22 @@ namespace core.battle.mechanics
             Hero targetHero = (Hero)targetUnit;
             GazAttackSkill skill = (GazAttackSkill) hero.currentWeapon;
             double shotType = 1;
-            // Unarmed and melee use doubled OFFHANDACCURACY.
-            if (skill.weaponClass == GazWeaponClass.WITHOUT_WEAPON || skill.weaponClass == GazWeaponClass.MELEE)
+            // Unarmed and melee use doubled OFFHAND_ACCURACY.
+            if (skill.weaponClass == WeaponClass.HANDS || skill.weaponClass == WeaponClass.MELEE)
             {
-                shotType = hero.getModifiedAttribute(A.OFFHANDACCURACY)*2;
+                shotType = hero.getModifiedAttribute(RPGAttribute.OFFHAND_ACCURACY)*2;
             }
-            else if (skill.weaponClass == GazWeaponClass.PLASMAGUN)
+            else if (skill.weaponClass == WeaponClass.PLASMAGUN)
             {
-                shotType = hero.getModifiedAttribute(A.OFFHANDACCURACY);
+                shotType = hero.getModifiedAttribute(RPGAttribute.OFFHAND_ACCURACY);
             }
-            else if (skill.weaponClass == GazWeaponClass.FLAMETHROWER)
+            else if (skill.weaponClass == WeaponClass.FLAMETHROWER)
             {
-                shotType = hero.getModifiedAttribute(A.ARTILLERYFIRINGACCURACY);
+                shotType = hero.getModifiedAttribute(RPGAttribute.ARTILLERY_FIRING_ACCURACY);
             }
             else
             {
-                shotType = hero.getModifiedAttribute(A.AIMEDACCURACY);
+                shotType = hero.getModifiedAttribute(RPGAttribute.ACCURACY);
             }
 
             
@@ -157,15 +158,15 @@ namespace core.battle.mechanics
             Vector2Int targetLocation = new Vector2Int((int)(targetHero.x / 5), (int)(targetHero.z / 5));
             
             int fieldsDistance = (int) Vector2Int.Distance(heroLocation, targetLocation);
-            int weaponRange = (int) skill.Weapon.getModifiedAttribute(A.MEDIUM_RANGE);
+            int weaponRange = (int) skill.Weapon.getModifiedAttribute(RPGAttribute.RANGE);
             
             int bonusDistance = Math.Max(0, fieldsDistance - weaponRange);
 
-            double spread = skill.Weapon.getModifiedAttribute(A.MAX_SPREAD);
+            double spread = skill.Weapon.getModifiedAttribute(RPGAttribute.SPREAD);
 
             // With shotType 40, dexterity 6 and spread 50: 20 + (20 + 30) * 50 / 100 = 45. At 7
             // fields with range 5, subtract 2*4 and 7*2 for 23. Capped at 95, with no lower bound.
-            double chanceToHit = (20 + (((shotType/2) + hero.getModifiedAttribute(A.DEXTERITY)*5))*spread/100) - bonusDistance*4 -
+            double chanceToHit = (20 + (((shotType/2) + hero.getModifiedAttribute(RPGAttribute.DEXTERITY)*5))*spread/100) - bonusDistance*4 -
                          fieldsDistance*2;
             
             return Math.Min(95, chanceToHit);
@@ -186,7 +187,7 @@ namespace core.battle.mechanics
 
         bool isEvaded(BattleUnit targetUnit, Perk perk)
         {
-            double evasion = targetUnit.getModifiedAttribute(A.EVASION);
+            double evasion = targetUnit.getModifiedAttribute(RPGAttribute.EVASION_CHANCE);
             
             // Evasion is a percent on the same 0..100 scale as the hit roll.
             return perk.random()*100 < evasion;

@@ -5,7 +5,7 @@ using core.rpg.unit;
 namespace core.battle.skill
 {
     /// <summary>
-    /// The damage code compares weaponClass with GazWeaponClass values to pick the accuracy
+    /// The damage code compares weaponClass with WeaponClass values to pick the accuracy
     /// attribute and the melee power bonus.
     /// </summary>
     public class ShootingSkill : Skill

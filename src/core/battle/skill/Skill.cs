@@ -2,6 +2,7 @@ using com.quarevex;
 using core.battle.perk;
 using core.battle.unit;
 using core.common.perk;
+using core.rpg.attribute;
 using core.rpg.attribute.info;
 
 namespace core.battle.skill
@@ -100,7 +101,7 @@ namespace core.battle.skill
                 {
                     
                     // _autoCasting is refreshed only when info is present.
-                    _autoCasting = _info.attributes.getInt(A.AUTOCASTING);
+                    _autoCasting = _info.attributes.getInt(RPGAttribute.AUTO_CASTING);
                 }
             }
         }
@@ -110,10 +111,10 @@ namespace core.battle.skill
             set
             {
                 base.info = value;
-                // These are read whenever info is set. A RELOADING value of -1 marks the skill as
+                // These are read whenever info is set. A RELOADING_TIME value of -1 marks the skill as
                 // not reloadable.
-                _animationDelay = getAttributeInt(A.APPLY_DELAY);
-                _reloadable = getAttributeInt(A.RELOADING) != -1;
+                _animationDelay = getAttributeInt(RPGAttribute.ANIMATION_DELAY);
+                _reloadable = getAttributeInt(RPGAttribute.RELOADING_TIME) != -1;
             }
         }
     }

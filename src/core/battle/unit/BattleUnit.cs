@@ -6,6 +6,7 @@ using core.battle.skill;
 using com.quarevex;
 using core.common.perk.management;
 using core.rpg.unit;
+using core.rpg.attribute;
 using core.battle.mechanics;
 using core.rpg.team;
 
@@ -63,7 +64,7 @@ namespace core.battle.unit
 
         public void heal(int hpToHeal)
         {
-            int maxHp = (int)getModifiedAttribute(A.MAXIMUMHITPOINTS);
+            int maxHp = (int)getModifiedAttribute(RPGAttribute.MAX_HP);
             // At full HP the method returns before dispatching, so no hp-changed event fires.
             if (_currentHp == maxHp)
             {
@@ -90,7 +91,7 @@ namespace core.battle.unit
         public void fullHeal()
         {
             // Passing max HP as the amount always reaches the cap, because heal clamps.
-            int maxHp = (int)getModifiedAttribute(A.MAXIMUMHITPOINTS);
+            int maxHp = (int)getModifiedAttribute(RPGAttribute.MAX_HP);
             heal(maxHp);
         }
 
@@ -119,11 +120,11 @@ namespace core.battle.unit
         {
             switch (attribute)
             {
-                case A.HITPOINTS:
+                case RPGAttribute.CURRENT_HP:
                     return _currentHp;
-                case A.CURRENT_STAMINA:
+                case RPGAttribute.CURRENT_STAMINA:
                     return _currentStamina;
-                case A.CURRENT_SATIETY:
+                case RPGAttribute.CURRENT_SATIETY:
                     return _currentSatiety;
             }
 
@@ -134,13 +135,13 @@ namespace core.battle.unit
         {
             switch (attribute)
             {
-                case A.HITPOINTS:
+                case RPGAttribute.CURRENT_HP:
                     _currentHp = value;
                     break;
-                case A.CURRENT_STAMINA:
+                case RPGAttribute.CURRENT_STAMINA:
                     _currentStamina = value;
                     break;
-                case A.CURRENT_SATIETY:
+                case RPGAttribute.CURRENT_SATIETY:
                     _currentSatiety = value;
                     break;
             }
@@ -153,19 +154,19 @@ namespace core.battle.unit
         {
             switch (attribute)
             {
-                case A.HITPOINTS:
+                case RPGAttribute.CURRENT_HP:
                     _currentHp += increment;
                     return _currentHp;
-                case A.CURRENT_STAMINA:
+                case RPGAttribute.CURRENT_STAMINA:
                     _currentStamina += increment;
                     return _currentStamina;
-                case A.CURRENT_SATIETY:
+                case RPGAttribute.CURRENT_SATIETY:
                     _currentSatiety += increment;
                     return _currentSatiety;
                 // Stun does not stack; a new stun replaces the remaining ticks only if it is
                 // longer. With 3 ticks left, an increment of 2 keeps 3 and an increment of 5 sets
                 // 5.
-                case A.STUN_TIME:
+                case RPGAttribute.STUN_TIME:
                     if (_stunTicksLeft < increment)
                         _stunTicksLeft = increment;
                     return _stunTicksLeft;
@@ -244,7 +245,7 @@ namespace core.battle.unit
         {
             get
             {
-                return _currentHp < getModifiedAttribute(A.MAXIMUMHITPOINTS);
+                return _currentHp < getModifiedAttribute(RPGAttribute.MAX_HP);
             }
         }
 
@@ -274,9 +275,9 @@ namespace core.battle.unit
             set
             {
                 base.type = value;
-                // Current HP is reset to the type's HITPOINTS value. It is read from base because
+                // Current HP is reset to the type's CURRENT_HP value. It is read from base because
                 // getAttributeInt here would return the field.
-                _currentHp = base.getAttributeInt(A.HITPOINTS);
+                _currentHp = base.getAttributeInt(RPGAttribute.CURRENT_HP);
             }
         }
 

@@ -1,4 +1,5 @@
 using com.quarevex;
+using com.galmetia.types;
 
 namespace core.common.item {
     public class ItemManager : VGObject {

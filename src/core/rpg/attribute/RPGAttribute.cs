@@ -168,6 +168,10 @@ public class RPGAttribute : Attribute {
     public const int STAT_POINTS = 10315;
     public const int SKILL_POINTS = 10316;
 
+    // Hit chance: unarmed, melee and plasmagun; flamethrower
+    public const int OFFHAND_ACCURACY = 10317;
+    public const int ARTILLERY_FIRING_ACCURACY = 10318;
+
     VGVector<int> _attributeList;
 
     /// <summary>

@@ -1,6 +1,8 @@
 using core.battle.perk;
 using core.battle.unit;
 using core.rpg.unit;
+using core.rpg.attribute;
+using core.common.perk.executable;
 using UnityEngine;
 
 namespace core.battle.effect.damage
@@ -42,12 +44,12 @@ namespace core.battle.effect.damage
                 
                 if (dealDamage(targetBattleUnit, attackResult.damageDealt))
                 {
-                    dispatchTrigger(Trigger.ONTARGETDIE);
+                    dispatchTrigger(TriggerType.KILL);
                 }
             }
             else
             {
-                // MISS and ABSORBED notify a unit. Any other status, EVADED included, is only
+                // MISS and BLOCK notify a unit. Any other status, EVASION included, is only
                 // logged.
                 proccessFailStatus(attackResult.status, targetBattleUnit);
             }
@@ -57,15 +59,15 @@ namespace core.battle.effect.damage
         {
             switch (status)
             {
-                case AttackStatus.MISS:
+                case AttackResult.MISS:
                     ownerBattleUnit.onMissedHit();
                     break;
 
-                case AttackStatus.ABSORBED:
+                case AttackResult.BLOCK:
                     targetBattleUnit.onAbsorbedHit();
                     break;
                 
-                case AttackStatus.THE_TARGET_WAS_DEAD:
+                case AttackResult.ALREADY_DEAD:
                     break;
                 default:
                     Debug.Log("Unhandled attack result" + status);
@@ -81,12 +83,12 @@ namespace core.battle.effect.damage
         private bool dealDamage(BattleUnit target, Damage damage)
         {  
             // Triggers fire before HP changes.
-            target.trigger(Trigger.ONTARGETGETDAMAGE, target);
-            damage.Damager.trigger(Trigger.ONDAMAGEDEAL, target);
+            target.trigger(TriggerType.GOT_HIT, target);
+            damage.Damager.trigger(TriggerType.HIT, target);
             int damageValue = (int) damage.Value;
-            if (target.getAttributeInt(A.HITPOINTS) <= damageValue)
+            if (target.getAttributeInt(RPGAttribute.CURRENT_HP) <= damageValue)
             {
-                target.setAttributeInt(A.HITPOINTS, 0);
+                target.setAttributeInt(RPGAttribute.CURRENT_HP, 0);
                 target.dispatchHpChanged();
                 if(damage.Damager != null)
                     damage.Damager.dispatchEvent(new UnitEvent(UnitEvent.UNIT_KILLED));
@@ -96,14 +98,14 @@ namespace core.battle.effect.damage
             }
             else if (damageValue != 0)
             {
-                target.modifyAttributeInt(A.HITPOINTS, -damageValue);
+                target.modifyAttributeInt(RPGAttribute.CURRENT_HP, -damageValue);
                 target.dispatchHpChanged();
                 target.dispatchEvent(new UnitEvent(UnitEvent.UNIT_GOT_DAMAGE));
             }
             // Stun is applied only to survivors, because the lethal path returns above.
             if (damage.StunTime != 0)
             {
-                target.modifyAttributeInt(A.STUN_TIME, damage.StunTime);
+                target.modifyAttributeInt(RPGAttribute.STUN_TIME, damage.StunTime);
             }
 
             return false;

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The application root; com.quarevex.PlatformDependentApp derives from it.
+/// </summary>
+public class GAZApplication : MonoBehaviour
+{
+}

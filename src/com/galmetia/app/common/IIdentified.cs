@@ -1,0 +1,9 @@
+using com.galmetia.types;
+
+namespace com.galmetia.app.common
+{
+	public interface IIdentified
+	{
+		VGLong id { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace core.common.observer
+{
+    public interface IObserver
+    {
+        void OnObjectChanged();
+    }
+}
