@@ -65,7 +65,7 @@ namespace com.quarevex
         public T pop()
         {
             T t = this.Last();
-            base.Remove(t);
+            base.RemoveAt(base.Count - 1);
             return t;
         }
 
@@ -95,19 +95,13 @@ namespace com.quarevex
 
         public VGVector<T> splice(int startIndex)
         {
-            T t = base[startIndex];
-            while (!this.Last().Equals(t))
-            {
-                base.Remove(this.Last());
-            }
-
-            base.Remove(this.Last());
+            base.RemoveRange(startIndex, base.Count - startIndex);
             return this;
         }
 
         public VGVector<T> splice(int index, int temp, T value)
         {
-            base.Insert(base.IndexOf(this.First()) + index, value);
+            base.Insert(index, value);
             return this;
         }
 
@@ -193,7 +187,7 @@ namespace com.quarevex
 
         public int unshift(T value)
         {
-            base.Insert(base.IndexOf(this.First<T>()), value);
+            base.Insert(0, value);
             return base.Count;
         }
 

@@ -51,8 +51,8 @@ namespace com.quarevex.events  {
 		public virtual void dispatchEvent(VGEvent e) {
 			if (!_listenerMap.ContainsKey(e.type)) return;
 			
-			List<Action<VGEvent>> handlerArray = _listenerMap[e.type];
-			if (handlerArray == null) return;
+			// A copy, so that a handler that removes itself does not make the next one miss the event.
+			List<Action<VGEvent>> handlerArray = new List<Action<VGEvent>>(_listenerMap[e.type]);
 			for (int i = 0; i < handlerArray.Count; i++) {
 				VGEvent newEvent = new VGEvent(e.type);
 				newEvent.handler = handlerArray[i];

@@ -1,0 +1,320 @@
+// The library layer (src/core, src/com) called directly, as the game's own code calls it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.galmetia.app.common;
+using com.galmetia.ui.input;
+using com.galmetia.utils.serialization;
+using com.quarevex;
+using com.quarevex.data;
+using com.quarevex.events;
+using com.quarevex.util;
+using com.tallaro.data;
+using core.battle.unit;
+using core.common.item;
+using core.common.map.chunk;
+using core.common.team;
+using core.rpg.attribute;
+using core.rpg.attribute.info;
+using core.rpg.unit;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class CoreTests
+    {
+        /// <summary>A fresh data folder, and a storage that reads its file anew (as at a start).</summary>
+        static string NewStart(string dataDir = null)
+        {
+            dataDir ??= HostRun.NewDataDir();
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+            VGStorage.initCustomStorageFile(VGStorage.STORAGE_FILE_NAME);
+            return dataDir;
+        }
+
+        [Fact]
+        public void StoredValuesAreThereAfterFlushAndANewStart()
+        {
+            var dir = NewStart();
+            VGStorage.saveInt("i", 7);
+            VGStorage.saveFloat("f", 2.5);
+            VGStorage.saveString("s", "hello");
+            VGStorage.saveVectorInt("vi", new List<int> { 1, 2 });
+            VGStorage.saveVectorString("vs", new List<string> { "a", "b" });
+            VGStorage.savePack("p", new Pack(new byte[] { 0, 0, 0, 42 }));
+            VGStorage.saveCustomValue("c", new[] { 1.5, 2.5 });
+            VGStorage.flush();
+            Assert.True(File.Exists(Path.Combine(dir, "vgstorage.dat")));
+
+            NewStart(dir);
+            Assert.Equal(7, VGStorage.loadInt("i"));
+            Assert.Equal(2.5, VGStorage.loadFloat("f"));
+            Assert.Equal("hello", VGStorage.loadString("s"));
+            Assert.Equal(new List<int> { 1, 2 }, VGStorage.loadVectorInt("vi"));
+            Assert.Equal(new List<string> { "a", "b" }, VGStorage.loadVectorString("vs"));
+            Assert.Equal(42, VGStorage.loadPack("p").getInt());
+            Assert.Equal(new[] { 1.5, 2.5 }, VGStorage.loadCustomValue<double[]>("c", null));
+        }
+
+        class NotSerializable { }
+
+        [Fact]
+        public void StorageKeepsALastTypePerKeyAndOnlyFlushedSerializableValues()
+        {
+            var dir = NewStart();
+            VGStorage.saveInt("k", 1);
+            VGStorage.saveString("k", "x");
+            Assert.Equal(-1, VGStorage.loadInt("k"));
+            Assert.Equal("x", VGStorage.loadString("k"));
+            VGStorage.saveCustomValue("bad", new NotSerializable());
+            Assert.False(VGStorage.hasKey("bad"));
+            Assert.Null(VGStorage.loadPack("none"));
+            VGStorage.flush();
+            VGStorage.saveInt("late", 3);
+
+            NewStart(dir);
+            Assert.Equal("x", VGStorage.loadString("k"));
+            Assert.False(VGStorage.hasKey("late"));
+        }
+
+        static Item NewItem(int type, int amount, bool stackable = true)
+        {
+            return new Item { type = type, amount = amount, stackable = stackable };
+        }
+
+        [Fact]
+        public void ItemManagerPushesRemovesAndCountsItemsByType()
+        {
+            var items = new ItemManager();
+            items.push(NewItem(312, 3));
+            items.push(NewItem(312, 4));
+            var gun = NewItem(5, 1, false);
+            items.push(gun);
+            items.push(NewItem(5, 1, false));
+            Assert.Equal(3, items.items.Count);
+            Assert.Equal(7, items.getAmountOf(312));
+
+            items.remove(gun);
+            Assert.Equal(1, items.getAmountOf(5));
+            items.removeByType(312, 5);
+            Assert.Equal(2, items.getAmountOf(312));
+        }
+
+        [Fact]
+        public void StacksMergeWithinTheirCapAndRemovalTakesStacksInOrder()
+        {
+            var items = new ItemManager();
+            var first = NewItem(1, 8);
+            first.maxStackableNumber = 10;
+            items.push(first);
+            items.push(NewItem(1, 5));
+            Assert.Equal(new[] { 8, 5 }, items.items.Select(i => i.amount));
+            items.push(NewItem(1, -8));
+            Assert.Equal(new[] { 5 }, items.items.Select(i => i.amount));
+
+            items.push(NewItem(1, 3, false));
+            items.removeByType(1, 6);
+            Assert.Equal(new[] { 2 }, items.items.Select(i => i.amount));
+            items.removeByType(1, 9);
+            Assert.Empty(items.items);
+        }
+
+        /// <summary>A unit of a type whose info holds HP 30 of 40.</summary>
+        static BattleUnit NewUnit(out InfoWithAttributes type)
+        {
+            type = new InfoWithAttributes();
+            type.attributes.setInt(RPGAttribute.CURRENT_HP, 30);
+            type.attributes.setInt(RPGAttribute.MAX_HP, 40);
+            type.attributes.setInt(RPGAttribute.POWER, 5);
+            var unit = new BattleUnit { info = type };
+            unit.type = 3;
+            return unit;
+        }
+
+        [Fact]
+        public void UnitsReadTheirTypeHealUpToTheMaximumAndLevelUpToFullHealth()
+        {
+            var unit = NewUnit(out _);
+            var events = new List<string>();
+            unit.addEventListener(UnitEvent.UNIT_HP_CHANGED, e => events.Add(e.type));
+            unit.addEventListener(UnitEvent.UNIT_DEAD, e => events.Add(e.type));
+            Assert.Equal(30, unit.getAttributeInt(RPGAttribute.CURRENT_HP));
+            Assert.Equal(40, unit.getModifiedAttribute(RPGAttribute.MAX_HP));
+            unit.modifyAttributeInt(RPGAttribute.POWER, 2);
+            Assert.Equal(7, unit.getModifiedAttribute(RPGAttribute.POWER));
+
+            unit.heal(50);
+            Assert.Equal(40, unit.getAttributeInt(RPGAttribute.CURRENT_HP));
+            Assert.False(unit.wounded);
+            unit.modifyAttributeInt(RPGAttribute.CURRENT_HP, -40);
+            Assert.True(unit.dead);
+            unit.dispatchDead();
+
+            unit.setAttributeInt(RPGAttribute.CURRENT_HP, 10);
+            Assert.True(unit.wounded);
+            unit.level = 2;
+            Assert.Equal(40, unit.getAttributeInt(RPGAttribute.CURRENT_HP));
+            Assert.Equal(new[] { "unitHpChanged", "unitDead", "unitHpChanged" }, events);
+        }
+
+        [Fact]
+        public void AUnitsOwnValuesHideItsTypesAndOnlyARaisedLevelHeals()
+        {
+            var unit = NewUnit(out var type);
+            var other = NewUnit(out _);
+            unit.setAttributeInt(RPGAttribute.POWER, 9);
+            unit.modifyAttributeInt(RPGAttribute.MAX_HP, 10);
+            Assert.Equal(9, unit.getAttributeInt(RPGAttribute.POWER));
+            Assert.Equal(50, unit.getModifiedAttribute(RPGAttribute.MAX_HP));
+            Assert.Equal(5, type.attributes.getInt(RPGAttribute.POWER));
+            Assert.Equal(-1, unit.getAttributeInt(RPGAttribute.DEXTERITY));
+
+            unit.heal(15);
+            Assert.Equal(45, unit.getAttributeInt(RPGAttribute.CURRENT_HP));
+            other.level = 1;
+            other.level = 0;
+            Assert.Equal(30, other.getAttributeInt(RPGAttribute.CURRENT_HP));
+        }
+
+        [Fact]
+        public void EnemyTeamsSeeEachOthersUnitsAsTheyComeAndGo()
+        {
+            Team player = new Team(), enemy = new Team();
+            TeamPlayer human = new TeamPlayer { team = player }, ai = new TeamPlayer { team = enemy };
+            enemy.addEnemyTeam(player);
+            player.addEnemyTeam(enemy);
+            TeamUnit mine = new TeamUnit(), theirs = new TeamUnit();
+            human.addUnit(mine);
+            ai.addUnit(theirs);
+
+            Assert.Equal(new[] { theirs }, player.getEnemyUnits());
+            Assert.Equal(new[] { mine }, enemy.getEnemyUnits());
+            Assert.True(human.isAlly(player));
+            Assert.False(human.isAlly(enemy));
+
+            ai.removeUnit(theirs);
+            Assert.Empty(player.getEnemyUnits());
+            Assert.Empty(enemy.getAlliedUnits());
+        }
+
+        class Thing : ISceneObject, IChunkMember
+        {
+            readonly ChunkData _data;
+            public Thing(double x, double y, float size)
+            {
+                this.x = x; this.y = y; width = height = size;
+                _data = new ChunkData(this);
+                _data.updateBounds(new Rect(0, 0, size, size));
+            }
+            public double x { get; set; }
+            public double y { get; set; }
+            public double width { get; }
+            public double height { get; }
+            public bool visible { get; set; } = true;
+            public ChunkData getChunkData() => _data;
+
+            public string Chunks() => string.Join(" ", _data.getParentChunks(ChunkManagerID.VISUAL)
+                .Where(c => c != null).Select(c => c.posX + ":" + c.posY).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void ChunkManagerPlacesMembersByPositionAndShowsThoseInView()
+        {
+            var chunks = new ChunkManager(ChunkManagerID.VISUAL);
+            chunks.init(1000, 1000, 100, 100);
+            Thing inside = new Thing(150, 250, 20), corner = new Thing(195, 195, 20), far = new Thing(850, 850, 10);
+            chunks.push(inside);
+            chunks.push(corner);
+            chunks.push(far);
+            Assert.Equal("1:2", inside.Chunks());
+            Assert.Equal("1:1 1:2 2:1 2:2", corner.Chunks());
+
+            chunks.performCheck(-100, -200, 300, 300);
+            Assert.Equal(new[] { true, true, false }, new[] { inside.visible, corner.visible, far.visible });
+            chunks.performCheck(-700, -700, 300, 300);
+            Assert.Equal(new[] { false, false, true }, new[] { inside.visible, corner.visible, far.visible });
+        }
+
+        [Fact]
+        public void ChunkMembersMoveBetweenChunksAndTooBigOrOutsideOnesAreSkipped()
+        {
+            var chunks = new ChunkManager(ChunkManagerID.VISUAL);
+            chunks.init(250, 250, 100, 100);
+            var thing = new Thing(195, 95, 20);
+            chunks.push(thing);
+            Assert.Equal("1:0 1:1 2:0 2:1", thing.Chunks());
+            thing.x = 240;
+            thing.y = 20;
+            chunks.push(thing);
+            Assert.Equal("2:0", thing.Chunks());
+            chunks.remove(thing);
+            Assert.Equal("", thing.Chunks());
+
+            Thing big = new Thing(10, 10, 100), outside = new Thing(300, 10, 10);
+            chunks.push(big);
+            chunks.push(outside);
+            Assert.Equal("", big.Chunks() + outside.Chunks());
+        }
+
+        [Fact]
+        public void TheLibrarysPublicCallsWork()
+        {
+            var file = Path.Combine(HostRun.NewDataDir(), "data.bin");
+            File.WriteAllBytes(file, new byte[] { 0, 0, 1, 0, 0, 2, (byte)'h', (byte)'i' });
+            var loader = new VGDataLoader();
+            var done = new List<IEventDispatcher>();
+            loader.addEventListener(VGEvent.COMPLETE, e => done.Add(e.currentTarget));
+            loader.load(file);
+            Assert.Equal(new IEventDispatcher[] { loader }, done);
+            Assert.Equal(256, loader.data.getInt());
+            Assert.Equal("hi", loader.data.getUTF());
+            Directory.CreateDirectory(Application.streamingAssetsPath);
+            var shipped = Path.Combine(Application.streamingAssetsPath, "core-test.bin");
+            File.WriteAllBytes(shipped, new byte[] { 0, 0, 0, 9 });
+            var fromStreamingAssets = new VGDataLoader();
+            fromStreamingAssets.load("Data/core-test.bin");
+            File.Delete(shipped);
+            Assert.Equal(9, fromStreamingAssets.data.getInt());
+            var missing = new VGDataLoader();
+            missing.load("Data/none.bin");
+            Assert.Null(missing.data);
+
+            Assert.Equal("ENTER", Key.toString(Key.ENTER));
+            Assert.Equal("undefined", Key.toString(Key.WHEEL));
+            Assert.Equal("ENTER", MacOSKeyCode.toString(36));
+            Assert.Equal("MainMenuButton", StringUtil.camalize("main-menu-button"));
+            Assert.Equal("main-menu", StringUtil.decamalize("MainMenu"));
+            Assert.Equal(new[] { 1, 2 }, StringUtil.splitToInt("1,2", ","));
+            Assert.Equal(5, VGMath.maxAB(3, 5));
+            Assert.InRange(VGMath.random(), 0, 0.99999);
+            var v = new VGVector<int>();
+            foreach (var n in new[] { 3, 1, 2 }) v.push(n);
+            v.sort((a, b) => a - b);
+            Assert.Equal(new[] { 1, 2, 3 }, v);
+        }
+
+        [Fact]
+        public void VectorsWorkByPositionAndListenersThatLeaveDoNotHideTheEventFromOthers()
+        {
+            var v = new VGVector<int>();
+            v.unshift(1);
+            foreach (var n in new[] { 3, 1, 2, 1 }) v.push(n);
+            Assert.Equal(1, v.pop());
+            Assert.Equal(new[] { 1, 3, 1, 2 }, v);
+            v.splice(1);
+            Assert.Equal(new[] { 1 }, v);
+
+            var dispatcher = new VGEventDispatcher();
+            var heard = new List<string>();
+            Action<VGEvent> once = null;
+            once = e => { heard.Add("once"); dispatcher.removeEventListener("x", once); };
+            dispatcher.addEventListener("x", once);
+            dispatcher.addEventListener("x", e => heard.Add("always"));
+            dispatcher.dispatchEvent(new VGEvent("x"));
+            dispatcher.dispatchEvent(new VGEvent("x"));
+            Assert.Equal(new[] { "once", "always", "always" }, heard);
+        }
+    }
+}
