@@ -1,3 +1,4 @@
+using core.zombieView;
 using UnityEngine;
 
 /// <summary>

@@ -31,6 +31,11 @@ public class PlaceWorldObjectsManager
     protected int _mapHeight;
 
     private const int SEPARATION_OBJECTS_DISTANCE = 4;
+
+    /// <summary>
+    /// Clearance around a spawning point placed on a flat point.
+    /// </summary>
+    protected const float MULTIPLICATIVE_OFFSET_FOR_FLAT_POINT = SEPARATION_OBJECTS_DISTANCE;
     
     protected map.WorldMap _worldMap;
 

@@ -15,4 +15,6 @@ public class UnitType
     public const int ZOMBIE_TYPE_2 = 11;
     public const int ZOMBIE_TYPE_3 = 12;
     public const int TUTORIAL_ZOMBIE = 13;
+    public const int ANIMAL = 20;
+    public const int HORSE = 21;
 }

@@ -141,11 +141,11 @@ public class WorldSceneObjectsAccessor : MonoBehaviour {
     /// </summary>
     public ItemViewFactory GetItemViewFactory(int itemClass) {
         switch (itemClass) {
-            case core.common.atrribute.ItemClass.WEAPON:
+            case ItemClass.WEAPON:
                 return _weaponViewFactory;
-            case core.common.atrribute.ItemClass.AMMO:
+            case ItemClass.AMMO:
                 return _ammoViewFactory;
-            case core.common.atrribute.ItemClass.CONSUMABLE:
+            case ItemClass.CONSUMABLE:
                 return _consumableViewFactory;
         }
 

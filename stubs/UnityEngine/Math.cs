@@ -443,7 +443,7 @@ namespace UnityEngine
         public Vector2 position { get => new Vector2(m_X, m_Y); set { m_X = value.x; m_Y = value.y; } }
         public Vector2 size { get => new Vector2(m_Width, m_Height); set { m_Width = value.x; m_Height = value.y; } }
         public Vector2 center { get => new Vector2(m_X + m_Width / 2, m_Y + m_Height / 2); set { m_X = value.x - m_Width / 2; m_Y = value.y - m_Height / 2; } }
-        public Vector2 min => new Vector2(xMin, yMin);
+        public Vector2 min { get => new Vector2(xMin, yMin); set { xMin = value.x; yMin = value.y; } }
         public Vector2 max => new Vector2(xMax, yMax);
         public float xMin { get => Math.Min(m_X, m_X + m_Width); set { var xm = xMax; m_X = value; m_Width = xm - m_X; } }
         public float yMin { get => Math.Min(m_Y, m_Y + m_Height); set { var ym = yMax; m_Y = value; m_Height = ym - m_Y; } }

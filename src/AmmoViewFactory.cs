@@ -1,0 +1,6 @@
+/// <summary>
+/// The factory of the ammo items' views.
+/// </summary>
+public class AmmoViewFactory : ItemViewFactory
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A horse in the world.
+/// </summary>
+public class HorseView : ViewInSpace
+{
+}
