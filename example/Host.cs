@@ -79,6 +79,7 @@ namespace Host
                     case "rground": Ground(arg, 1); break;
                     case "screen": Screen(); break;
                     case "tree": Tree(arg); break;
+                    case "get": Get(arg); break;
                     case "scene": SceneManager.LoadScene(int.TryParse(arg, out var idx) ? SceneManager.Registered.First(r => r.buildIndex == idx).name : arg); RunFrames(1); break;
                     case "quit": Ended = true; break;
                     default: output.WriteLine($"unknown command '{cmd}'"); break;
@@ -289,6 +290,40 @@ namespace Host
             if (go.GetComponent<Image>() is Image img && img.enabled && img.sprite != null) parts.Add($"<{img.sprite.name}>");
             if (go.GetComponent<RawImage>() is RawImage raw && raw.enabled && raw.texture != null) parts.Add($"<{raw.texture.name ?? "texture"}>");
             return parts.Count == 0 ? null : string.Join(" ", parts);
+        }
+
+        /// <summary>Prints a value the screen does not show: "get PATH Component.member..." on an object, or
+        /// "get Type.member..." for a static one (e.g. AudioListener.volume); members may be private.</summary>
+        void Get(string arg)
+        {
+            var sp = arg.LastIndexOf(' ');
+            var names = arg.Substring(sp + 1).Split('.');
+            object value;
+            if (sp < 0)
+            {
+                var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(t => t.Name == names[0])).FirstOrDefault(t => t != null)
+                    ?? throw new ArgumentException($"no type '{names[0]}'");
+                value = Member(type, null, names[1]);
+                names = names.Skip(1).ToArray();
+            }
+            else
+            {
+                var go = FindPath(arg.Substring(0, sp)) ?? throw new ArgumentException($"no object at '{arg.Substring(0, sp)}'");
+                value = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == names[0]) ?? throw new ArgumentException($"no {names[0]} on '{go.name}'");
+            }
+            foreach (var name in names.Skip(1)) value = Member(value.GetType(), value, name);
+            output.WriteLine($"{arg} = {(value is System.Collections.IEnumerable list && !(value is string) ? "[" + string.Join(", ", list.Cast<object>()) + "]" : value ?? "null")}");
+        }
+
+        static object Member(Type type, object target, string name)
+        {
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy;
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                if (t.GetField(name, flags) is var f && f != null) return f.GetValue(target);
+                if (t.GetProperty(name, flags) is var p && p != null) return p.GetValue(target);
+            }
+            throw new ArgumentException($"no member '{name}' in {type.Name}");
         }
 
         void Tree(string path)

@@ -8,6 +8,7 @@ namespace Host
     {
         public static void Register()
         {
+            ProjectSettings();
             SceneManager.Register("MainMenu", 0, MainMenu);
             SceneManager.Register("Mission1", 1, Mission1);
             SceneManager.Register("Mission2", 2, Mission2);
