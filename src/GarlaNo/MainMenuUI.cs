@@ -156,6 +156,8 @@ namespace GarlaNo
         public void GoToMainView()
         {
             HideEveryPanel(() => { mainCanvas.interactable = true; });
+            // No panel opens here, so the focus comes back, as when a panel is toggled closed.
+            PostProcessManipulate.Instance.SetBlurry(BlurAmount.Normal);
         }
 
         public void GoToSettings()
@@ -205,8 +207,8 @@ namespace GarlaNo
 
         private void HideEveryPanel(System.Action onComplete = null)
         {
-            // A null callback (a panel toggled closed) restores focus. Any callback, including the
-            // one from GoToMainView, blurs the background.
+            // A null callback (a panel toggled closed) restores focus. Any callback blurs the
+            // background; GoToMainView restores the focus after this.
             PostProcessManipulate.Instance.SetBlurry(onComplete != null ? BlurAmount.Blurry : BlurAmount.Normal);
             missionsCGF.HideGroup();
             settingsCGF.HideGroup();
