@@ -168,25 +168,25 @@ namespace Host
             ButtonWith("Back", missions, "Back", menu.GoToMainView);
 
             // Settings: the dropdowns and sliders, each wired to its handler, and delete saves.
-            var s_ = settingsCGF.transform;
-            Label("Title", s_, "Settings_Title");
-            Set(settings, "qualityDropdown", Dropdown("Quality", s_, settings.SetQualityLevelFromDropdown));
-            Set(settings, "resolutionDropdown", Dropdown("Resolution", s_, settings.SetResolutionFromDropdown));
-            Set(settings, "textureQualityDropdown", Dropdown("TextureSize", s_, settings.SetTextureQualityFromDropdown));
-            Set(settings, "hdrDropdown", Dropdown("HDR", s_, settings.SetHdrFromDropdown));
-            Set(settings, "msaaDropdown", Dropdown("MSAA", s_, settings.SetMsaaFromDropdown));
-            Set(settings, "volumeSlider", SliderWith("MasterVolume", s_, settings.SetVolumeFromSilder));
-            Set(settings, "musicVolumeSlider", SliderWith("MusicVolume", s_, settings.SetMusicVolumeFromSlider));
-            Set(settings, "languageDropdown", Dropdown("Language", s_, settings.SetLanguageFromDropDown));
-            var deleteSaves = ButtonWith("DeleteSaves", s_, null, () => settings.DeleteSaveGamesAsk(true));
+            var panel = settingsCGF.transform;
+            Label("Title", panel, "Settings_Title");
+            Set(settings, "qualityDropdown", Dropdown("Quality", panel, settings.SetQualityLevelFromDropdown));
+            Set(settings, "resolutionDropdown", Dropdown("Resolution", panel, settings.SetResolutionFromDropdown));
+            Set(settings, "textureQualityDropdown", Dropdown("TextureSize", panel, settings.SetTextureQualityFromDropdown));
+            Set(settings, "hdrDropdown", Dropdown("HDR", panel, settings.SetHdrFromDropdown));
+            Set(settings, "msaaDropdown", Dropdown("MSAA", panel, settings.SetMsaaFromDropdown));
+            Set(settings, "volumeSlider", SliderWith("MasterVolume", panel, settings.SetVolumeFromSilder));
+            Set(settings, "musicVolumeSlider", SliderWith("MusicVolume", panel, settings.SetMusicVolumeFromSlider));
+            Set(settings, "languageDropdown", Dropdown("Language", panel, settings.SetLanguageFromDropDown));
+            var deleteSaves = ButtonWith("DeleteSaves", panel, null, () => settings.DeleteSaveGamesAsk(true));
             Label("Text", deleteSaves.transform, null);
             Set(settings, "deleteSavegamesButton", deleteSaves);
-            var confirm = UI("DeleteSavesConfirm", s_);
+            var confirm = UI("DeleteSavesConfirm", panel);
             ButtonWith("Yes", confirm.transform, "Yes", settings.DeleteSaveGames);
             ButtonWith("No", confirm.transform, "No", () => settings.DeleteSaveGamesAsk(false));
             confirm.SetActive(false);
             Set(settings, "deleteSaveGamesConfirm", confirm.transform);
-            ButtonWith("Back", s_, "Back", menu.GoToMainView);
+            ButtonWith("Back", panel, "Back", menu.GoToMainView);
 
             // Credits: a roll of text that scrolls while the panel shows.
             Label("Title", creditsCGF.transform, "Credits_Title");
