@@ -283,6 +283,7 @@ namespace Host
             if (go.GetComponent<Toggle>() is Toggle tg) parts.Add(tg.isOn ? "[x]" : "[ ]");
             if (go.GetComponent<Slider>() is Slider s) parts.Add($"[slider {s.value:0.##} of {s.minValue:0.##}..{s.maxValue:0.##}]");
             if (go.GetComponent<Scrollbar>() is Scrollbar sb) parts.Add($"[scrollbar {sb.value:0.##}]");
+            if (go.GetComponent<GridLayoutGroup>() is GridLayoutGroup grid) parts.Add($"[grid spacing {grid.spacing.x:0.#} x {grid.spacing.y:0.#}]");
             if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown td) parts.Add($"[dropdown '{(td.options.Count > td.value ? td.options[td.value].text : "")}' of {td.options.Count}]");
             if (go.GetComponent<Dropdown>() is Dropdown d) parts.Add($"[dropdown '{(d.options.Count > d.value ? d.options[d.value].text : "")}' of {d.options.Count}]");
             if (go.GetComponent<TMP_Text>() is TMP_Text tt && tt.enabled && tt.text.Length > 0) parts.Add($"\"{tt.text.Replace("\n", "\\n")}\"");
