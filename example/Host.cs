@@ -79,6 +79,7 @@ namespace Host
                     case "rground": Ground(arg, 1); break;
                     case "screen": Screen(); break;
                     case "tree": Tree(arg); break;
+                    case "get": Get(arg); break;
                     case "scene": SceneManager.LoadScene(int.TryParse(arg, out var idx) ? SceneManager.Registered.First(r => r.buildIndex == idx).name : arg); RunFrames(1); break;
                     case "quit": Ended = true; break;
                     default: output.WriteLine($"unknown command '{cmd}'"); break;
@@ -282,6 +283,7 @@ namespace Host
             if (go.GetComponent<Toggle>() is Toggle tg) parts.Add(tg.isOn ? "[x]" : "[ ]");
             if (go.GetComponent<Slider>() is Slider s) parts.Add($"[slider {s.value:0.##} of {s.minValue:0.##}..{s.maxValue:0.##}]");
             if (go.GetComponent<Scrollbar>() is Scrollbar sb) parts.Add($"[scrollbar {sb.value:0.##}]");
+            if (go.GetComponent<GridLayoutGroup>() is GridLayoutGroup grid) parts.Add($"[grid spacing {grid.spacing.x:0.#} x {grid.spacing.y:0.#}]");
             if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown td) parts.Add($"[dropdown '{(td.options.Count > td.value ? td.options[td.value].text : "")}' of {td.options.Count}]");
             if (go.GetComponent<Dropdown>() is Dropdown d) parts.Add($"[dropdown '{(d.options.Count > d.value ? d.options[d.value].text : "")}' of {d.options.Count}]");
             if (go.GetComponent<TMP_Text>() is TMP_Text tt && tt.enabled && tt.text.Length > 0) parts.Add($"\"{tt.text.Replace("\n", "\\n")}\"");
@@ -289,6 +291,40 @@ namespace Host
             if (go.GetComponent<Image>() is Image img && img.enabled && img.sprite != null) parts.Add($"<{img.sprite.name}>");
             if (go.GetComponent<RawImage>() is RawImage raw && raw.enabled && raw.texture != null) parts.Add($"<{raw.texture.name ?? "texture"}>");
             return parts.Count == 0 ? null : string.Join(" ", parts);
+        }
+
+        /// <summary>Prints a value the screen does not show: "get PATH Component.member..." on an object, or
+        /// "get Type.member..." for a static one (e.g. AudioListener.volume); members may be private.</summary>
+        void Get(string arg)
+        {
+            var sp = arg.LastIndexOf(' ');
+            var names = arg.Substring(sp + 1).Split('.');
+            object value;
+            if (sp < 0)
+            {
+                var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(t => t.Name == names[0])).FirstOrDefault(t => t != null)
+                    ?? throw new ArgumentException($"no type '{names[0]}'");
+                value = Member(type, null, names[1]);
+                names = names.Skip(1).ToArray();
+            }
+            else
+            {
+                var go = FindPath(arg.Substring(0, sp)) ?? throw new ArgumentException($"no object at '{arg.Substring(0, sp)}'");
+                value = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == names[0]) ?? throw new ArgumentException($"no {names[0]} on '{go.name}'");
+            }
+            foreach (var name in names.Skip(1)) value = Member(value.GetType(), value, name);
+            output.WriteLine($"{arg} = {(value is System.Collections.IEnumerable list && !(value is string) ? "[" + string.Join(", ", list.Cast<object>()) + "]" : value ?? "null")}");
+        }
+
+        static object Member(Type type, object target, string name)
+        {
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy;
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                if (t.GetField(name, flags) is var f && f != null) return f.GetValue(target);
+                if (t.GetProperty(name, flags) is var p && p != null) return p.GetValue(target);
+            }
+            throw new ArgumentException($"no member '{name}' in {type.Name}");
         }
 
         void Tree(string path)
