@@ -80,6 +80,7 @@ namespace Host
                     case "screen": Screen(); break;
                     case "tree": Tree(arg); break;
                     case "get": Get(arg); break;
+                    case "until": Until(arg); break;
                     case "scene": SceneManager.LoadScene(int.TryParse(arg, out var idx) ? SceneManager.Registered.First(r => r.buildIndex == idx).name : arg); RunFrames(1); break;
                     case "quit": Ended = true; break;
                     default: output.WriteLine($"unknown command '{cmd}'"); break;
@@ -297,6 +298,12 @@ namespace Host
         /// "get Type.member..." for a static one (e.g. AudioListener.volume); members may be private.</summary>
         void Get(string arg)
         {
+            var value = Value(arg);
+            output.WriteLine($"{arg} = {(value is System.Collections.IEnumerable list && !(value is string) ? "[" + string.Join(", ", list.Cast<object>()) + "]" : value ?? "null")}");
+        }
+
+        static object Value(string arg)
+        {
             var sp = arg.LastIndexOf(' ');
             var names = arg.Substring(sp + 1).Split('.');
             object value;
@@ -313,7 +320,20 @@ namespace Host
                 value = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == names[0]) ?? throw new ArgumentException($"no {names[0]} on '{go.name}'");
             }
             foreach (var name in names.Skip(1)) value = Member(value.GetType(), value, name);
-            output.WriteLine($"{arg} = {(value is System.Collections.IEnumerable list && !(value is string) ? "[" + string.Join(", ", list.Cast<object>()) + "]" : value ?? "null")}");
+            return value;
+        }
+
+        /// <summary>Runs frames until the value (as get reads it) is true: work the game does on its own
+        /// threads takes real time, which frames here do not. Gives up after a minute of real time.</summary>
+        void Until(string arg)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!Ended && !(Value(arg) is true))
+            {
+                if (clock.Elapsed.TotalSeconds > 60) throw new ArgumentException($"'{arg}' is still not true after a minute");
+                RunFrames(1);
+                System.Threading.Thread.Sleep(1);
+            }
         }
 
         static object Member(Type type, object target, string name)

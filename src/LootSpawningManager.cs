@@ -36,7 +36,7 @@ public class LootSpawningManager : PlaceWorldObjectsManager
                 var xCoord = _randomSeed.Next(0, city.grid.width);
                 var yCoord = _randomSeed.Next(0, city.grid.height);
 
-                if (city.grid.isOverLapsBuilding(xCoord, yCoord, city.grid.width, city.grid.height)) {
+                if (city.grid.isOverLapsBuilding(xCoord, yCoord, 1, 1)) {
                     continue;
                 }
 

@@ -105,7 +105,7 @@ public class NpcSpawningManager : PlaceWorldObjectsManager
         {
             int randomCellX = _randomSeed.Next(0, city.grid.width);
             int randomCellY = _randomSeed.Next(0, city.grid.height);
-            if (!city.grid.isOverLapsBuilding(randomCellX, randomCellY, city.grid.width, city.grid.height))
+            if (!city.grid.isOverLapsBuilding(randomCellX, randomCellY, 1, 1))
             {
                 Vector2 npcWorldCoord = city.getCellWorldCoordAt(randomCellX, randomCellY);
                 if (tryPlaceNpcSpawningPoint((int) npcWorldCoord.x, (int) npcWorldCoord.y, npc._type, npc._viewType, modifier, skillModifier, city))

@@ -181,7 +181,7 @@ public class PlaceWorldObjectsManager
     /// </summary>
     protected bool checkIntersectionWithSpawningPoints(int x, int y, float distance = SEPARATION_OBJECTS_DISTANCE) {
         foreach (var sp in this._worldNavigator.UnitsController.SpawningPoints) {
-            if (Math.Abs(sp.Position.x - x) < distance && Math.Abs(sp.Position.y - y) < distance) {
+            if (Math.Abs(sp.Position.x - x) < distance && Math.Abs(sp.Position.z - y) < distance) {
                 return true;
             }
         }

@@ -52,7 +52,7 @@ public class ZombieSpawningManager : PlaceWorldObjectsManager {
             while (tried != 0) {
                 int x = _randomSeed.Next(0, city.grid.width);
                 int z = _randomSeed.Next(0, city.grid.height);
-                if (!city.grid.isOverLapsBuilding(x, z, city.grid.width, city.grid.height)) {
+                if (!city.grid.isOverLapsBuilding(x, z, 1, 1)) {
                     //try place to random cell in city
                     Vector2 worldCoords = city.getCellWorldCoordAt(x, z);
 
