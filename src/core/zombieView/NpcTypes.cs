@@ -1,7 +1,8 @@
 namespace core.zombieView
 {
     /// <summary>
-    /// The class of an NPC, the hero class it becomes. The names UnitType also has keep its ids.
+    /// The class of an NPC, the hero class it becomes: a class UnitType also names has UnitType's id,
+    /// the others come after UnitType's ids.
     /// </summary>
     public static class NPCType
     {
