@@ -111,7 +111,7 @@ public class Tutorial : MonoBehaviour
     /// <summary>
     /// The one weapon currently rigged by ChangeWeaponAccuracy. Null when nothing is rigged.
     /// </summary>
-    private Weapon _savedWeapon;
+    private GarlaNo.Weapon _savedWeapon;
     /// <summary>
     /// Also reused for the zombie rigging during the AI phases.
     /// </summary>
@@ -145,7 +145,7 @@ public class Tutorial : MonoBehaviour
     private bool _canHighlightFirstUnit = false;
     private bool _canHighlightFirstZombie = false;
     private MissionGoal _currentGoal;
-    private Weapon _2ndUnitWeapon;
+    private GarlaNo.Weapon _2ndUnitWeapon;
 
     [Header("Sprites for images in pop ups")]
     [SerializeField]

@@ -122,6 +122,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
             var go = new GameObject(src.name, true);
+            PlayerLoop.Created(go); // deferred: awoken at the end of Instantiate, with its fields copied
             go.m_ActiveSelf = src.m_ActiveSelf;
             go.layer = src.layer;
             go.tag = src.tag;

@@ -237,7 +237,7 @@ namespace TbsFramework.Players
             {
                 for (int j = 0; j < possibleSpawnPlaces.Length; j++)
                 {
-                    WaveSpawnPoint spawnPlace = possibleSpawnPlaces[i];
+                    WaveSpawnPoint spawnPlace = possibleSpawnPlaces[j];
                     // Space in AI territory is not used
                     if (!spawnPlace.IsUsed)
                     {
@@ -260,6 +260,8 @@ namespace TbsFramework.Players
                         _cellGrid.AddUnit(unit);
                         // Marks the point as taken for the rest of this wave.
                         spawnPlace.IsUsed = true;
+                        // This unit has its place; the next unit takes the next free one.
+                        break;
                     }
                 }
             }

@@ -11,6 +11,10 @@ using TbsFramework.Grid.GridStates;
 
 namespace TbsFramework.Units
 {
+    // Global types of these names would win the lookup over 'using GarlaNo'.
+    using Weapon = GarlaNo.Weapon;
+    using WeaponType = GarlaNo.WeaponType;
+
     /// <summary>
     /// Player-controlled unit. It reveals the cells it can see, shows a coloured circle for its
     /// marking state, and runs reload, weapon change, heal, defend and camera-led attacks.

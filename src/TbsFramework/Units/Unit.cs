@@ -16,6 +16,9 @@ using DG.Tweening;
 
 namespace TbsFramework.Units
 {
+    // The global Weapon (an inventory item) would win the lookup over 'using GarlaNo'.
+    using Weapon = GarlaNo.Weapon;
+
     [ExecuteInEditMode]
     public abstract class Unit : MonoBehaviour, IAttackable
     {

@@ -7,21 +7,44 @@ namespace TbsFramework.Grid.GridStates
     /// The actions that can be taken on a cell grid depend on its current game state
     public abstract class CellGridState 
     {
+        protected CellGrid _cellGrid;
+
+        protected CellGridState(CellGrid cellGrid)
+        {
+            _cellGrid = cellGrid;
+        }
+
         /// <summary>
         /// Calls arrive through CellGrid's cell and unit event handlers and are forwarded to
         /// whichever state is current.
         /// </summary>
-        public abstract void OnCellSelected(Cell cell);
+        public virtual void OnCellSelected(Cell cell)
+        {
+            cell.MarkAsHighlighted();
+        }
         
-        public abstract void OnCellDeselected(Cell cell);
+        public virtual void OnCellDeselected(Cell cell)
+        {
+            cell.UnMark();
+        }
 
-        public abstract void OnCellClicked(Cell cell);
+        public virtual void OnCellClicked(Cell cell)
+        {
+        }
 
-        public abstract void OnUnitHighlighted(Unit unit);
+        public virtual void OnUnitHighlighted(Unit unit)
+        {
+            unit.Highlight(_cellGrid.CellsDictionary);
+        }
 
-        public abstract void OnUnitDehighlighted(Unit unit);
+        public virtual void OnUnitDehighlighted(Unit unit)
+        {
+            unit.Dehighlight();
+        }
 
-        public abstract void OnUnitClicked(Unit unit);
+        public virtual void OnUnitClicked(Unit unit)
+        {
+        }
 
         // Called when the game enters a state
         public virtual void OnStateEnter()

@@ -1,0 +1,171 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The battle missions' jobs, played through the host on mission 2: the squad (Ranger at
+    /// 1,1 with a rifle and a pistol, Medic at 2,0 with bandages), zombies at 4,1 (seen), 4,5 (behind
+    /// walls) and 7,7, two supplies on cell 0,3.</summary>
+    public class MissionTests
+    {
+        [Fact]
+        public void AMissionStartsOnThePlayersTurnWithItsUnits()
+        {
+            var output = HostRun.Run("", "scene Mission2\nwait 1\nget Grid CellGrid.CurrentPlayerNumber\nget Grid CellGrid.Units\nscreen");
+            Assert.Contains("CellGrid.CurrentPlayerNumber = 0", output);
+            Assert.Contains("CellGrid.Units = [Ranger (CharacterUnit), Medic (CharacterUnit), Zombie1 (EnemyUnit), Zombie2 (EnemyUnit), Zombie3 (EnemyUnit)]", output);
+            Assert.Contains("HUD/Turn \"Your turn\"", output);
+            Assert.Contains("HUD/BottomPanel/Avatars/Ranger/HitPoints \"10/10\"", output);
+        }
+
+        [Fact]
+        public void TheSelectedUnitMovesWithinReachAndAClickOutOfReachDeselectsIt()
+        {
+            var output = HostRun.Run("Mission2", @"wait 1
+click Units/Ranger
+tree Grid/Cell_1_3
+tree Grid/Cell_1_5
+tree Grid/Cell_3_3
+get Units/Zombie3 EnemyUnit.IsReachableEnemy
+click Grid/Cell_9_9
+get Grid CellGrid.CellGridState
+tree Grid/Cell_1_3
+wait 1
+tree Units/Ranger
+click Units/Ranger
+click Grid/Cell_1_3
+wait 3
+tree Units/Ranger
+get Units/Ranger CharacterUnit.ActionPoints");
+            Assert.Contains("Reachable (1, 0.01, 3)", output);                 // one action point away
+            Assert.Contains("ReachableWithAllPoints (1, 0.01, 5)", output);    // both points
+            Assert.DoesNotContain("Reachable (3, 0.01, 3)", output);           // a wall
+            Assert.Contains("EnemyUnit.IsReachableEnemy = True", output);
+            Assert.Contains("CellGrid.CellGridState = TbsFramework.Grid.GridStates.CellGridStateWaitingForInput", output);
+            Assert.Contains("Ranger (1, 0, 1)", output);                       // the far click moved nothing
+            Assert.Contains("Ranger (1, 0, 2.9", output);                      // walked to 1,3
+            Assert.Contains("CharacterUnit.ActionPoints = 1", output);
+        }
+
+        [Fact]
+        public void AnAttackUsesAmmoAndKillsTheZombieWhichDropsItsLoot()
+        {
+            var output = HostRun.Run("Mission2", @"wait 1
+click Units/Ranger
+click Units/Zombie3
+wait 1.3
+screen
+wait 5
+get Units/Ranger CharacterUnit.ActionPoints
+get Units/Ranger CharacterUnit.Weapon.AmmoInMagazine
+get Grid CellGrid.Units
+tree Grid/Cell_4_1");
+            Assert.Contains("HUD/HitInfo/HitInfo(Clone)/Text \"6\"", output);  // 4 from the side, x1.4
+            Assert.Contains("Weapon.AmmoInMagazine = 5", output);
+            Assert.Contains("CharacterUnit.ActionPoints = 1", output);
+            Assert.DoesNotContain("Zombie3 (EnemyUnit)", output);
+            Assert.Contains("Bag (4, 0, 1)", output);
+        }
+
+        [Fact]
+        public void TheBottomPanelChangesWeaponsReloadsDefendsHealsAndEndsTheTurn()
+        {
+            var output = HostRun.Run("Mission2", @"wait 1
+key N
+wait 12
+click Units/Ranger
+hover HUD/BottomPanel/Reload
+screen
+leave HUD/BottomPanel/Reload
+key C
+click HUD/ChooseWeapon/Panel/Weapon_Pistol
+wait 0.5
+click Units/Zombie3
+wait 6
+key R
+wait 3
+get Units/Ranger CharacterUnit.ActionPoints
+screen
+click Units/Medic
+key H
+frames 2
+tree Grid/Cell_3_1
+click Units/Medic
+frames 5
+key G
+frames 2
+get Units/Medic CharacterUnit.DefenceFactor
+screen
+click HUD/BottomPanel/EndTurn
+get Grid CellGrid.CurrentPlayerNumber");
+            Assert.Contains("HUD/BottomPanel/Info/Text \"The weapon is already loaded\"", output);
+            Assert.Contains("HUD/BottomPanel/Weapon/Name \"Pistol\"", output);
+            Assert.Contains("HUD/BottomPanel/Weapon/Ammo \"8/8\"", output);          // shot one, reloaded
+            Assert.Contains("HUD/BottomPanel/Weapon/AmmoInInventory \"11\"", output);
+            Assert.Contains("CharacterUnit.ActionPoints = 0", output);
+            Assert.Contains("Interactable (3, 0.01, 1)", output);                    // the heal ring
+            Assert.Contains("HUD/BottomPanel/Avatars/Medic/HitPoints \"8/8\"", output);
+            Assert.Contains("HUD/BottomPanel/Avatars/Medic/Bandages \"1\"", output);
+            Assert.Contains("CharacterUnit.DefenceFactor = 2", output);              // doubled
+            Assert.Contains("HUD/BottomPanel/Avatars/Medic/ActionPoints \"0/2\"", output);
+            Assert.Contains("CellGrid.CurrentPlayerNumber = 1", output);
+        }
+
+        [Fact]
+        public void OnTheAiTurnAZombieThatSeesTheSquadComesAndBitesThenTheTurnComesBack()
+        {
+            var output = HostRun.Run("Mission2", @"wait 1
+key N
+wait 2
+get Grid CellGrid.CurrentPlayerNumber
+tree CameraRig
+wait 10
+tree Units/Zombie3
+tree CameraRig
+screen");
+            Assert.Contains("CellGrid.CurrentPlayerNumber = 1", output);
+            Assert.Contains("CameraRig (2.08, 0, 1)", output);                     // following the zombie
+            Assert.Contains("Zombie3 (2.08, 0, 1)", output);                       // two cells closer
+            Assert.Contains("HUD/BottomPanel/Avatars/Medic/HitPoints \"5/8\"", output);   // 4 less her defence 1
+            Assert.Contains("CameraRig (4.5, 0, 4.5)", output);                    // back where it was
+            Assert.Contains("HUD/Turn \"Your turn\"", output);
+        }
+
+        [Fact]
+        public void CharactersRevealTheCellsTheySeeAndZombiesShowWithTheirCells()
+        {
+            var output = HostRun.Run("Mission2", @"wait 1
+tree Grid/Cell_4_5
+tree Units/Zombie1
+click Units/Ranger
+click Grid/Cell_2_5
+wait 4
+tree Grid/Cell_4_5
+tree Units/Zombie1");
+            var (before, after) = Split(output, "> click Grid/Cell_2_5");
+            Assert.Contains("Fog (4, 0.5, 5)", before);
+            Assert.DoesNotContain("Circle (4, 0, 5)", before);
+            Assert.DoesNotContain("Fog (4, 0.5, 5)", after);
+            Assert.Contains("Circle (4, 0, 5)", after);
+        }
+
+        [Fact]
+        public void ACharacterCollectsTheLootItCanCarryAndLeavesTheRest()
+        {
+            var output = HostRun.Run("Mission2", @"wait 1
+click Units/Medic
+click Grid/Cell_0_3
+wait 4
+tree Grid/Cell_0_3
+screen");
+            Assert.Contains("HUD/BottomPanel/Avatars/Medic/Loot \"1/1\"", output);
+            Assert.Contains("HUD/Loot \"1\"", output);
+            Assert.Contains("Bag (0, 0, 3)", output);
+        }
+
+        static (string, string) Split(string s, string at)
+        {
+            var i = s.IndexOf(at);
+            return (s.Substring(0, i), s.Substring(i));
+        }
+    }
+}
