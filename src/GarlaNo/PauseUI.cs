@@ -102,6 +102,8 @@ namespace GarlaNo
 
         public void GoToMainMenuScene()
         {
+            // Time runs again in the menu; the pause's time scale would stay on across the load.
+            Time.timeScale = 1;
             _sceneFader.FadeOutTo(_menuName);
         }
 

@@ -83,8 +83,7 @@ namespace Game.Tests
             Assert.Contains("Chapter1/Mission2 [button]", o[10]);
             Assert.Contains("(1.15, 1.15, 1.15)", o[11]);
             Assert.DoesNotContain("loaded", o[15]);
-            Assert.Contains("Scene Mission3 (build index 3) loaded", o[17]);
-            Assert.StartsWith("tree\nMission3 ", o[18]);
+            Assert.Contains("Nest (4, 0, 4) [BoxCollider, Spawner]", o[18]);   // mission 3's board
         }
 
         [Fact]

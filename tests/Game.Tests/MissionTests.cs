@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -160,6 +161,182 @@ screen");
             Assert.Contains("HUD/BottomPanel/Avatars/Medic/Loot \"1/1\"", output);
             Assert.Contains("HUD/Loot \"1\"", output);
             Assert.Contains("Bag (0, 0, 3)", output);
+        }
+
+        // ---- goals, structures, game end, pause ----
+
+        [Fact]
+        public void TheGoalsPanelShowsTheMissionsGoalsCountsThemAtEachTurnChangeAndOpensOnItsButton()
+        {
+            var output = HostRun.Run("Mission3", @"wait 1
+screen
+hover HUD/Goals/Button
+get HUD/Goals Animator.m_Params
+leave HUD/Goals/Button
+get HUD/Goals Animator.m_Params
+click Units/Ranger
+click Grid/Cell_2_4
+wait 4
+key N
+wait 15
+screen");
+            var (start, later) = Split(output, "> hover");
+            Assert.Contains("HUD/Goals/List/DestroyAllSpawners/Label \"Destroy all nests\"", start);
+            Assert.Contains("HUD/Goals/List/ReachEndPoint/Label", start);
+            Assert.Contains("HUD/Goals/List/PlusOneStar/CollectMoreLoot/Label", start);
+            Assert.Contains("HUD/Goals/List/PlusTwoStars/SurviveMoreUnits/Label", start);
+            Assert.DoesNotContain("KillAllEnemies", start);
+            Assert.Contains("Animator.m_Params = [[Open, True]]", later);
+            Assert.Contains("Animator.m_Params = [[Open, False]]", later);
+            Assert.Contains("HUD/Goals/List/CollectLoot/Value \"1\"", later);       // 3 to collect, 2 taken
+            Assert.Contains("HUD/Goals/List/PlusOneStar/CollectMoreLoot/Value \"2\"", later);
+            Assert.Contains("HUD/Goals/List/DestroyAllSpawners/Value \"1\"", later);
+        }
+
+        [Fact]
+        public void ANestLetsAZombieOutOnItsTurnAndAnAttackOnItDestroysIt()
+        {
+            var output = HostRun.Run("Mission3", @"wait 1
+click Units/Ranger
+click Grid/Cell_2_2
+wait 3
+key N
+wait 12
+get Grid/Nest Spawner.UnitInsideCount
+key N
+wait 15
+get Grid/Nest Spawner.UnitInsideCount
+get Grid CellGrid.Units
+click Units/Ranger
+click Grid/Nest
+wait 6
+get Grid/Nest Spawner.IsDestroyed
+tree Grid/Nest
+key N
+wait 15
+screen");
+            Assert.Contains("Spawner.UnitInsideCount = 2", output);
+            Assert.Contains("Spawner.UnitInsideCount = 1", output);                // one out on the 2nd AI turn
+            Assert.Contains("Zombie2 (EnemyUnit)]", output);
+            Assert.Contains("Spawner.IsDestroyed = True", output);
+            Assert.DoesNotContain("  Model (4, 0, 4)", output.Substring(output.IndexOf("> tree Grid/Nest")));
+            Assert.Contains("HUD/Goals/List/DestroyAllSpawners/Value \"0\"", output);
+        }
+
+        [Fact]
+        public void ZombiesAttackTheHouseAndAWaveComesWhenTheyAreGone()
+        {
+            var output = HostRun.Run("Mission4", @"wait 1
+key N
+wait 12
+get Grid/House/Part_5_4 BuildingPart.HitPoints
+click Units/Ranger
+click Units/Zombie1
+wait 6
+key N
+wait 15
+get Grid CellGrid.Units
+screen");
+            Assert.Contains("BuildingPart.HitPoints = 2", output);
+            Assert.Contains("Wave1Zombie1(Clone) (EnemyUnit), Wave1Zombie2(Clone) (EnemyUnit)]", output);
+            Assert.Contains("HUD/Goals/List/SurviveWaves/Value \"1\"", output);
+            Assert.Contains("HUD/Goals/List/DefendBuildings/Value \"1\"", output);
+        }
+
+        [Fact]
+        public void WinningMission2ShowsTheStarsSavesThemAndOpensMission3InTheMenu()
+        {
+            var data = HostRun.NewDataDir();
+            var output = HostRun.Run("Mission2", @"wait 1
+click Units/Ranger
+click Units/Zombie3
+wait 6
+click Grid/Cell_9_9
+click Units/Ranger
+click Grid/Cell_4_1
+wait 3
+click Units/Medic
+click Grid/Cell_0_3
+wait 4
+key N
+wait 15
+click Units/Ranger
+click Units/Zombie1
+wait 6
+click Grid/Cell_9_0
+click Units/Ranger
+click Grid/Cell_5_3
+wait 3
+key N
+wait 15
+click Units/Ranger
+click Grid/Cell_5_6
+wait 3
+click Units/Zombie2
+wait 6
+key N
+wait 15
+screen
+click HUD/GameEnd/Menu
+wait 1
+key Space
+wait 1
+click Canvas/MainMenu/Buttons/Missions
+click Canvas/Missions/Chapters/Chapter1
+wait 0.5
+get Canvas/Missions/Chapter1/Mission2/Stars/Star3 Image.color
+click Canvas/Missions/Chapters/Chapter2
+wait 0.5
+screen", data);
+            Assert.Contains("HUD/GameEnd/Won \"Mission accomplished\"", output);
+            Assert.Contains("HUD/GameEnd/Stars/Star3 <StarEarned>", output);        // both alive, two supplies
+            Assert.Equal("{\"Mission_2_passed\":3,\"Mission_3_passed\":0}", File.ReadAllText(Path.Combine(data, "playerprefs.json")));
+            Assert.Contains("Star3 Image.color = RGBA(1.000, 0.922, 0.016, 1.000)", output);
+            Assert.Contains("Canvas/Missions/Chapter2/Mission3 [button]", output);
+        }
+
+        [Fact]
+        public void LosingTheSquadShowsNoStarsAndSavesNothing()
+        {
+            var data = HostRun.NewDataDir();
+            var output = HostRun.Run("Mission2", "wait 1\n" + string.Concat(System.Linq.Enumerable.Repeat("key N\nwait 15\n", 8)) + "get Grid CellGrid.Units\nscreen", data);
+            Assert.Contains("CellGrid.Units = [Zombie1 (EnemyUnit), Zombie2 (EnemyUnit), Zombie3 (EnemyUnit)]", output);
+            Assert.Contains("HUD/GameEnd/Lost \"Mission failed\"", output);
+            Assert.Contains("HUD/GameEnd/Stars/Star1 <StarMissing>", output);
+            Assert.False(File.Exists(Path.Combine(data, "playerprefs.json")));
+        }
+
+        [Fact]
+        public void EscapePausesAndResumesAndThePauseMenuLeadsBackToTheMainMenu()
+        {
+            var output = HostRun.Run("Mission2", @"wait 1
+key Escape
+wait 0.5
+get Time.timeScale
+screen
+key Escape
+wait 0.5
+get Time.timeScale
+key Escape
+wait 0.5
+click Pause/Main/Settings
+wait 0.6
+screen
+click Pause/Settings/Back
+wait 0.6
+click Pause/Main/Exit
+wait 0.6
+click Pause/ExitDialog/Yes
+wait 1
+get Time.timeScale
+tree Canvas/MainMenu");
+            var parts = output.Split("> get Time.timeScale");
+            Assert.Contains("Time.timeScale = 0", parts[1]);
+            Assert.Contains("Pause/Main/Resume [button]", parts[1]);
+            Assert.Contains("Time.timeScale = 1", parts[2]);
+            Assert.Contains("Pause/Settings/Back [button]", parts[2]);
+            Assert.Contains("Time.timeScale = 1", parts[3]);
+            Assert.Contains("MainMenu (0, 0) [CanvasGroup, CanvasGroupFader]", parts[3]);
         }
 
         static (string, string) Split(string s, string at)

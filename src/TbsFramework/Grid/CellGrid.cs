@@ -921,6 +921,11 @@ namespace TbsFramework.Grid
             // The turn-changing state is entered before TurnEnded fires and before the next player
             // plays.
             this.CellGridState = new CellGridStateTurnChanging(this);
+            // A game that has just ended gives the turn to no one.
+            if (this.CellGridState is CellGridStateGameOver)
+            {
+                return;
+            }
 
             if (TurnEnded != null)
             {
