@@ -115,10 +115,3 @@ public class ConsumableViewFactory : ItemViewFactory
 public class LootController : MonoBehaviour
 {
 }
-
-/// <summary>
-/// The camera rig of the world scene (FlyCamera.cs comes with the battle issue).
-/// </summary>
-public class FlyCamera : MonoBehaviour
-{
-}
