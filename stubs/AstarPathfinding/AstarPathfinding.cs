@@ -30,7 +30,7 @@ namespace Pathfinding
 
     public partial class AIPath : MonoBehaviour, IAstarAI
     {
-        public float maxSpeed { get; set; } = 1;
+        public float maxSpeed { get; set; } = 5;
         public float endReachedDistance = 0.2f;
         public bool canMove { get; set; } = true;
         public Vector3 destination { get; set; } = Vector3.positiveInfinity;
