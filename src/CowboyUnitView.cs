@@ -1,5 +1,6 @@
 using System;
 using core.common.team;
+using core.rpg.attribute;
 using MalbersAnimations.HAP;
 using Pathfinding;
 using UnityEngine;
@@ -174,7 +175,7 @@ public class CowboyUnitView : UnitView
             _hero.SatiencyController.checkSatiencyReduce();
             // HP at or below zero counts as starvation; the flag makes the forced dismount happen
             // once.
-            if (_hero.getAttributeInt(CharacterAttributes.HP) <= 0 &&
+            if (_hero.getAttributeInt(RPGAttribute.CURRENT_HP) <= 0 &&
                 !_hero.SatiencyController.StarvedToDeath)
             {
                 _hero.SatiencyController.StarvedToDeath = true;
@@ -205,8 +206,8 @@ public class CowboyUnitView : UnitView
                 // Both ends are raised by 2 so the sight line clears the ground.
                 Vector3 startWorldPosition = new Vector3(transform.position.x, transform.position.y + 2, transform.position.z);
                 // E.g. perception 100 and stealth 10 take (int)(2 + 2) = 4 off 18, giving 14.
-                checkDistance -= (int) (_hero.getModifiedAttribute(CharacterAttributes.PERSEPTION) / 50.0 +
-                                        _hero.getModifiedAttribute(CharacterAttributes.STEALTH) / 5.0);
+                checkDistance -= (int) (_hero.getModifiedAttribute(RPGAttribute.PERCEPTION) / 50.0 +
+                                        _hero.getModifiedAttribute(RPGAttribute.STEALTH) / 5.0);
                 if (_hero.type == 5)
                 {
                     checkDistance -= 2; 

@@ -1,4 +1,4 @@
-public class DialogType : MonoBehaviour
+public class DialogType
 {
     /// <summary>
     /// Keys into the DialogsFactory prefab dictionary. Each value needs a matching serialized

@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class DialogsFactory : MonoBehaviour
 {
+    public const int INVENTORY_DIALOG_PATTERN = DialogType.InventoryDialog;
+
     [SerializeField]
     private IntGameobjectDictionary prefabs;
     private WorldSceneObjectsAccessor _worldSceneObjectsAccessor;

@@ -1,8 +1,26 @@
+using Assets.Scripts.app;
 using UnityEngine;
 
 /// <summary>
-/// The application root; com.quarevex.PlatformDependentApp derives from it.
+/// The application root; com.quarevex.PlatformDependentApp derives from it. Awake publishes the
+/// instance, and with it the stored sound options, and applies the stored video settings.
 /// </summary>
 public class GAZApplication : MonoBehaviour
 {
+    public static GAZApplication Instance { get; private set; }
+
+    public SoundOptions SoundOptions { get; private set; }
+
+    protected virtual void Awake()
+    {
+        Instance = this;
+        SoundOptions = new SoundOptions();
+        SoundOptions.loadSoundOptions();
+        VideoQualityController.LoadVideoSettings();
+    }
+
+    public void Exit()
+    {
+        Application.Quit();
+    }
 }

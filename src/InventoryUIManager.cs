@@ -405,7 +405,7 @@ public class InventoryUIManager
 
     private bool TryPutInWeaponSlot(IInventoryItemSlot ItemWidget, Vector2 Position, IInventoryWeaponSlot WeaponSlot)
     {
-        if (ItemWidget.GetItem().itemClass == GazItem.ItemClass.MeleeWeapon
+        if (ItemWidget.GetItem().itemClass == ItemClass.WEAPON
             && IsInWeaponSlotRange(ItemWidget, Position, WeaponSlot))
         {
             TryPutItemInWeaponSlot(ItemWidget, WeaponSlot);

@@ -15,6 +15,8 @@ public class LayerType
     public const int NATURE = 11;
     public const int MAP_UI = 12;
     public const int ANIMAL = 20;
+    // The buildings are what blocks a unit's sight.
+    public const int OBSTACLES_LAYER_TYPE = CITY_LAYER;
     
     
     /// <summary>

@@ -2,3 +2,11 @@
 namespace WorldSceneObjects { }
 // WorldSceneObjectsAccessor names it; the horse rider package's namespace is MalbersAnimations.
 namespace Malbers.Animations { }
+// Named in usings by the world's dialogs and settings, nothing in them used.
+namespace rpg.model { }
+namespace core.rpg.item { }
+namespace Assets.Scripts.UI_controllers.view { }
+// GameController.main.cs names it; the TBS framework's cameras are not in this game.
+namespace TbsFramework.Cameras { }
+// Loader.cs imports Unity's navigation module; nothing of it is used, so no stand-in holds it.
+namespace UnityEngine.AI { }

@@ -1,4 +1,5 @@
 using core.common.team;
+using core.rpg.attribute;
 
 public class SatiencyController
 {
@@ -21,7 +22,7 @@ public class SatiencyController
         // The timestamp resets only when a step is taken, so a long gap still costs one step.
         if ((WorldNavigator.NOW - _lastSatiencyReduceTime).TotalSeconds >= 60 * 60)
         {
-            var modifiedRiseOfHunger = (int)System.Math.Round(3 - 0.05f * _hero.getModifiedAttribute(CharacterAttributes.SPEED) - _hero.getModifiedAttribute(CharacterAttributes.PERSEPTION) / 50.0 + 0.05f * _hero.getModifiedAttribute(CharacterAttributes.ENDURANCE));
+            var modifiedRiseOfHunger = (int)System.Math.Round(3 - 0.05f * _hero.getModifiedAttribute(RPGAttribute.MOVING_SPEED) - _hero.getModifiedAttribute(RPGAttribute.PERCEPTION) / 50.0 + 0.05f * _hero.getModifiedAttribute(RPGAttribute.ENDURANCE));
             modifiedRiseOfHunger = System.Math.Max(1, modifiedRiseOfHunger);
             _hero.decreaseSatiety(modifiedRiseOfHunger);
             _lastSatiencyReduceTime = WorldNavigator.NOW;

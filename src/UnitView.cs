@@ -1,4 +1,5 @@
 using core.common.team;
+using core.rpg.attribute;
 using Pathfinding;
 using UnityEngine;
 
@@ -44,7 +45,7 @@ public class UnitView : ViewInSpace
     public override bool MoveToTarget(Vector3 target, bool run = true)
     {
         // A unit with no morale ignores orders and reports false.
-        if (_hero.getAttributeInt(CharacterAttributes.MORALE) <= 0)
+        if (_hero.getAttributeInt(RPGAttribute.MORALE) <= 0)
         {
             return false;
         }

@@ -172,6 +172,12 @@ public class RPGAttribute : Attribute {
     public const int OFFHAND_ACCURACY = 10317;
     public const int ARTILLERY_FIRING_ACCURACY = 10318;
 
+    // The world: a hero's stealth and morale, an item's price and a weapon's bullets per shot
+    public const int STEALTH = 10319;
+    public const int MORALE = 10320;
+    public const int PRICE = 10321;
+    public const int AMMO_USING = 10322;
+
     VGVector<int> _attributeList;
 
     /// <summary>
