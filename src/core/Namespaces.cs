@@ -5,5 +5,3 @@ namespace core.rpg.perk { }
 namespace core.rpg.team { }
 namespace core.common.perk.target_processing { }
 namespace core.common.perk.target_processing.finder { }
-// Its one type, GazDamageMechanics, builds only once the global Hero, GazAttackSkill and Weapon do.
-namespace core.battle.mechanics { }
