@@ -20,6 +20,7 @@ namespace Host
     {
         readonly TextWriter output;
         public bool Ended { get; private set; }
+        GameObject mouseOver;
 
         public GameHost(TextWriter output)
         {
@@ -50,6 +51,9 @@ namespace Host
         {
             for (int i = 0; i < n && !Ended; i++)
             {
+                // Unity sends OnMouseOver each frame to the collider under the pointer (the hovered object's).
+                if (mouseOver != null && mouseOver.activeInHierarchy)
+                    foreach (var mb in mouseOver.GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, "OnMouseOver");
                 PlayerLoop.Frame();
                 if (Application.isQuitting) { Ended = true; output.WriteLine("[the game quit]"); }
             }
@@ -171,12 +175,12 @@ namespace Host
             Input.PressKey(mouse);
             var data = Pointer(go, button);
             var handled = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler) != null;
+            Input.ReleaseKey(mouse); // pointer up and click come with the button's release, as in Unity
             handled |= ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler) != null;
             handled |= ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler) != null;
             if (!handled && button == PointerEventData.InputButton.Left && go.GetComponentInParent<Collider>() != null)
                 MouseMessages(go.GetComponentInParent<Collider>().gameObject);
             RunFrames(1);
-            Input.ReleaseKey(mouse);
         }
 
         static void MouseMessages(GameObject go)
@@ -199,6 +203,7 @@ namespace Host
             }
             if (go.GetComponent<Collider>() != null)
                 foreach (var mb in go.GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, enter ? "OnMouseEnter" : "OnMouseExit");
+            mouseOver = enter ? go.GetComponentInParent<Collider>()?.gameObject : null;
             RunFrames(1);
         }
 

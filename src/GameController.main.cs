@@ -117,6 +117,9 @@ public class WorldNavigator : MonoBehaviour {
 
     public void onWorldgenerated(WorldGenerator worldGenerator) {
         _isInterfaceMode = false;
+        SeedRandom = new System.Random(worldGenerator.WorldSettings.Seed);
+        fillItemProbabilisticGenerator();
+        UnitsController.spawnObjects();
 
         World world = WorldSceneObjectsAccessor.World;
         FogOfWarManager fowManager = world.GetComponent<FogOfWarManager>();
@@ -127,6 +130,26 @@ public class WorldNavigator : MonoBehaviour {
 
         world.IsWorldGenerated = true;
         world.resetGameTime();
+    }
+
+    /// <summary>
+    /// Every item type the factories make (weapons with their own stats, ammo, consumables), each
+    /// as likely as another.
+    /// </summary>
+    private void fillItemProbabilisticGenerator() {
+        ItemProbabilisticGenerator = new ItemProbabilisticGenerator<int>(SeedRandom);
+        int[] types = {
+            ItemType.KNIFE, ItemType.THROWING_KNIFE, ItemType.TRIPLE_DERRINGER, ItemType.REUNION_NEW_MODEL_ARMY_1858,
+            ItemType.BOLT_SINGLE_ACTION_ARMY_1873, ItemType.SWEET_AND_LESSON_MODEL_3_1870, ItemType.SAWED_OFF_DOUBLE_BARREL_SHOTGUN,
+            ItemType.HEREFORD_COACH_GUN_1878, ItemType.WINBUSTER_1887_LEVER_ACTION, ItemType.MARYLIN_MODEL_38B_1891,
+            ItemType.WINBUSTER_1866, ItemType.WUNBUSTER_1894, ItemType.STICK, ItemType.BOARD_WITH_NAILS, ItemType.BRASS_KNUCKELS,
+            ItemType.SL44, ItemType.GA_12, ItemType.WCF_30_30,
+            ItemType.PUMPKIN, ItemType.CARROT, ItemType.MEAT, ItemType.MEAT_2, ItemType.CABBAGE, ItemType.BREAD,
+            ItemType.MEDKIT, ItemType.BANDAGE, ItemType.LOCKPICK, ItemType.BAG_SMALL, ItemType.BAG_MEDIUM, ItemType.BAG_BIG,
+        };
+        foreach (int type in types) {
+            ItemProbabilisticGenerator.addAtom(1, type);
+        }
     }
 
     public HorseView createHorse(int unitType, Vector3 position) {

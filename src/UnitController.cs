@@ -81,4 +81,18 @@ public class UnitController
             }
         }
     }
+
+    /// <summary>
+    /// Turns the registered spawning points into their objects: each loot point becomes a chest,
+    /// locked at an outpost.
+    /// </summary>
+    public void spawnObjects()
+    {
+        WorldSceneObjectsAccessor accessor = _worldNavigator.WorldSceneObjectsAccessor;
+        foreach (SpawningPoint point in SpawningPoints)
+        {
+            if (point is LootContainerSpawningPoint chest)
+                accessor._lootableContainerViewFactory.createContainerView(chest.ViewType, LootableContainerFactory.generateContainerByType(chest.Type, chest.IsMajor, chest.IsStartCity, chest.IsOutPost, 0), chest.Position, accessor.World.transform);
+        }
+    }
 }
