@@ -13,6 +13,7 @@ public class CanvasUIController : MonoBehaviour {
 
     private void Awake() {
         _worldNavigator = WorldNavigator.instance;
+        _worldNavigator.DialogsNavigator.init(this);
         // The true flag also finds the map controller when it starts inactive.
         _mapUiController = GetComponentInChildren<MapUiController>(true);
     }

@@ -5,13 +5,12 @@ public class CommonMenuController : MonoBehaviour {
     public SoundSettingsController _soundSettingsMenu;
     public VideoQualityController _videoQualityMenu;
 
-    private void Start() {
+    private void Awake() {
         _worldNavigator = WorldNavigator.instance;
     }
 
     /// <summary>
-    /// On first enable, OnEnable runs before Start, so _worldNavigator is still null and interface
-    /// mode is only set on later enables.
+    /// Awake runs before the first OnEnable, so every opening of the menu enters interface mode.
     /// </summary>
     private void OnEnable() {
         if (_worldNavigator != null) {
@@ -21,7 +20,12 @@ public class CommonMenuController : MonoBehaviour {
 
     public void OnResumeButtonClicked()
     {
-        
+        _worldNavigator.IsInterfaceMode = false;
+        gameObject.SetActive(false);
+    }
+
+    public void OnSoundButtonClicked() {
+        _worldNavigator.DialogsNavigator.showSoundSettingsDialog();
     }
 
     public void OnQuitButtonClicked() {

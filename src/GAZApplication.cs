@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The application root; com.quarevex.PlatformDependentApp derives from it. Awake publishes the
-/// instance, and with it the stored sound options, and applies the stored video settings.
+/// instance, and with it the stored sound options (the music plays at the stored volume), and
+/// applies the stored video settings.
 /// </summary>
 public class GAZApplication : MonoBehaviour
 {
@@ -16,6 +17,7 @@ public class GAZApplication : MonoBehaviour
         Instance = this;
         SoundOptions = new SoundOptions();
         SoundOptions.loadSoundOptions();
+        MusicPlayer.UpdateMusicVolume(SoundOptions.MusicVolume);
         VideoQualityController.LoadVideoSettings();
     }
 

@@ -50,6 +50,7 @@ public class SoundSettingsController : DialogController
 
     public void SfxVolumeScrollBarChanged()
     {
+        GAZApplication.Instance.SoundOptions.SfxVolume = (int)_sfxVolumeSlider.value;
     }
 
     /// <summary>
@@ -67,5 +68,6 @@ public class SoundSettingsController : DialogController
         {
             GAZApplication.Instance.SoundOptions.saveSoundOptions();
         }
+        base.OnCloseButtonClicked();
     }
 }
