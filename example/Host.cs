@@ -78,6 +78,7 @@ namespace Host
                     case "rclick": Click(arg, PointerEventData.InputButton.Right); break;
                     case "hover": Hover(arg, true); break;
                     case "leave": Hover(arg, false); break;
+                    case "move": Move(arg); break;
                     case "set": Set(arg); break;
                     case "ground": Ground(arg, 0); break;
                     case "rground": Ground(arg, 1); break;
@@ -204,6 +205,14 @@ namespace Host
             if (go.GetComponent<Collider>() != null)
                 foreach (var mb in go.GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, enter ? "OnMouseEnter" : "OnMouseExit");
             mouseOver = enter ? go.GetComponentInParent<Collider>()?.gameObject : null;
+            RunFrames(1);
+        }
+
+        /// <summary>Moves the pointer by DX DY screen units (dragging what follows it), then runs a frame.</summary>
+        void Move(string arg)
+        {
+            var p = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            Input.mousePosition += new Vector3(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
             RunFrames(1);
         }
 

@@ -69,6 +69,11 @@ public class UnitUiButton : MonoBehaviour
                 OnTryOpenInventory(_unitView.Hero);
             }
         }
+        else if (_isAlowToSwitchHero)
+        {
+            // The active unit's own button opens its inventory.
+            _unitView.Hero.InventoryController.InventoryUIController.DisplayInventory(true);
+        }
         else
         {
             _isAlowToSwitchHero = true;
