@@ -10,6 +10,8 @@ public class CanvasUIController : MonoBehaviour {
     private List<UnitUiButton> _unitUIButtons;
     private WorldNavigator _worldNavigator;
     private MapUiController _mapUiController;
+    [SerializeField] private UnitUiButton _unitUiButtonPrefab;
+    [SerializeField] private Transform _unitUiButtonsPanel;
 
     private void Awake() {
         _worldNavigator = WorldNavigator.instance;
@@ -19,6 +21,7 @@ public class CanvasUIController : MonoBehaviour {
 
     private void Start() {
         _unitUIButtons = new List<UnitUiButton>();
+        _worldNavigator.DialogsNavigator.init(this);
     }
 
     public void mapModeOn() {
@@ -55,6 +58,30 @@ public class CanvasUIController : MonoBehaviour {
         MapUIController.addIcon(mapIcon, unit);
         unit.MapIcon = mapIcon;
         return mapIcon;
+    }
+
+    /// <summary>
+    /// The unit's button in the squad panel, with its avatar: a click makes the unit active.
+    /// </summary>
+    public UnitUiButton createUnitUiButton(UnitView unit, UnitController unitController) {
+        UnitUiButton button = Instantiate(_unitUiButtonPrefab, _unitUiButtonsPanel);
+        button.name = unit.name;
+        button.GetComponent<UnityEngine.UI.Image>().sprite = _worldNavigator.WorldSceneObjectsAccessor.getAvatar(unit.Hero.ViewType);
+        button.UnitView = unit;
+        button.UnitController = unitController;
+        unit.UiUnitIcon = button;
+        _unitUIButtons.Add(button);
+        return button;
+    }
+
+    /// <summary>
+    /// The horse button: the active unit mounts the nearest tamed horse in reach, or dismounts.
+    /// </summary>
+    public void useHorse() {
+        CowboyUnitView unit = _worldNavigator.UnitsController.ActiveUnit as CowboyUnitView;
+        if (unit != null) {
+            unit.tryUseHorse();
+        }
     }
 
     internal void markAsCampWithFlag(MapObject mapObject) {

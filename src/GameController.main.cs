@@ -118,6 +118,11 @@ public class WorldNavigator : MonoBehaviour {
     public void onWorldgenerated(WorldGenerator worldGenerator) {
         _isInterfaceMode = false;
 
+        SeedRandom = new System.Random(worldGenerator.WorldSettings.Seed);
+        ItemProbabilisticGenerator = new ItemProbabilisticGenerator<int>(SeedRandom);
+        // The units come before the fog, which is made around the squad.
+        UnitsController.spawnUnits(worldGenerator.CityManager.getStartingCity());
+
         World world = WorldSceneObjectsAccessor.World;
         FogOfWarManager fowManager = world.GetComponent<FogOfWarManager>();
         // Fog of war is set up with the current cowboys before the world is flagged as generated

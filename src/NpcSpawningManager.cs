@@ -29,8 +29,7 @@ public class NpcSpawningManager : PlaceWorldObjectsManager
     }
 
     /// <summary>
-    /// Each pass gives one NPC to each non-starting city until the pool is empty. With no such city
-    /// nothing is removed, and the 10000-pass cap ends the loop.
+    /// Each pass gives one NPC to each city until the pool is empty.
     /// </summary>
     public void placeNpcSpawningPointsOnStart()
     {
@@ -67,7 +66,7 @@ public class NpcSpawningManager : PlaceWorldObjectsManager
         for (int cityIndex = 0; cityIndex < citiesCount; cityIndex++)
         {
             currentCity = _cityManager.Cities[cityIndex];
-            if (!currentCity.IsStarting)
+            // Every city gets its NPCs, the starting one too: only there they are alive (IsDead).
             {
                 // Drawn without replacement, so each listed NPC is tried once, and it is removed
                 // even if placing it fails.
@@ -84,8 +83,7 @@ public class NpcSpawningManager : PlaceWorldObjectsManager
 
     private void placeNpcInCity(City city, NpcParams npc)
     {
-        // Ordinary cities get 0 and 0, major cities +1 and +5; the starting branch is never
-        // reached from addNpcsToCities, which skips starting cities.
+        // Ordinary cities get 0 and 0, major cities +1 and +5, the starting city 0 and -3.
         int modifier = 0;
         int skillModifier = 0;
         

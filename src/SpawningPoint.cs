@@ -11,6 +11,8 @@ public class SpawningPoint
     protected int _type;
     protected int _viewType;
     public Vector3 Position { get; private set; }
+    public int Type => _type;
+    public int ViewType => _viewType;
     protected WorldNavigator _worldNavigator;
     // The modifier is used to place unit of the same type with different params: 
     // for example player's cities spawns normal cowboys and frontiers spawns cowboys with bad stats on start

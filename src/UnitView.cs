@@ -33,8 +33,30 @@ public class UnitView : ViewInSpace
     /// </summary>
     protected float _standartStopDistance = 0.3f;
 
+    /// <summary>
+    /// The unit stands at the position with its hero.
+    /// </summary>
     public virtual void Init(Hero hero, TeamPlayer teamPlayer, Vector3 position)
     {
+        _hero = hero;
+        _worldSceneObjectsAccessor = _worldNavigator.WorldSceneObjectsAccessor;
+        transform.position = position;
+        _lastPosition = position;
+    }
+
+    /// <summary>
+    /// The animator plays the run (at run speed) or the walk while the agent is on its way, and
+    /// the next animation once it has arrived.
+    /// </summary>
+    protected override void Update()
+    {
+        base.Update();
+        bool moving = Agent.canMove && !Agent.reachedEndOfPath && !float.IsInfinity(Agent.destination.x);
+        string animation = moving ? (BaseSpeed >= 6 ? PlayerAnimationType.BASE_RUN_ANIM : PlayerAnimationType.BASE_WALK_ANIM) : _nextAnimationToPlay;
+        if (!Animator.GetCurrentAnimatorStateInfo(0).IsName(animation))
+        {
+            Animator.Play(animation);
+        }
     }
 
     public bool isInInteractiveZone(Transform currentObject)

@@ -34,10 +34,11 @@ public class ViewInSpace : MonoBehaviour
     }
 
     /// <summary>
-    /// Only forwards to LazyUpdate; subclasses throttle work inside it.
+    /// The agent moves at BaseSpeed; then LazyUpdate, where subclasses throttle work.
     /// </summary>
     protected virtual void Update()
     {
+        Agent.maxSpeed = BaseSpeed;
         LazyUpdate();
     }
 
@@ -75,8 +76,13 @@ public class ViewInSpace : MonoBehaviour
         return true;
     }
 
+    /// <summary>
+    /// Counts the calls: the call that finds the counter at 30 is a lazy one for the subclasses,
+    /// and the count starts again.
+    /// </summary>
     protected virtual void LazyUpdate()
     {
+        _lazyUpdateCounter = _lazyUpdateCounter >= 30 ? 0 : _lazyUpdateCounter + 1;
     }
 
 }

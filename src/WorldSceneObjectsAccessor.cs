@@ -21,6 +21,7 @@ public class WorldSceneObjectsAccessor : MonoBehaviour {
 
     //perefabs factories
     public AnimalViewFactory AnimalsFactory;
+    public UnitViewFactory UnitsFactory;
     public HorseViewFactory _horseFactory;
     public WeaponViewFactory _weaponViewFactory;
     public AmmoViewFactory _ammoViewFactory;
