@@ -325,6 +325,8 @@ public class CowboyUnitView : UnitView
         _hero.WasAddedToSquad = true;
         _unitController.Npcs.Remove(this);
         _unitController.Cowboys.Add(this);
+        // Its unit button, which LeaveTeam destroys.
+        _worldSceneObjectsAccessor.Canvas.createUnitUiButton(this, _unitController);
         _worldNavigator.DialogsNavigator.showInfoDialog(_hero.Name, "You added " + _hero.heroTypeName + " to your team!");
     }
     

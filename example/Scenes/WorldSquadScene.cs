@@ -76,7 +76,6 @@ namespace Host
             horse.BaseSpeed = 8;
             horse.gameObject.AddComponent<Animal>();
             horse.gameObject.AddComponent<Mountable>();
-            horse.gameObject.AddComponent<BoxCollider>().size = new Vector3(1, 2, 2);
 
             // ---- the canvas: the squad's unit buttons, the horse button ----
             var canvas = accessor._canvas;
