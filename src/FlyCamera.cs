@@ -21,9 +21,11 @@ public class FlyCamera : MonoBehaviour
     [SerializeField] private Camera _camera;
     [SerializeField] private GameObject _ui;
     [SerializeField] private float _flySpeed = 8f;
+    [SerializeField] private float _turnSpeed = 90f;
     [SerializeField] private float _closeUpMoveTime = 0.5f;
     [SerializeField] private float _attackTime = 2f;
     [SerializeField] private float _reloadTime = 1.5f;
+    [SerializeField] private float _cinematicTime = 4f;
 
     private Transform _following;
     private bool _playerCanFly;
@@ -100,6 +102,15 @@ public class FlyCamera : MonoBehaviour
         StartCoroutine(CloseUp(cameraPosition, cameraPosition2, aimPoint, _attackTime, onAttack, onEnd));
     }
 
+    /// <summary>
+    /// A cinematic: the camera goes to the first point looking at lookAt, drifts to the second,
+    /// comes back, and onEnd is called.
+    /// </summary>
+    public void StartCinematicMove(Vector3 cameraPosition, Vector3 cameraPosition2, Vector3 lookAt, Action onEnd)
+    {
+        StartCoroutine(CloseUp(cameraPosition, cameraPosition2, lookAt, _cinematicTime, null, onEnd));
+    }
+
     private IEnumerator CloseUp(Vector3 from, Vector3 to, Vector3 lookAt, float holdTime, Action onArrived, Action onEnd)
     {
         IsBlocked = true;
@@ -126,7 +137,10 @@ public class FlyCamera : MonoBehaviour
         else if (_playerCanFly && !IsBlocked)
         {
             var direction = new Vector3(Input.GetAxisRaw("Horizontal"), 0, Input.GetAxisRaw("Vertical"));
-            transform.position += direction * _flySpeed * Time.unscaledDeltaTime;
+            transform.position += transform.TransformDirection(direction) * _flySpeed * Time.unscaledDeltaTime;
+            // Q and E turn the rig about the vertical axis; flying follows the turned rig.
+            float turn = (Input.GetKey(KeyCode.E) ? 1 : 0) - (Input.GetKey(KeyCode.Q) ? 1 : 0);
+            transform.Rotate(new Vector3(0, turn * _turnSpeed * Time.unscaledDeltaTime, 0), Space.World);
         }
     }
 }

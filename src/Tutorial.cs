@@ -800,8 +800,9 @@ public class Tutorial : MonoBehaviour
     private IEnumerator WaitForPlayerTurn()
     {
         // Polls each frame. After the cinematic's EndTurn, the AI acts, and the goal counts as
-        // done once input is awaited again.
-        while (_cellGrid.CellGridState is not CellGridStateWaitingForInput)
+        // done once input is awaited again (in the tutorial's own input state, which replaces the
+        // framework's).
+        while (_cellGrid.CellGridState is not CellGridStateWaitingForInputTutorial)
         {
             yield return null;
         }
@@ -813,8 +814,9 @@ public class Tutorial : MonoBehaviour
 
     private IEnumerator WaitForTurnChange()
     {
-        // The goal stays listed until the next turn change begins.
-        while (_cellGrid.CellGridState is not CellGridStateTurnChanging)
+        // The goal stays listed until the next turn change begins. The turn-changing state is left
+        // within the same EndTurn call, so the flag set on its report is what a poll can see.
+        while (!_turnChanging)
         {
             yield return null;
         }

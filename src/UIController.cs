@@ -4,6 +4,7 @@ using TbsFramework.Units;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The battle HUD: it holds the panels, shows whose turn it is, the team's collected loot, the
@@ -20,6 +21,7 @@ public class UIController : MonoBehaviour
     [SerializeField] private FloatingHitInfoController _floatingHitInfo;
     [SerializeField] private WinConditionsPanelController _winConditionsPanelController;
     [SerializeField] private GameEndPanelController _gameEndPanelController;
+    [SerializeField] private PopUpController _popUpController;
 
     [Header("Turn")]
     [SerializeField] private TextMeshProUGUI _whoseTurnText;
@@ -36,11 +38,15 @@ public class UIController : MonoBehaviour
     [SerializeField] private TextMeshProUGUI _ammoText;
     [SerializeField] private TextMeshProUGUI _ammoInInventoryText;
 
+    [Header("End turn")]
+    [SerializeField] private Button _endTurnButton;
+
     [Header("Avatars")]
     [SerializeField] private Transform _avatarsParent;
     [SerializeField] private GameObject _avatarPrefab;
 
     private CharacterUnit _selectedUnit;
+    private bool _weaponPanelCanEnable = true;
 
     public CellGrid CellGrid { get { return _cellGrid; } }
     public ChooseWeaponController ChooseWeaponController { get { return _chooseWeaponController; } }
@@ -48,6 +54,7 @@ public class UIController : MonoBehaviour
     public FloatingHitInfoController FloatingHitInfo { get { return _floatingHitInfo; } }
     public WinConditionsPanelController WinConditionsPanelController { get { return _winConditionsPanelController; } }
     public GameEndPanelController GameEndPanelController { get { return _gameEndPanelController; } }
+    public PopUpController PopUpController { get { return _popUpController; } }
 
     public CharacterUnit SelectedUnit
     {
@@ -69,7 +76,7 @@ public class UIController : MonoBehaviour
         _bottomPanel.UpdateUI();
         _collectedLootsText.text = _cellGrid.CollectedLoots.ToString();
 
-        _weaponPanel.SetActive(_selectedUnit != null && _selectedUnit.Weapon != null);
+        _weaponPanel.SetActive(_weaponPanelCanEnable && _selectedUnit != null && _selectedUnit.Weapon != null);
         if (_weaponPanel.activeSelf)
         {
             var weapon = _selectedUnit.Weapon;
@@ -77,6 +84,20 @@ public class UIController : MonoBehaviour
             _ammoText.text = weapon.Stats.IsUsingAmmo ? $"{weapon.AmmoInMagazine}/{weapon.Stats.MaxAmmoInMagazine}" : "-";
             _ammoInInventoryText.text = _selectedUnit.AmmoInInventory.ToString();
         }
+    }
+
+    /// <summary>
+    /// While it cannot enable, the selected unit's weapon panel stays hidden.
+    /// </summary>
+    public void SetWeaponPanelCanEnable(bool canEnable)
+    {
+        _weaponPanelCanEnable = canEnable;
+        RefreshUI();
+    }
+
+    public void SetEndTurnButtonCanEnable(bool canEnable)
+    {
+        _endTurnButton.interactable = canEnable;
     }
 
     public void SetClickToHealInfo(bool condition)

@@ -67,7 +67,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonUp(int b) => GetKeyUp(KeyCode.Mouse0 + b);
-        public static float GetAxis(string name) => s_Axes.TryGetValue(name, out var v) ? v : 0f;
+        public static float GetAxis(string name) => s_Axes.TryGetValue(name, out var v) ? v : KeyAxis(name);
         public static float GetAxisRaw(string name) => GetAxis(name);
         public static bool GetButton(string name) => false;
         public static bool GetButtonDown(string name) => false;

@@ -100,5 +100,8 @@ namespace TbsFramework.Cells
         public abstract void MarkAsHighlighted();
         public abstract void MarkAsReachable(bool withAllActionPoints);
         public abstract void UnMark();
+        /// <summary>The tutorial's target: a mark of its own, kept while the other marks change.</summary>
+        public abstract void MarkAsObjective();
+        public abstract void UnMarkAsObjective();
     }
 }

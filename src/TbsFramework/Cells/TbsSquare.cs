@@ -17,6 +17,7 @@ namespace TbsFramework.Cells
         [SerializeField] private GameObject _interactableMark;
         [SerializeField] private GameObject _observedMark;
         [SerializeField] private GameObject _fog;
+        [SerializeField] private GameObject _objectiveMark;
 
         public LootBag LootBag;
 
@@ -122,6 +123,16 @@ namespace TbsFramework.Cells
         public override void UnMark()
         {
             SetMark(m => null);
+        }
+
+        public override void MarkAsObjective()
+        {
+            _objectiveMark.SetActive(true);
+        }
+
+        public override void UnMarkAsObjective()
+        {
+            _objectiveMark.SetActive(false);
         }
 
         // One mark at a time.
