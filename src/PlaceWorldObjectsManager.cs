@@ -31,6 +31,11 @@ public class PlaceWorldObjectsManager
     protected int _mapHeight;
 
     private const int SEPARATION_OBJECTS_DISTANCE = 4;
+
+    /// <summary>
+    /// Clearance around a spawning point placed on a flat point.
+    /// </summary>
+    protected const float MULTIPLICATIVE_OFFSET_FOR_FLAT_POINT = SEPARATION_OBJECTS_DISTANCE;
     
     protected map.WorldMap _worldMap;
 
@@ -176,7 +181,7 @@ public class PlaceWorldObjectsManager
     /// </summary>
     protected bool checkIntersectionWithSpawningPoints(int x, int y, float distance = SEPARATION_OBJECTS_DISTANCE) {
         foreach (var sp in this._worldNavigator.UnitsController.SpawningPoints) {
-            if (Math.Abs(sp.Position.x - x) < distance && Math.Abs(sp.Position.y - y) < distance) {
+            if (Math.Abs(sp.Position.x - x) < distance && Math.Abs(sp.Position.z - y) < distance) {
                 return true;
             }
         }
