@@ -119,10 +119,6 @@ public class WorldNavigator : MonoBehaviour {
         _isInterfaceMode = false;
         SeedRandom = new System.Random(worldGenerator.WorldSettings.Seed);
         fillItemProbabilisticGenerator();
-        UnitsController.spawnObjects();
-
-        SeedRandom = new System.Random(worldGenerator.WorldSettings.Seed);
-        ItemProbabilisticGenerator = new ItemProbabilisticGenerator<int>(SeedRandom);
         // The units come before the fog, which is made around the squad.
         UnitsController.spawnUnits(worldGenerator.CityManager.getStartingCity());
 

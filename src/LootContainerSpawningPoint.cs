@@ -21,8 +21,6 @@ public class LootContainerSpawningPoint : SpawningPoint
         this._isOutPost = isOutPost;
     }
 
-    public int Type => _type;
-    public int ViewType => _viewType;
     public bool IsMajor => _isMajor;
     public bool IsStartCity => _isStartCity;
     public bool IsOutPost => _isOutPost;

@@ -109,9 +109,11 @@ public class UnitController
             view = createUnitView(hero, point.Position, _worldNavigator.Player, "Npc " + Npcs.Count);
             Npcs.Add((UnitView) view);
         }
-        else if (point is LootContainerSpawningPoint)
+        else if (point is LootContainerSpawningPoint chest)
         {
-            // The chests: the loot containers' part makes them here.
+            // A chest is locked at an outpost.
+            WorldSceneObjectsAccessor accessor = _worldNavigator.WorldSceneObjectsAccessor;
+            accessor._lootableContainerViewFactory.createContainerView(chest.ViewType, LootableContainerFactory.generateContainerByType(chest.Type, chest.IsMajor, chest.IsStartCity, chest.IsOutPost, 0), chest.Position, accessor.World.transform);
         }
         else if (point.Type == UnitType.HORSE)
         {
@@ -231,20 +233,6 @@ public class UnitController
             {
                 cowboy.dismountHorse();
             }
-        }
-    }
-
-    /// <summary>
-    /// Turns the registered spawning points into their objects: each loot point becomes a chest,
-    /// locked at an outpost.
-    /// </summary>
-    public void spawnObjects()
-    {
-        WorldSceneObjectsAccessor accessor = _worldNavigator.WorldSceneObjectsAccessor;
-        foreach (SpawningPoint point in SpawningPoints)
-        {
-            if (point is LootContainerSpawningPoint chest)
-                accessor._lootableContainerViewFactory.createContainerView(chest.ViewType, LootableContainerFactory.generateContainerByType(chest.Type, chest.IsMajor, chest.IsStartCity, chest.IsOutPost, 0), chest.Position, accessor.World.transform);
         }
     }
 }

@@ -8,14 +8,123 @@ namespace Game.Tests
     public class WorldItemsTests
     {
         const string Generated = "until World World.IsWorldGenerated\nframes 1\n";
+        const string Loot = "Canvas/LootMenu(Clone)/Container/";
 
-        [Fact]
-        public void LootPointsBecomeChestsThatAskForACowboy()
+        static string Run(string commands, string seed = null)
         {
-            var o = HostRun.Run("World", Generated + "tree World\nground 76 43\nscreen\n");
+            System.Environment.SetEnvironmentVariable("WORLD_SEED", seed);
+            try { return HostRun.Run("World", Generated + commands); }
+            finally { System.Environment.SetEnvironmentVariable("WORLD_SEED", null); }
+        }
+
+        /// <summary>A chest too far: the active unit walks there; near: the loot menu lists the items rolled
+        /// once; a click moves one into the hero's inventory; closed and opened again, the rest is there.</summary>
+        [Fact]
+        public void AChestFarAwayIsWalkedToAndItsLootTaken()
+        {
+            var o = Run("ground 46 129\nscreen\nwait 5\nground 46 129.45\nscreen\nclick " + Loot + "Weapon(Clone)\n" +
+                        "get World/Cowboy 0 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
+                        "click Canvas/LootMenu(Clone)/Close\nget WorldNavigator WorldNavigator.IsInterfaceMode\nground 46 129.45\nscreen\n");
             Assert.DoesNotContain("Exception", o);
-            Assert.Matches(@"\n  Chest\(Clone\) \(76, 0.17, 43\) \[MeshRenderer, BoxCollider, LootableContainerView\]", o);
-            Assert.Contains("Canvas/InfoText \"Please select the cowboy to make an action\"", o);
+            Assert.Contains("Canvas/InfoText \"Character too far to make an action\"", o);
+            Assert.Contains(Loot + "Weapon(Clone)/Icon <THROWING_KNIFE>\n" + Loot + "Weapon(Clone)/Icon <WINBUSTER_1887_LEVER_ACTION>", o);
+            Assert.Contains("MainWeapon.Name = Throwing knife", o);
+            Assert.Contains("IsInterfaceMode = False", o);
+            Assert.Matches(@"Canvas/LootMenu\(Clone\)/Title ""Chest""\n[^\n]*<WINBUSTER_1887_LEVER_ACTION>\nCanvas/LootMenu\(Clone\)/Close", o);
+        }
+
+        /// <summary>A locked chest (at an outpost) without lockpicks says so; with one, the dialog shows the
+        /// chance, and using it rolls: opened, the lockpick spent, 15 experience.</summary>
+        [Fact]
+        public void ALockedChestWantsALockpick()
+        {
+            var o = Run("ground 83 8\nwait 25\nground 83 8.45\nscreen\nclick Canvas/InfoDialog(Clone)/Close\n" +
+                        "ground 40 58\nwait 25\nground 40 58.45\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "ground 16 57\nwait 8\nground 16 57.45\nclick " + Loot + "Consumable(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "ground 83 8\nwait 25\nground 83 8.45\nscreen\nclick Canvas/LockpickDialog(Clone)/Use1\nscreen\n" +
+                        "get World/Cowboy 0 CowboyUnitView._hero.inventory.itemManager.items\nget World/Cowboy 0 CowboyUnitView._hero.exp\n", seed: "2");
+            Assert.DoesNotContain("Exception", o);
+            Assert.Contains("Canvas/InfoDialog(Clone)/Title \"CHEST IS LOCKED\"", o);
+            Assert.Contains("Canvas/LockpickDialog(Clone)/Chance \"CHANCE TO OPEN THE CHEST IS 35 PERCENT\"", o);
+            Assert.Contains("Canvas/LockpickDialog(Clone)/Lockpicks \"YOU HAVE 1 LOCK PICK\"", o);
+            Assert.Contains(Loot + "Weapon(Clone)/Icon <STICK>", o);
+            Assert.Contains("itemManager.items = []", o);
+            Assert.Contains("_hero.exp = 15", o);
+        }
+
+        /// <summary>The generator holds every type the factories make, each with weight 1; a chest rolls
+        /// consumables (and ammo stacks of 20, weapons with a rarity) from it.</summary>
+        [Fact]
+        public void ChestsRollItemsOfEveryFactory()
+        {
+            var o = Run("get WorldNavigator WorldNavigator.ItemProbabilisticGenerator.atoms\n" +
+                        "get WorldNavigator WorldNavigator.ItemProbabilisticGenerator.probabilities\n" +
+                        "ground 148 98\nwait 10\nground 148 98.45\nscreen\n", seed: "3");
+            Assert.Contains("atoms = [0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 14, 15, 16, 201, 203, 207, 301, 302, 303, 304, 305, 306, 310, 311, 312, 401, 402, 403]", o);
+            Assert.Contains("probabilities = [" + string.Join(", ", Enumerable.Repeat("1", 30)) + "]", o);
+            Assert.Contains(Loot + "Consumable(Clone)/Icon <BANDAGE>\n" + Loot + "Consumable(Clone)/Icon <CARROT>", o);
+        }
+
+        /// <summary>The active unit's button opens its inventory: the weapons in their slots, the bag packed.
+        /// An item picked up follows the pointer (the host's move), drops on a bag cell, on a weapon slot
+        /// (swapping with what is there); a right-click shows a weapon's stats; dropped on a teammate's
+        /// button it goes to him; Close ends the interface mode.</summary>
+        [Fact]
+        public void TheInventoryMovesSwapsUsesAndHandsOverItems()
+        {
+            const string Inv = "Canvas/Inventory(Clone)";
+            var o = Run("ground 46 129\nwait 5\nground 46 129.45\nclick " + Loot + "Weapon(Clone)\nclick " + Loot + "Weapon(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "ground 48 106\nwait 6\nground 48 106.45\nclick " + Loot + "Weapon(Clone)\nclick " + Loot + "Weapon(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "click Canvas/Squad/Cowboy 0\nscreen\ntree " + Inv + "/Bag\n" +
+                        // the knife from its slot to the bag's cell (240, 0)
+                        "click " + Inv + "/MainWeapon/Weapon(Clone)\nhover " + Inv + "/Bag\nmove 5376.17 10920.71\nframes 1\nclick " + Inv + "\ntree " + Inv + "/Bag\n" +
+                        // the board onto the empty main slot, then the knuckles onto it: the board is picked up, put in the bag
+                        "click " + Inv + "/Bag/Weapon(Clone)\nhover " + Inv + "/MainWeapon\nmove 5466.17 11130.71\nframes 1\nclick " + Inv + "\n" +
+                        "get World/Cowboy 0 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
+                        "click " + Inv + "/Bag/Weapon(Clone)\nhover " + Inv + "/MainWeapon\nmove 5406.17 11100.71\nframes 1\nclick " + Inv + "\n" +
+                        "get World/Cowboy 0 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
+                        "hover " + Inv + "/Bag\nmove 5556.17 11190.71\nframes 1\nclick " + Inv + "\ntree " + Inv + "/Bag\n" +
+                        "rclick " + Inv + "/Bag/Weapon(Clone)\nscreen\n" +
+                        "click " + Inv + "/Bag/Weapon(Clone)\nclick Canvas/Squad/Cowboy 1\nget World/Cowboy 1 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
+                        "click " + Inv + "/Close\nget WorldNavigator WorldNavigator.IsInterfaceMode\n");
+            Assert.DoesNotContain("Exception", o);
+            Assert.Contains(Inv + "/MainWeapon/Weapon(Clone)/Icon <THROWING_KNIFE>\n" + Inv + "/SecondaryWeapon/Weapon(Clone)/Icon <WINBUSTER_1887_LEVER_ACTION>", o);
+            Assert.Contains(Inv + "/Stats/health \"30/30\"", o);
+            Assert.Contains("Bag (-200, -50) [InventoryBagSlotView]\n  Weapon(Clone) (0, 0) [", o);
+            Assert.Contains("\n  Weapon(Clone) (240, 0) [", o);
+            Assert.Contains("MainWeapon.Name = Board with nails", o);
+            Assert.Contains("MainWeapon.Name = Brass knuckles", o);
+            Assert.Contains("\n  Weapon(Clone) (360, 240) [", o);
+            Assert.Contains("Canvas/InfoText \"Throwing knife: Damage: 3, Accuracy: 80, AP: 2\"", o);
+            Assert.Contains("Cowboy 1 CowboyUnitView._hero.InventoryController.MainWeapon.Name = Throwing knife", o);
+            Assert.Contains("IsInterfaceMode = False", o);
+        }
+
+        /// <summary>Right-click in the inventory: a bandage at full hit points and food at full satiety are
+        /// refused and stay.</summary>
+        [Fact]
+        public void HealAndFoodAreRefusedWhenFull()
+        {
+            var o = Run("ground 148 98\nwait 10\nground 148 98.45\nclick " + Loot + "Consumable(Clone)\nclick " + Loot + "Consumable(Clone)\n" +
+                        "click Canvas/LootMenu(Clone)/Close\nclick Canvas/Squad/Cowboy 0\n" +
+                        "rclick Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nscreen\n" +
+                        "click Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nhover Canvas/Inventory(Clone)/Bag\nframes 1\nclick Canvas/Squad/Cowboy 1\n" +
+                        "rclick Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nscreen\n", seed: "3");
+            Assert.DoesNotContain("Exception", o);
+            Assert.Matches(@"InfoText ""Cowboy health points are already full""\n(Canvas[^\n]*\n)*?[^\n]*Bag/Consumable\(Clone\)/Icon <BANDAGE>", o);
+            Assert.Matches(@"InfoText ""Cowboy doesn't need food""\n(Canvas[^\n]*\n)*?[^\n]*Bag/Consumable\(Clone\)/Icon <CARROT>", o);
+        }
+
+        /// <summary>A dead body's inventory (clicked from near) shows its stats, Take all and the tip.</summary>
+        [Fact]
+        public void ADeadBodysInventoryOffersTakeAll()
+        {
+            var o = Run("click World/Npc 0\nwait 30\nclick World/Npc 0\nscreen\nclick Canvas/Inventory(Clone)/TakeAll\nclick Canvas/Inventory(Clone)/Close\n" +
+                        "get WorldNavigator WorldNavigator.IsInterfaceMode\n");
+            Assert.DoesNotContain("Exception", o);
+            Assert.Contains("Canvas/Inventory(Clone)/Stats/health \"0/30\"\n", o);
+            Assert.Contains("Canvas/Inventory(Clone)/TakeAll [button]", o);
+            Assert.Contains("IsInterfaceMode = False", o);
         }
 
         /// <summary>The bag (12 x 8 cells) packs 48 two-cell items; one more cell does not fit.</summary>
