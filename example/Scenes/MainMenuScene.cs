@@ -15,61 +15,85 @@ namespace Host
 {
     public static partial class Scenes
     {
+        // ---- the parts a scene file holds ----
+        static void Set(object target, string field, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) { f.SetValue(target, value); return; }
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
+        static GameObject UI(string name, Transform parent)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent, false);
+            return go;
+        }
+        static TextMeshProUGUI Label(string name, Transform parent, string key)
+        {
+            var text = UI(name, parent).AddComponent<TextMeshProUGUI>();
+            if (key != null) Set(text.gameObject.AddComponent<LocalizedText>(), "_localizationKey", key);
+            return text;
+        }
+        static Button ButtonWith(string name, Transform parent, string key, params UnityAction[] onClick)
+        {
+            var go = UI(name, parent);
+            go.AddComponent<Image>();
+            var button = go.AddComponent<Button>();
+            foreach (var call in onClick) button.onClick.AddListener(call);
+            if (key != null) Label("Text", go.transform, key);
+            return button;
+        }
+        static CanvasGroupFader Panel(string name, Transform parent, bool shown, float fadeDuration = 0.25f)
+        {
+            var group = UI(name, parent).AddComponent<CanvasGroup>();
+            group.alpha = shown ? 1 : 0;
+            group.interactable = group.blocksRaycasts = shown;
+            var fader = group.gameObject.AddComponent<CanvasGroupFader>();
+            Set(fader, "fadeDuration", fadeDuration);
+            return fader;
+        }
+        static TMP_Dropdown Dropdown(string name, Transform parent, UnityAction onChanged)
+        {
+            var dropdown = UI(name, parent).AddComponent<TMP_Dropdown>();
+            dropdown.onValueChanged.AddListener(_ => onChanged());
+            return dropdown;
+        }
+        static Slider SliderWith(string name, Transform parent, UnityAction onChanged)
+        {
+            var slider = UI(name, parent).AddComponent<Slider>();
+            slider.onValueChanged.AddListener(_ => onChanged());
+            return slider;
+        }
+
+        /// <summary>The settings panel's widgets, each wired to its handler, and delete saves (the main menu's
+        /// settings and the missions' pause settings hold the same panel).</summary>
+        internal static void SettingsWidgets(Transform panel, QualitySettingsController settings, UnityAction back)
+        {
+            Label("Title", panel, "Settings_Title");
+            Set(settings, "qualityDropdown", Dropdown("Quality", panel, settings.SetQualityLevelFromDropdown));
+            Set(settings, "resolutionDropdown", Dropdown("Resolution", panel, settings.SetResolutionFromDropdown));
+            Set(settings, "textureQualityDropdown", Dropdown("TextureSize", panel, settings.SetTextureQualityFromDropdown));
+            Set(settings, "hdrDropdown", Dropdown("HDR", panel, settings.SetHdrFromDropdown));
+            Set(settings, "msaaDropdown", Dropdown("MSAA", panel, settings.SetMsaaFromDropdown));
+            Set(settings, "volumeSlider", SliderWith("MasterVolume", panel, settings.SetVolumeFromSilder));
+            Set(settings, "musicVolumeSlider", SliderWith("MusicVolume", panel, settings.SetMusicVolumeFromSlider));
+            Set(settings, "languageDropdown", Dropdown("Language", panel, settings.SetLanguageFromDropDown));
+            var deleteSaves = ButtonWith("DeleteSaves", panel, null, () => settings.DeleteSaveGamesAsk(true));
+            Label("Text", deleteSaves.transform, null);
+            Set(settings, "deleteSavegamesButton", deleteSaves);
+            var confirm = UI("DeleteSavesConfirm", panel);
+            ButtonWith("Yes", confirm.transform, "Yes", settings.DeleteSaveGames);
+            ButtonWith("No", confirm.transform, "No", () => settings.DeleteSaveGamesAsk(false));
+            confirm.SetActive(false);
+            Set(settings, "deleteSaveGamesConfirm", confirm.transform);
+            ButtonWith("Back", panel, "Back", back);
+        }
+
         static void MainMenu()
         {
-            // ---- the parts a scene file holds ----
-            static void Set(object target, string field, object value)
-            {
-                for (var t = target.GetType(); t != null; t = t.BaseType)
-                {
-                    var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                    if (f != null) { f.SetValue(target, value); return; }
-                }
-                throw new MissingFieldException(target.GetType().Name, field);
-            }
-            static GameObject UI(string name, Transform parent)
-            {
-                var go = new GameObject(name, typeof(RectTransform));
-                go.transform.SetParent(parent, false);
-                return go;
-            }
-            static TextMeshProUGUI Label(string name, Transform parent, string key)
-            {
-                var text = UI(name, parent).AddComponent<TextMeshProUGUI>();
-                if (key != null) Set(text.gameObject.AddComponent<LocalizedText>(), "_localizationKey", key);
-                return text;
-            }
-            static Button ButtonWith(string name, Transform parent, string key, params UnityAction[] onClick)
-            {
-                var go = UI(name, parent);
-                go.AddComponent<Image>();
-                var button = go.AddComponent<Button>();
-                foreach (var call in onClick) button.onClick.AddListener(call);
-                if (key != null) Label("Text", go.transform, key);
-                return button;
-            }
-            static CanvasGroupFader Panel(string name, Transform parent, bool shown, float fadeDuration = 0.25f)
-            {
-                var group = UI(name, parent).AddComponent<CanvasGroup>();
-                group.alpha = shown ? 1 : 0;
-                group.interactable = group.blocksRaycasts = shown;
-                var fader = group.gameObject.AddComponent<CanvasGroupFader>();
-                Set(fader, "fadeDuration", fadeDuration);
-                return fader;
-            }
-            static TMP_Dropdown Dropdown(string name, Transform parent, UnityAction onChanged)
-            {
-                var dropdown = UI(name, parent).AddComponent<TMP_Dropdown>();
-                dropdown.onValueChanged.AddListener(_ => onChanged());
-                return dropdown;
-            }
-            static Slider SliderWith(string name, Transform parent, UnityAction onChanged)
-            {
-                var slider = UI(name, parent).AddComponent<Slider>();
-                slider.onValueChanged.AddListener(_ => onChanged());
-                return slider;
-            }
-
             // ---- camera, event system, post processing, music ----
             var camera = new GameObject("Main Camera") { tag = "MainCamera" };
             camera.AddComponent<Camera>();
@@ -167,26 +191,7 @@ namespace Host
             }
             ButtonWith("Back", missions, "Back", menu.GoToMainView);
 
-            // Settings: the dropdowns and sliders, each wired to its handler, and delete saves.
-            var panel = settingsCGF.transform;
-            Label("Title", panel, "Settings_Title");
-            Set(settings, "qualityDropdown", Dropdown("Quality", panel, settings.SetQualityLevelFromDropdown));
-            Set(settings, "resolutionDropdown", Dropdown("Resolution", panel, settings.SetResolutionFromDropdown));
-            Set(settings, "textureQualityDropdown", Dropdown("TextureSize", panel, settings.SetTextureQualityFromDropdown));
-            Set(settings, "hdrDropdown", Dropdown("HDR", panel, settings.SetHdrFromDropdown));
-            Set(settings, "msaaDropdown", Dropdown("MSAA", panel, settings.SetMsaaFromDropdown));
-            Set(settings, "volumeSlider", SliderWith("MasterVolume", panel, settings.SetVolumeFromSilder));
-            Set(settings, "musicVolumeSlider", SliderWith("MusicVolume", panel, settings.SetMusicVolumeFromSlider));
-            Set(settings, "languageDropdown", Dropdown("Language", panel, settings.SetLanguageFromDropDown));
-            var deleteSaves = ButtonWith("DeleteSaves", panel, null, () => settings.DeleteSaveGamesAsk(true));
-            Label("Text", deleteSaves.transform, null);
-            Set(settings, "deleteSavegamesButton", deleteSaves);
-            var confirm = UI("DeleteSavesConfirm", panel);
-            ButtonWith("Yes", confirm.transform, "Yes", settings.DeleteSaveGames);
-            ButtonWith("No", confirm.transform, "No", () => settings.DeleteSaveGamesAsk(false));
-            confirm.SetActive(false);
-            Set(settings, "deleteSaveGamesConfirm", confirm.transform);
-            ButtonWith("Back", panel, "Back", menu.GoToMainView);
+            SettingsWidgets(settingsCGF.transform, settings, menu.GoToMainView);
 
             // Credits: a roll of text that scrolls while the panel shows.
             Label("Title", creditsCGF.transform, "Credits_Title");

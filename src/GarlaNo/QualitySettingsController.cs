@@ -81,7 +81,7 @@ namespace GarlaNo
         {
             deleteSaveGamesConfirm.gameObject.SetActive(isAsking);
             string key = isAsking ? "AreYouSure" : "Settings_DeleteSavegames";
-            deleteSavegamesButton.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextForKey(key);
+            deleteSavegamesButton.GetComponentInChildren<TextMeshProUGUI>(true).text = LocalizationManager.GetTextForKey(key);
         }
         #endregion
 

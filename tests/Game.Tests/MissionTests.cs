@@ -335,6 +335,8 @@ tree Canvas/MainMenu");
             Assert.Contains("Pause/Main/Resume [button]", parts[1]);
             Assert.Contains("Time.timeScale = 1", parts[2]);
             Assert.Contains("Pause/Settings/Back [button]", parts[2]);
+            Assert.Contains("Pause/Settings/Quality [dropdown 'Ultra' of 6]", parts[2]);   // filled as it opens
+            Assert.DoesNotContain("DeleteSaves", parts[2]);                                 // only in scene 0
             Assert.Contains("Time.timeScale = 1", parts[3]);
             Assert.Contains("MainMenu (0, 0) [CanvasGroup, CanvasGroupFader]", parts[3]);
         }
