@@ -117,6 +117,7 @@ public class WorldNavigator : MonoBehaviour {
 
     public void onWorldgenerated(WorldGenerator worldGenerator) {
         _isInterfaceMode = false;
+
         SeedRandom = new System.Random(worldGenerator.WorldSettings.Seed);
         fillItemProbabilisticGenerator();
         // The units come before the fog, which is made around the squad.
