@@ -232,7 +232,8 @@ public class CowboyUnitView : UnitView
     /// <summary>
     /// Near (under 4 units) a body opens its inventory and an NPC or guard opens a dialog; farther
     /// away the active unit walks over with stop distance 1. Clicking a squad member toggles it as
-    /// the only selection and active unit.
+    /// the only selection and active unit; one that joined, clicked while it is active, is asked
+    /// whether it leaves.
     /// </summary>
     public override void OnMouseDown()
     {
@@ -254,15 +255,16 @@ public class CowboyUnitView : UnitView
 
             this._worldSceneObjectsAccessor.Canvas.showInfoText("Character is too far from you. Come closer.", 3f);
         }
-        else if (this._hero.IsNpc)
+        else if (this._hero.IsNpc || (this._hero.WasAddedToSquad && unitView == this))
         {
             if (unitView != null && (double) Vector3.Distance(this.transform.position, unitView.transform.position) < 4.0)
             {
-                // NPCs that were in the squad before are offered to rejoin; the rest only show
-                // their story.
+                // NPCs that were in the squad before are offered to rejoin, and those in it to leave;
+                // the rest only show their story.
                 if (this._hero.WasAddedToSquad)
                 {
-                    string heroWorldStory = "Would you mind a " + _hero.heroTypeName + " (level " + _hero.level + ") will join your team?";
+                    string heroWorldStory = _hero.IsNpc ? "Would you mind a " + _hero.heroTypeName + " (level " + _hero.level + ") will join your team?"
+                        : "Do you want " + _hero.heroTypeName + " to leave your team?";
                     this._worldNavigator.DialogsNavigator.JoinLeaveSquadDialog(_hero.Name, heroWorldStory, this);
                     return;
                 }

@@ -71,11 +71,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnNpcFromAfarMakesTheActiveUnitWalkNearItTellsItsStoryAndJoins()
+        public void AnNpcFromAfarMakesTheActiveUnitWalkNearItTellsItsStoryJoinsAndLeaves()
         {
             var o = Run("click World/Npc 1\nscreen\nwait 3\nclick World/Npc 1\nscreen\nclick Canvas/StoryDialog(Clone)/Next\nscreen\n" +
                         "click Canvas/StoryDialog(Clone)/Yes\nframes 2\nscreen\n" + Units + "Cowboys\nclick Canvas/InfoDialog(Clone)/Close\n" +
-                        "frames 2\nget WorldNavigator WorldNavigator.IsInterfaceMode\nclick Canvas/Squad/Npc 1\n" + Units + "ActiveUnit");
+                        "frames 2\nget WorldNavigator WorldNavigator.IsInterfaceMode\nclick Canvas/Squad/Npc 1\n" + Units + "ActiveUnit\n" +
+                        "click World/Npc 1\nscreen\nclick Canvas/JoinLeaveSquadDialog(Clone)/Yes\nframes 2\nscreen\n" + Units + "Npcs");
             Assert.Contains("Canvas/InfoText \"Character is too far from you. Come closer.\"", o);
             Assert.Contains("Canvas/StoryDialog(Clone)/Text \"I BUILT THE RAILWAY PUMPS.", o);
             Assert.Contains("Canvas/StoryDialog(Clone)/Text \"WOULD YOU MIND A ENGINEER (LEVEL 1) WILL JOIN YOUR TEAM?\"", o);
@@ -83,6 +84,9 @@ namespace Game.Tests
             Assert.Contains("Cowboys = [Cowboy 0 (CowboyUnitView), Cowboy 1 (CowboyUnitView), Cowboy 2 (CowboyUnitView), Npc 1 (CowboyUnitView)]", o);
             Assert.Contains("IsInterfaceMode = False", o);
             Assert.Contains("ActiveUnit = Npc 1 (CowboyUnitView)", o);
+            Assert.Contains("Canvas/JoinLeaveSquadDialog(Clone)/Text \"DO YOU WANT ENGINEER TO LEAVE YOUR TEAM?\"", o);
+            Assert.Contains("Canvas/InfoDialog(Clone)/Text \"YOU REMOVED ENGINEER FROM YOUR TEAM!\"", o);
+            Assert.EndsWith(", Npc 1 (CowboyUnitView)]", o.Split("Npcs = ").Last().Split('\n')[0]);
         }
 
         [Fact]
