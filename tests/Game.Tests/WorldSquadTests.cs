@@ -120,6 +120,25 @@ namespace Game.Tests
             Assert.Equal(20, WorldNavigator.instance.UnitsController.Npcs[1].Hero.getAttributeInt(core.rpg.attribute.RPGAttribute.CURRENT_SATIETY));
         }
 
+        /// <summary>Nothing in play makes a guard (goGuard has no caller): made one here, its dialog ends its guard.</summary>
+        [Fact]
+        public void AGuardsDialogEndsItsGuard()
+        {
+            var (host, output) = InProcess();
+            var units = WorldNavigator.instance.UnitsController;
+            var cowboy = units.Cowboys[1];
+            host.Run(new StringReader("click Canvas/Squad/Cowboy 1"));
+            cowboy.Hero.GuardController.GuardedObject = new MapObject();
+            cowboy.goGuard();
+            host.Run(new StringReader("frames 1\nclick Canvas/InfoDialog(Clone)/Close\nclick Canvas/Squad/Cowboy 0\nclick World/Cowboy 1\nwait 3\nclick World/Cowboy 1\nframes 1\nscreen\nclick Canvas/GuardDialog(Clone)/Yes\nframes 1\nscreen"));
+            var o = output.ToString();
+            Assert.Contains("Canvas/GuardDialog(Clone)/Title \"ADD TO TEAM\"", o);
+            Assert.Contains("STOPPED GUARDING THE CAMP AND JOIN TO YOUR TEAM AGAIN\"", o);
+            Assert.False(cowboy.Hero.GuardController.IsGuard);
+            Assert.Contains(cowboy, units.Cowboys);
+            Assert.Empty(units.Guards);
+        }
+
         [Fact]
         public void ExperienceRaisesTheLevelAndTheLevelUpDialogSpendsStatAndSkillPoints()
         {
