@@ -252,9 +252,6 @@ namespace Host
             if (go.GetComponent<Slider>() is Slider s) s.value = float.Parse(value, CultureInfo.InvariantCulture);
             else if (go.GetComponent<Toggle>() is Toggle t) t.isOn = bool.Parse(value);
             else if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown td) td.value = OptionIndex(td.options.Select(o => o.text).ToList(), value);
-            else if (go.GetComponent<Dropdown>() is Dropdown d) d.value = OptionIndex(d.options.Select(o => o.text).ToList(), value);
-            else if (go.GetComponent<TMP_InputField>() is TMP_InputField ti) ti.text = value;
-            else if (go.GetComponent<InputField>() is InputField i) i.text = value;
             else if (go.GetComponent<Scrollbar>() is Scrollbar sb) sb.value = float.Parse(value, CultureInfo.InvariantCulture);
             else throw new ArgumentException($"'{go.name}' holds no value to set");
         }
@@ -300,7 +297,6 @@ namespace Host
             if (go.GetComponent<Scrollbar>() is Scrollbar sb) parts.Add($"[scrollbar {sb.value:0.##}]");
             if (go.GetComponent<GridLayoutGroup>() is GridLayoutGroup grid) parts.Add($"[grid spacing {grid.spacing.x:0.#} x {grid.spacing.y:0.#}]");
             if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown td) parts.Add($"[dropdown '{(td.options.Count > td.value ? td.options[td.value].text : "")}' of {td.options.Count}]");
-            if (go.GetComponent<Dropdown>() is Dropdown d) parts.Add($"[dropdown '{(d.options.Count > d.value ? d.options[d.value].text : "")}' of {d.options.Count}]");
             if (go.GetComponent<TMP_Text>() is TMP_Text tt && tt.enabled && tt.text.Length > 0) parts.Add($"\"{tt.text.Replace("\n", "\\n")}\"");
             if (go.GetComponent<Text>() is Text tx && tx.enabled && tx.text.Length > 0) parts.Add($"\"{tx.text.Replace("\n", "\\n")}\"");
             if (go.GetComponent<Image>() is Image img && img.enabled && img.sprite != null) parts.Add($"<{img.sprite.name}>");

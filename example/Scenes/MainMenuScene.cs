@@ -16,20 +16,17 @@ namespace Host
     public static partial class Scenes
     {
         // ---- the parts a scene file holds ----
-        static void Set(object target, string field, object value)
+        static void Set(object target, string field, object value) => Battle.Set(target, field, value);
+        static GameObject UI(string name, Transform parent) => Battle.UiNode(name, parent);
+        /// <summary>The scene's music: a looping source at 0.8 that MusicVolume sets, playing.</summary>
+        static void Music(string clip)
         {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
-        static GameObject UI(string name, Transform parent)
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent, false);
-            return go;
+            var musicSource = new GameObject("Music").AddComponent<AudioSource>();
+            musicSource.clip = new AudioClip { name = clip, length = 180 };
+            musicSource.volume = 0.8f;
+            musicSource.loop = true;
+            musicSource.gameObject.AddComponent<MusicVolume>();
+            musicSource.Play();
         }
         static TextMeshProUGUI Label(string name, Transform parent, string key)
         {
@@ -107,13 +104,7 @@ namespace Host
             var volume = postProcess.AddComponent<PostProcessVolume>();
             volume.isGlobal = true;
             postProcess.AddComponent<PostProcessManipulate>();
-            var music = new GameObject("Music");
-            var musicSource = music.AddComponent<AudioSource>();
-            musicSource.clip = new AudioClip { name = "MenuMusic", length = 180 };
-            musicSource.volume = 0.8f;
-            musicSource.loop = true;
-            music.AddComponent<MusicVolume>();
-            musicSource.Play();
+            Music("MenuMusic");
 
             // ---- the canvas and the menu ----
             var canvas = new GameObject("Canvas", typeof(RectTransform));

@@ -32,13 +32,7 @@ namespace Host
 
             // ---- the application root and the music ----
             new GameObject("GAZApplication").AddComponent<GAZApplication>();
-            var music = new GameObject("Music");
-            var musicSource = music.AddComponent<AudioSource>();
-            musicSource.clip = new AudioClip { name = "WorldMusic", length = 180 };
-            musicSource.volume = 0.8f;
-            musicSource.loop = true;
-            music.AddComponent<MusicVolume>();
-            musicSource.Play();
+            Music("WorldMusic");
 
             var canvas = accessor._canvas.transform;
 

@@ -63,20 +63,4 @@ namespace TMPro
         public void Hide() { }
         public virtual void OnPointerClick(PointerEventData d) { }
     }
-
-    public partial class TMP_InputField : Selectable
-    {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent(), onSubmit = new SubmitEvent();
-        public TMP_Text textComponent;
-        public Graphic placeholder;
-        public int characterLimit;
-        [SerializeField] string m_Text = "";
-        public string text { get => m_Text; set { var v = value ?? ""; if (m_Text == v) return; m_Text = v; if (textComponent != null) textComponent.text = v; onValueChanged.Invoke(v); } }
-        public void SetTextWithoutNotify(string v) { m_Text = v ?? ""; if (textComponent != null) textComponent.text = m_Text; }
-        public bool isFocused => false;
-        public void ActivateInputField() { }
-    }
 }

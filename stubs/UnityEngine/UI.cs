@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Events, UnityEngine.EventSystems and UnityEngine.UI: widgets hold their state;
-// Button.onClick, Toggle/Slider/Dropdown onValueChanged, EventTrigger entries and the IPointer*Handler
+// Button.onClick, Toggle/Slider onValueChanged, EventTrigger entries and the IPointer*Handler
 // interfaces fire when the host clicks or hovers an object (Pointer.Click / Pointer.Enter / Pointer.Exit).
 using System;
 using System.Collections.Generic;
@@ -412,52 +412,6 @@ namespace UnityEngine.UI
         public RectTransform handleRect;
         public float value { get => m_Value; set { var v = Mathf.Clamp01(value); if (m_Value == v) return; m_Value = v; onValueChanged.Invoke(v); } }
         public void SetValueWithoutNotify(float v) => m_Value = Mathf.Clamp01(v);
-    }
-
-    public partial class Dropdown : Selectable, IPointerClickHandler
-    {
-        [Serializable] public class OptionData { public string text; public Sprite image; public OptionData() { } public OptionData(string text) { this.text = text; } public OptionData(string text, Sprite image) { this.text = text; this.image = image; } }
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
-        public DropdownEvent onValueChanged = new DropdownEvent();
-        public Text captionText, itemText;
-        public List<OptionData> options = new List<OptionData>();
-        [SerializeField] int m_Value;
-        public int value { get => m_Value; set => Set(value, true); }
-        public void SetValueWithoutNotify(int v) => Set(v, false);
-        void Set(int v, bool notify)
-        {
-            v = options.Count == 0 ? 0 : Mathf.Clamp(v, 0, options.Count - 1);
-            if (m_Value == v && !notify) { RefreshShownValue(); return; }
-            if (m_Value == v) return;
-            m_Value = v;
-            RefreshShownValue();
-            if (notify) onValueChanged.Invoke(v);
-        }
-        public void RefreshShownValue() { if (captionText != null) captionText.text = options.Count > m_Value ? options[m_Value].text : ""; }
-        public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
-        public void AddOptions(List<string> o) { options.AddRange(o.Select(s => new OptionData(s))); RefreshShownValue(); }
-        public void AddOptions(List<OptionData> o) { options.AddRange(o); RefreshShownValue(); }
-        public void AddOptions(List<Sprite> o) { options.AddRange(o.Select(s => new OptionData(null, s))); RefreshShownValue(); }
-        public void Show() { }
-        public void Hide() { }
-        public virtual void OnPointerClick(PointerEventData d) { }
-    }
-
-    public partial class InputField : Selectable
-    {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
-        public Text textComponent;
-        public Graphic placeholder;
-        public int characterLimit;
-        [SerializeField] string m_Text = "";
-        public string text { get => m_Text; set { var v = value ?? ""; if (m_Text == v) return; m_Text = v; if (textComponent != null) textComponent.text = v; onValueChanged.Invoke(v); } }
-        public void SetTextWithoutNotify(string v) { m_Text = v ?? ""; if (textComponent != null) textComponent.text = m_Text; }
-        public bool isFocused => false;
-        public void ActivateInputField() { }
-        public void DeactivateInputField() { }
     }
 
     public partial class ScrollRect : UIBehaviour
