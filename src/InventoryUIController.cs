@@ -179,12 +179,14 @@ public class InventoryUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroy takes effect at the end of the frame, so the old panel's cleanup runs after the new
-    /// hero's dialog has opened.
+    /// Destroy takes effect at the end of the frame, after the new hero's dialog has opened, so the
+    /// old panel's cleanup runs here and its destroy handler no longer ends interface mode.
     /// </summary>
     public void unitUiButton_onOpenInventoryEvent(Hero hero)
     {
         // remove current inventory
+        _inventoryPanel.OnDestroyEvent -= _inventoryPanel_OnDestroyEvent;
+        OnDestroyInventoryPanel();
         GameObject.Destroy(_inventoryPanel.transform.gameObject);
 
         // open inventory for new unit

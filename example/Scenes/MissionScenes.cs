@@ -32,14 +32,15 @@ namespace Host
             b.EndPoint((8, 8), (9, 8), (8, 9), (9, 9));
         }
 
-        /// <summary>Mission 4: hold the house until the last wave has fallen. +1 star: no part of it
-        /// falls; +2: both survive.</summary>
+        /// <summary>Mission 4: hold the house and the shed until the last wave has fallen. +1 star: no
+        /// building falls; +2: both survive.</summary>
         static void Mission4()
         {
             var b = Battle.Build(10, 10, new[] { (2, 6), (7, 6), (2, 2) });
             b.Goals(defendBuildings: true, clearWaves: true);
             b.Stars(1, plusOneBuildings: true, plusTwoUnits: 2);
             b.House("House", 3, (4, 4), (5, 4));
+            b.House("Shed", 1, (8, 8));
             Squad(b, 3, 3, 6, 3);
             b.Zombie("Zombie1", b.Units, 5, 6, hitPoints: 3).IsAwareOfPlayer = true;
             b.Waves(3,
@@ -54,6 +55,7 @@ namespace Host
             ranger.AmmoInInventory = 12;
             ranger.LootCapacity = 3;
             ranger.DefenceFactor = 1;
+            ranger.BandageHeal = 4;
             var medic = b.Character("Medic", medicX, medicY, hitPoints: 8, actionPoints: 2, movement: 3, "Pistol");
             Battle.Set(medic, "_isWoman", true);
             medic.AmmoInInventory = 8;

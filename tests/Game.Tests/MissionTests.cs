@@ -71,6 +71,9 @@ tree Grid/Cell_4_1");
         public void TheBottomPanelChangesWeaponsReloadsDefendsHealsAndEndsTheTurn()
         {
             var output = HostRun.Run("Mission2", @"wait 1
+click Units/Ranger
+click Grid/Cell_3_1
+wait 3
 key N
 wait 12
 click Units/Ranger
@@ -90,7 +93,7 @@ click Units/Medic
 key H
 frames 2
 tree Grid/Cell_3_1
-click Units/Medic
+click Units/Ranger
 frames 5
 key G
 frames 2
@@ -104,7 +107,9 @@ get Grid CellGrid.CurrentPlayerNumber");
             Assert.Contains("HUD/BottomPanel/Weapon/AmmoInInventory \"11\"", output);
             Assert.Contains("CharacterUnit.ActionPoints = 0", output);
             Assert.Contains("Interactable (3, 0.01, 1)", output);                    // the heal ring
-            Assert.Contains("HUD/BottomPanel/Avatars/Medic/HitPoints \"8/8\"", output);
+            var (bitten, healed) = Split(output, "> click Units/Medic");
+            Assert.Contains("HUD/BottomPanel/Avatars/Ranger/HitPoints \"7/10\"", bitten);
+            Assert.Contains("HUD/BottomPanel/Avatars/Ranger/HitPoints \"10/10\"", healed);   // healed by the Medic
             Assert.Contains("HUD/BottomPanel/Avatars/Medic/Bandages \"1\"", output);
             Assert.Contains("CharacterUnit.DefenceFactor = 2", output);              // doubled
             Assert.Contains("HUD/BottomPanel/Avatars/Medic/ActionPoints \"0/2\"", output);
@@ -224,7 +229,7 @@ screen");
         }
 
         [Fact]
-        public void ZombiesAttackTheHouseAndAWaveComesWhenTheyAreGone()
+        public void ZombiesAttackTheBuildingsWavesComeAndAWinAfterTheShedFellMissesItsStar()
         {
             var output = HostRun.Run("Mission4", @"wait 1
 key N
@@ -236,11 +241,69 @@ wait 6
 key N
 wait 15
 get Grid CellGrid.Units
-screen");
-            Assert.Contains("BuildingPart.HitPoints = 2", output);
-            Assert.Contains("Wave1Zombie1(Clone) (EnemyUnit), Wave1Zombie2(Clone) (EnemyUnit)]", output);
-            Assert.Contains("HUD/Goals/List/SurviveWaves/Value \"1\"", output);
-            Assert.Contains("HUD/Goals/List/DefendBuildings/Value \"1\"", output);
+screen
+key N
+wait 15
+key N
+wait 15
+get Grid/Shed/Part_8_8 BuildingPart.HitPoints
+click Units/Ranger
+click Grid/Cell_1_3
+wait 3
+click Units/Ranger
+click Units/Wave1Zombie2(Clone)
+wait 6
+key N
+wait 15
+click Units/Ranger
+click Units/Wave2Zombie2(Clone)
+wait 6
+click Units/Ranger
+click Units/Wave2Zombie2(Clone)
+wait 6
+click Units/Medic
+click Grid/Cell_8_3
+wait 3
+click Units/Medic
+click Units/Wave2Zombie1(Clone)
+wait 6
+key N
+wait 15
+click Units/Medic
+click Units/Wave1Zombie1(Clone)
+wait 6
+click Units/Medic
+click Units/Wave1Zombie1(Clone)
+wait 6
+key N
+wait 15
+screen
+get HUD/Goals/List/PlusOneStar/DefendAllBuildings/Mark Image.color");
+            var (wave, end) = Split(output, "> get Grid/Shed");
+            Assert.Contains("BuildingPart.HitPoints = 2", wave);
+            Assert.Contains("Wave1Zombie1(Clone) (EnemyUnit), Wave1Zombie2(Clone) (EnemyUnit)]", wave);
+            Assert.Contains("HUD/Goals/List/SurviveWaves/Value \"1\"", wave);
+            Assert.Contains("HUD/Goals/List/DefendBuildings/Value \"2\"", wave);
+            Assert.Contains("BuildingPart.HitPoints = 0", end);                          // the shed fell
+            Assert.Contains("HUD/Goals/List/DefendBuildings/Value \"1\"", end);
+            Assert.Contains("HUD/GameEnd/Won \"Mission accomplished\"", end);
+            Assert.Contains("HUD/GameEnd/Stars/Star2 <StarMissing>", end);               // both alive, yet no +1
+            Assert.Contains("Mark Image.color = RGBA(1.000, 0.000, 0.000, 1.000)", end);
+        }
+
+        [Fact]
+        public void WithNoBuildingLeftTheDefenceGoalIsUnmetAndTheMissionLost()
+        {
+            // Both buildings broken in this process: no zombie breaks them before the squad falls.
+            var output = new StringWriter();
+            var host = new Host.GameHost(output);
+            host.Start("Mission4");
+            host.Run(new StringReader("wait 1"));
+            foreach (var part in UnityEngine.Object.FindObjectsOfType<BuildingPart>()) part.DefendHandler(null, part.HitPoints);
+            host.Run(new StringReader("key N\nwait 15\nscreen\nget HUD/Goals/List/DefendBuildings/Mark Image.color"));
+            Assert.Contains("HUD/GameEnd/Lost \"Mission failed\"", output.ToString());
+            Assert.Contains("HUD/Goals/List/DefendBuildings/Value \"0\"", output.ToString());
+            Assert.Contains("Mark Image.color = RGBA(1.000, 0.000, 0.000, 1.000)", output.ToString());
         }
 
         [Fact]

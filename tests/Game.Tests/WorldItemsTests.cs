@@ -68,7 +68,7 @@ namespace Game.Tests
         /// <summary>The active unit's button opens its inventory: the weapons in their slots, the bag packed.
         /// An item picked up follows the pointer (the host's move), drops on a bag cell, on a weapon slot
         /// (swapping with what is there); a right-click shows a weapon's stats; dropped on a teammate's
-        /// button it goes to him; Close ends the interface mode.</summary>
+        /// button it goes to him; his button then shows his inventory, the interface mode kept; Close ends it.</summary>
         [Fact]
         public void TheInventoryMovesSwapsUsesAndHandsOverItems()
         {
@@ -86,6 +86,8 @@ namespace Game.Tests
                         "hover " + Inv + "/Bag\nmove 5556.17 11190.71\nframes 1\nclick " + Inv + "\ntree " + Inv + "/Bag\n" +
                         "rclick " + Inv + "/Bag/Weapon(Clone)\nscreen\n" +
                         "click " + Inv + "/Bag/Weapon(Clone)\nclick Canvas/Squad/Cowboy 1\nget World/Cowboy 1 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
+                        // his button shows his inventory; the world under it takes no clicks
+                        "click Canvas/Squad/Cowboy 1\nframes 2\nget WorldNavigator WorldNavigator.IsInterfaceMode\nrground 40 118\nframes 25\ntree World/Cowboy 1\n" +
                         "click " + Inv + "/Close\nget WorldNavigator WorldNavigator.IsInterfaceMode\n");
             Assert.DoesNotContain("Exception", o);
             Assert.Contains(Inv + "/MainWeapon/Weapon(Clone)/Icon <THROWING_KNIFE>\n" + Inv + "/SecondaryWeapon/Weapon(Clone)/Icon <WINBUSTER_1887_LEVER_ACTION>", o);
@@ -97,6 +99,8 @@ namespace Game.Tests
             Assert.Contains("\n  Weapon(Clone) (360, 240) [", o);
             Assert.Contains("Canvas/InfoText \"Throwing knife: Damage: 3, Accuracy: 80, AP: 2\"", o);
             Assert.Contains("Cowboy 1 CowboyUnitView._hero.InventoryController.MainWeapon.Name = Throwing knife", o);
+            Assert.Contains("IsInterfaceMode = True\n", o);
+            Assert.Contains("Cowboy 1 (46.5, 0.17, 122.5)", o);
             Assert.Contains("IsInterfaceMode = False", o);
         }
 

@@ -218,7 +218,7 @@ namespace TbsFramework.Grid
         {
             get
             {
-                return BuildingsLeft >= 0;
+                return BuildingsLeft > 0;
             }
         }
         public bool AreWavesCleared
