@@ -16,12 +16,5 @@ namespace Host
             SceneManager.Register("Mission4", 4, Mission4);
             SceneManager.Register("World", 5, World);
         }
-
-        /// <summary>A scene whose builder is not written yet: it says it was loaded.</summary>
-        static void NotBuilt(string name)
-        {
-            new GameObject(name);
-            Debug.Log($"Scene {name} (build index {SceneManager.GetActiveScene().buildIndex}) loaded");
-        }
     }
 }

@@ -19,7 +19,6 @@ namespace Pathfinding
 {
     public interface IAstarAI
     {
-        Vector3 position { get; }
         Vector3 destination { get; set; }
         bool canMove { get; set; }
         float maxSpeed { get; set; }
@@ -34,7 +33,6 @@ namespace Pathfinding
         public float endReachedDistance = 0.2f;
         public bool canMove { get; set; } = true;
         public Vector3 destination { get; set; } = Vector3.positiveInfinity;
-        public Vector3 position => transform.position;
         public bool reachedEndOfPath { get; private set; }
 
         void Update()

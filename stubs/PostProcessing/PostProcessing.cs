@@ -12,36 +12,24 @@ namespace UnityEngine.Rendering.PostProcessing
         public bool overrideState;
         public T value;
         public ParameterOverride() { }
-        public ParameterOverride(T value) { this.value = value; }
         public void Override(T x) { overrideState = true; value = x; }
-        public static implicit operator T(ParameterOverride<T> p) => p.value;
     }
     [Serializable] public sealed class BoolParameter : ParameterOverride<bool> { }
     [Serializable] public sealed class FloatParameter : ParameterOverride<float> { }
-    [Serializable] public sealed class IntParameter : ParameterOverride<int> { }
-    [Serializable] public sealed class ColorParameter : ParameterOverride<Color> { }
 
     public class PostProcessEffectSettings : ScriptableObject
     {
         public BoolParameter enabled = new BoolParameter { value = true };
-        public bool active = true;
     }
 
     public sealed class DepthOfField : PostProcessEffectSettings
     {
         public FloatParameter focusDistance = new FloatParameter { value = 10f };
-        public FloatParameter aperture = new FloatParameter { value = 5.6f };
-        public FloatParameter focalLength = new FloatParameter { value = 50f };
     }
-    public sealed class Bloom : PostProcessEffectSettings { public FloatParameter intensity = new FloatParameter(); }
-    public sealed class Vignette : PostProcessEffectSettings { public FloatParameter intensity = new FloatParameter(); }
-    public sealed class ColorGrading : PostProcessEffectSettings { public FloatParameter saturation = new FloatParameter(); }
 
     public sealed class PostProcessProfile : ScriptableObject
     {
         public List<PostProcessEffectSettings> settings = new List<PostProcessEffectSettings>();
-        public bool TryGetSettings<T>(out T outSetting) where T : PostProcessEffectSettings { outSetting = settings.OfType<T>().FirstOrDefault(); return outSetting != null; }
-        public T AddSettings<T>() where T : PostProcessEffectSettings { var s = CreateInstance<T>(); settings.Add(s); return s; }
     }
 
     public sealed class PostProcessVolume : MonoBehaviour
@@ -52,7 +40,7 @@ namespace UnityEngine.Rendering.PostProcessing
         public PostProcessProfile profile { get => sharedProfile ?? (sharedProfile = ScriptableObject.CreateInstance<PostProcessProfile>()); set => sharedProfile = value; }
     }
 
-    public sealed class PostProcessLayer : MonoBehaviour { public LayerMask volumeLayer; }
+    public sealed class PostProcessLayer : MonoBehaviour { }
 
     public sealed class PostProcessManager
     {

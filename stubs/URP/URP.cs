@@ -11,8 +11,5 @@ namespace UnityEngine.Rendering.Universal
     {
         public bool supportsHDR = true;
         public int msaaSampleCount = 1;
-        public float renderScale = 1f;
-        public float shadowDistance = 50f;
     }
-    public partial class UniversalAdditionalCameraData : MonoBehaviour { public bool renderPostProcessing; }
 }

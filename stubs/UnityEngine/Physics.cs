@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics queries and Animator. Colliders: boxes and spheres from their bounds,
+// Stand-in for Unity's physics queries and Animator. Colliders: boxes from their bounds,
 // mesh colliders against their mesh's triangles; Raycast, Linecast and OverlapSphere against them with
 // layer masks. Animator: holds its parameters and fires the animation events that the host registered
 // for a trigger or state, after the clip's length.
@@ -8,15 +8,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore }
 
     public partial struct RaycastHit
     {
         public Vector3 point, normal;
         public float distance;
         public Collider collider { get; internal set; }
-        public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.GetComponent<Rigidbody>();
     }
 
     public abstract partial class Collider : Component
@@ -32,8 +30,6 @@ namespace UnityEngine
             hit = new RaycastHit { point = ray.GetPoint(d), distance = d, normal = -ray.direction, collider = this };
             return true;
         }
-        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray, maxDistance, out hit);
-        public Vector3 ClosestPoint(Vector3 p) => WorldBounds().ClosestPoint(p);
         internal Vector3 Scale => transform.lossyScale;
     }
 
@@ -50,44 +46,9 @@ namespace UnityEngine
         }
     }
 
-    public partial class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        float WorldRadius => radius * Math.Max(Math.Abs(Scale.x), Math.Max(Math.Abs(Scale.y), Math.Abs(Scale.z)));
-        protected override Bounds WorldBounds() => new Bounds(transform.TransformPoint(center), Vector3.one * WorldRadius * 2);
-        internal override bool Raycast(Ray ray, float max, out RaycastHit hit)
-        {
-            hit = default;
-            var c = transform.TransformPoint(center); var r = WorldRadius;
-            var oc = ray.origin - c;
-            float b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r, disc = b * b - q;
-            if (disc < 0) return false;
-            float t = -b - Mathf.Sqrt(disc);
-            if (t < 0) t = -b + Mathf.Sqrt(disc);
-            if (t < 0 || t > max) return false;
-            var p = ray.GetPoint(t);
-            hit = new RaycastHit { point = p, distance = t, normal = (p - c).normalized, collider = this };
-            return true;
-        }
-    }
-
-    public partial class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2f;
-        public int direction = 1;
-        protected override Bounds WorldBounds()
-        {
-            var size = new Vector3(radius * 2, radius * 2, radius * 2); size[direction] = Math.Max(height, radius * 2);
-            return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, Scale));
-        }
-    }
-
     public partial class MeshCollider : Collider
     {
         public Mesh sharedMesh;
-        public bool convex;
         protected override Bounds WorldBounds()
         {
             if (sharedMesh is null || sharedMesh.vertices.Length == 0) return new Bounds(transform.position, Vector3.zero);
@@ -133,8 +94,6 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
         public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static readonly HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
         public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { var k = (Math.Min(a, b), Math.Max(a, b)); if (ignore) s_Ignored.Add(k); else s_Ignored.Remove(k); }
         public static bool GetIgnoreLayerCollision(int a, int b) => s_Ignored.Contains((Math.Min(a, b), Math.Max(a, b)));
@@ -149,42 +108,23 @@ namespace UnityEngine
                 if (c.Raycast(ray, maxDistance, out var h)) hits.Add(h);
             return hits.OrderBy(h => h.distance).ToArray();
         }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
         {
             var all = RaycastAll(ray, maxDistance, layerMask, q);
             hit = all.FirstOrDefault();
             return all.Length > 0;
         }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Linecast(start, end, out _, layerMask);
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(start, end - start), out hit, Vector3.Distance(start, end), layerMask);
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
             => Colliders(layerMask, q).Where(c => c.bounds.SqrDistance(position) <= radius * radius).ToArray();
-        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers)
-        {
-            var all = OverlapSphere(position, radius, layerMask);
-            int n = Math.Min(all.Length, results.Length);
-            Array.Copy(all, results, n);
-            return n;
-        }
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) => OverlapSphere(position, radius, layerMask).Length > 0;
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default, int layerMask = AllLayers)
-            => Colliders(layerMask).Where(c => c.bounds.Intersects(new Bounds(center, halfExtents * 2))).ToArray();
     }
-
-    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
     public partial struct AnimatorStateInfo
     {
         internal string m_Name; internal float m_Time, m_Length;
         public bool IsName(string name) => m_Name == name || (m_Name != null && m_Name.EndsWith("." + name));
-        public float normalizedTime => m_Length <= 0 ? 1 : m_Time / m_Length;
-        public float length => m_Length;
-        public int shortNameHash => m_Name?.GetHashCode() ?? 0;
     }
-    public partial class RuntimeAnimatorController : Object { }
 
     /// <summary>An animation event the host registered as data: when a trigger is set (or a bool or state
     /// becomes true), the named method is called on the animator's object after the clip's length.</summary>
@@ -200,9 +140,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
         readonly Dictionary<int, float> m_LayerWeights = new Dictionary<int, float>();
-        public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
-        public bool applyRootMotion;
         public string currentState = "Idle";
         float m_StateTime;
         /// <summary>Host data: the events of the clips that each parameter plays.</summary>
@@ -217,15 +154,8 @@ namespace UnityEngine
             if (v && !was) Play(n);
         }
         public bool GetBool(string n) => m_Params.TryGetValue(n, out var v) && v is bool b && b;
-        public void SetFloat(string n, float v) => m_Params[n] = v;
-        public void SetFloat(string n, float v, float dampTime, float deltaTime) => m_Params[n] = v;
-        public float GetFloat(string n) => m_Params.TryGetValue(n, out var v) && v is float f ? f : 0;
-        public void SetInteger(string n, int v) => m_Params[n] = v;
-        public int GetInteger(string n) => m_Params.TryGetValue(n, out var v) && v is int i ? i : 0;
         public void SetTrigger(string n) { m_Params[n] = true; Play(n); }
-        public void ResetTrigger(string n) => m_Params.Remove(n);
         public void SetLayerWeight(int layer, float w) => m_LayerWeights[layer] = w;
-        public float GetLayerWeight(int layer) => m_LayerWeights.TryGetValue(layer, out var w) ? w : layer == 0 ? 1 : 0;
         public int GetLayerIndex(string name) => layerNames.IndexOf(name);
         public void Play(string stateName, int layer = -1, float normalizedTime = 0)
         {
@@ -238,14 +168,11 @@ namespace UnityEngine
                     foreach (var mb in GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, e.function, e.argument);
             });
         }
-        public void CrossFade(string stateName, float duration) => Play(stateName);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
         {
             float len = Clips.TryGetValue(currentState, out var ev) && ev.Count > 0 ? ev.Max(x => x.time) : 1f;
             return new AnimatorStateInfo { m_Name = currentState, m_Time = Time.time - m_StateTime, m_Length = len };
         }
-        public static int StringToHash(string name) => PlayerLoop.StableHash(name);
-        public void Rebind() => m_Params.Clear();
         public void Update(float deltaTime) { }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop: Awake/OnEnable when an active object is created or activated, Start
-// before the first Update, Update, LateUpdate, OnDisable, OnDestroy; coroutines, Invoke, Destroy at the
+// before the first Update, Update, LateUpdate, OnDisable, OnDestroy; coroutines, Destroy at the
 // end of the frame. The host calls Frame() once a frame.
 using System;
 using System.Collections;
@@ -17,7 +17,6 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<(Object obj, float at)> s_DestroyQueue = new List<(Object, float)>();
-        static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<GameObject> s_Deferred = new List<GameObject>();
         static readonly HashSet<GameObject> s_DeferredSet = new HashSet<GameObject>();
         static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
@@ -31,22 +30,17 @@ namespace UnityEngine
         static readonly List<(float at, Action action)> s_Timers = new List<(float, Action)>();
         /// <summary>Calls the action after the delay, in scaled time.</summary>
         public static void Schedule(float delay, Action action) => s_Timers.Add((Time.time + delay, action));
-        /// <summary>A hash that is the same in every run (string.GetHashCode is not).</summary>
-        public static int StableHash(string s) { unchecked { int h = (int)2166136261; foreach (var c in s ?? "") h = (h ^ c) * 16777619; return h; } }
-
-        class InvokeEntry { public MonoBehaviour target; public string method; public float at, repeat; }
 
         /// <summary>Forgets every object, coroutine and timer: a new run of the engine (tests).</summary>
         public static void Reset()
         {
             s_Objects.Clear(); s_Roots.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_DestroyQueue.Clear();
-            s_Invokes.Clear(); s_Timers.Clear(); s_Deferred.Clear(); s_DeferredSet.Clear(); s_DeferDepth = 0; OnUpdate = null; OnLateUpdate = null;
+            s_Timers.Clear(); s_Deferred.Clear(); s_DeferredSet.Clear(); s_DeferDepth = 0; OnUpdate = null; OnLateUpdate = null;
             Time.Reset(); Input.Reset(); SceneManager.Reset(); Application.Reset();
         }
 
         public static IEnumerable<GameObject> AllGameObjects() => s_Objects.Where(g => !g.m_Destroyed).ToList();
         public static IEnumerable<GameObject> RootObjects() => s_Roots.Where(g => !g.m_Destroyed).ToList();
-        internal static int RootIndex(GameObject go) => s_Roots.IndexOf(go);
         internal static void SetRootIndex(GameObject go, int index) { s_Roots.Remove(go); s_Roots.Insert(Math.Max(0, Math.Min(index, s_Roots.Count)), go); }
 
         internal static void Register(GameObject go) { s_Objects.Add(go); s_Roots.Add(go); }
@@ -176,7 +170,7 @@ namespace UnityEngine
             RunStarts();
             foreach (var mb in s_Behaviours.ToList())
                 if (Live(mb) && mb.m_Started) CallMessage(mb, "Update");
-            RunInvokes();
+            RunTimers();
             RunCoroutines(false);
             SafeInvoke(OnUpdate);
             RunStarts();
@@ -278,31 +272,14 @@ namespace UnityEngine
         {
             foreach (var c in s_Coroutines.Where(c => c.m_Owner == owner && c.m_Routine == routine).ToList()) StopCoroutine(c);
         }
-        internal static void StopCoroutine(MonoBehaviour owner, string name)
-        {
-            foreach (var c in s_Coroutines.Where(c => c.m_Owner == owner && c.m_Routine.GetType().Name.Contains("<" + name + ">")).ToList()) StopCoroutine(c);
-        }
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (var c in s_Coroutines.Where(c => ReferenceEquals(c.m_Owner, owner)).ToList()) StopCoroutine(c);
         }
-
-        // ---- Invoke ----
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
-            => s_Invokes.Add(new InvokeEntry { target = target, method = method, at = Time.time + delay, repeat = repeat });
-        internal static void CancelInvoke(MonoBehaviour target, string method) => s_Invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour target, string method) => s_Invokes.Any(i => i.target == target && (method == null || i.method == method));
-        static void RunInvokes()
+        static void RunTimers()
         {
             foreach (var t in s_Timers.ToList())
                 if (Time.time >= t.at) { s_Timers.Remove(t); try { t.action(); } catch (Exception e) { Debug.LogException(e); } }
-            foreach (var i in s_Invokes.ToList())
-            {
-                if (Time.time < i.at) continue;
-                if (i.target.m_Destroyed) { s_Invokes.Remove(i); continue; }
-                if (i.repeat > 0) i.at += i.repeat; else s_Invokes.Remove(i);
-                if (i.target.gameObject.activeInHierarchy || i.repeat <= 0) CallMessage(i.target, i.method);
-            }
         }
 
         // ---- Destroy ----
@@ -332,7 +309,7 @@ namespace UnityEngine
                     {
                         if (c is MonoBehaviour mb && mb.m_Awoken) CallMessage(mb, "OnDestroy");
                         c.m_Destroyed = true;
-                        if (c is MonoBehaviour m2) { s_Behaviours.Remove(m2); CancelInvoke(m2, null); }
+                        if (c is MonoBehaviour m2) s_Behaviours.Remove(m2);
                     }
                     g.m_Destroyed = true;
                     s_Objects.Remove(g);
@@ -348,7 +325,6 @@ namespace UnityEngine
                     Disable(mb);
                     if (mb.m_Awoken) CallMessage(mb, "OnDestroy");
                     s_Behaviours.Remove(mb);
-                    CancelInvoke(mb, null);
                 }
                 c.m_Destroyed = true;
                 c.gameObject?.m_Components.Remove(c);

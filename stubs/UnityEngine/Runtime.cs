@@ -18,12 +18,7 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - s_LevelLoadTime;
-        public static float fixedDeltaTime = 0.02f;
-        public static float fixedTime => time;
-        public static float smoothDeltaTime => deltaTime;
         public static int frameCount { get; private set; }
-        public static float maximumDeltaTime = 0.3333333f;
         static float s_LevelLoadTime;
         internal static void Advance()
         {
@@ -44,50 +39,26 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static Vector2 mouseScrollDelta { get; set; }
         public static string inputString { get; private set; } = "";
-        public static bool mousePresent => true;
-        public static bool touchSupported => false;
-        public static int touchCount => 0;
 
         /// <summary>Host: presses a key for the next frame (down this frame, held until released).</summary>
         public static void PressKey(KeyCode k) { s_Held.Add(k); s_Down.Add(k); if (k >= KeyCode.A && k <= KeyCode.Z) inputString += ((char)('a' + (k - KeyCode.A))).ToString(); }
         public static void ReleaseKey(KeyCode k) { if (s_Held.Remove(k)) s_Up.Add(k); }
-        public static void SetAxis(string name, float value) => s_Axes[name] = value;
         internal static void EndFrame() { s_Down.Clear(); s_Up.Clear(); inputString = ""; mouseScrollDelta = Vector2.zero; }
         internal static void Reset() { s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_Axes.Clear(); mousePosition = Vector3.zero; inputString = ""; }
 
         public static bool GetKey(KeyCode k) => s_Held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => s_Down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => s_Up.Contains(k);
-        public static bool GetKey(string name) => GetKey(Parse(name));
-        public static bool GetKeyDown(string name) => GetKeyDown(Parse(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(Parse(name));
-        static KeyCode Parse(string name) => Enum.TryParse<KeyCode>(name.Replace(" ", ""), true, out var k) ? k : KeyCode.None;
-        public static bool anyKey => s_Held.Count > 0;
         public static bool anyKeyDown => s_Down.Count > 0;
-        public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonUp(int b) => GetKeyUp(KeyCode.Mouse0 + b);
         public static float GetAxis(string name) => s_Axes.TryGetValue(name, out var v) ? v : KeyAxis(name);
         public static float GetAxisRaw(string name) => GetAxis(name);
-        public static bool GetButton(string name) => false;
-        public static bool GetButtonDown(string name) => false;
-        public static bool GetButtonUp(string name) => false;
     }
-
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
-    public enum SystemLanguage { English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Polish = 27, Portuguese = 28, Russian = 30, Spanish = 34, Unknown = 42 }
 
     public static partial class Application
     {
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static bool isQuitting { get; private set; }
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
-        public static int targetFrameRate = -1;
-        public static bool runInBackground;
-        public static string version => "1.0";
-        public static string productName => "Game";
         public static event Action quitting;
 
         /// <summary>The folder that holds saves and PlayerPrefs: GAME_DATA_DIR, else one under the user's home.</summary>
@@ -104,7 +75,6 @@ namespace UnityEngine
         /// <summary>The game's shipped data (what Unity keeps as assets), copied beside the program.</summary>
         public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-        public static string temporaryCachePath => Path.GetTempPath();
 
         public static void Quit() => Quit(0);
         public static void Quit(int exitCode)
@@ -117,7 +87,6 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
         internal static void Reset() { isQuitting = false; quitting = null; PlayerPrefs.Reload(); }
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public static partial class PlayerPrefs
@@ -144,7 +113,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
@@ -153,43 +121,25 @@ namespace UnityEngine
         }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static partial class Debug
     {
         /// <summary>Where the log goes: the host prints it.</summary>
         public static Action<LogType, string> Sink = (t, m) => Console.WriteLine(m);
-        public static bool isDebugBuild => true;
         static string Str(object o) => o?.ToString() ?? "Null";
         public static void Log(object message) => Sink(LogType.Log, Str(message));
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Sink(LogType.Warning, "Warning: " + Str(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Sink(LogType.Error, "Error: " + Str(message));
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception e) => Sink(LogType.Exception, "Exception: " + e);
-        public static void LogException(Exception e, Object context) => LogException(e);
-        public static void LogAssertion(object message) => Sink(LogType.Assert, "Assertion: " + Str(message));
-        public static void Assert(bool condition) { if (!condition) LogAssertion("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogAssertion(message); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c, float duration = 0, bool depthTest = true) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c, float duration = 0, bool depthTest = true) { }
-        public static void Break() { }
     }
 
     public partial struct Resolution
     {
         public int width, height, refreshRate;
-        public RefreshRate refreshRateRatio => new RefreshRate { numerator = (uint)refreshRate, denominator = 1 };
         public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
     }
-    public partial struct RefreshRate { public uint numerator, denominator; public double value => denominator == 0 ? 0 : (double)numerator / denominator; }
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
 
     /// <summary>The screen: its resolutions and mode. The host's screen is 1920 x 1080.</summary>
     public static partial class Screen
@@ -204,16 +154,12 @@ namespace UnityEngine
         public static int width => currentResolution.width;
         public static int height => currentResolution.height;
         public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
-        public static float dpi => 96;
-        public static int sleepTimeout;
         public static void SetResolution(int width, int height, bool fullscreen) => SetResolution(width, height, fullscreen, currentResolution.refreshRate);
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
         {
             currentResolution = new Resolution { width = width, height = height, refreshRate = preferredRefreshRate == 0 ? 60 : preferredRefreshRate };
             fullScreen = fullscreen;
         }
-        public static void SetResolution(int width, int height, FullScreenMode mode) { SetResolution(width, height, mode != FullScreenMode.Windowed); fullScreenMode = mode; }
     }
 
     public static partial class QualitySettings
@@ -226,22 +172,14 @@ namespace UnityEngine
         public static int masterTextureLimit { get => globalTextureMipmapLimit; set => globalTextureMipmapLimit = value; }
         public static int globalTextureMipmapLimit;
         public static int vSyncCount = 1;
-        public static int antiAliasing;
-        public static float shadowDistance = 150;
-        public static float lodBias = 1;
-        public static ShadowQuality shadows = ShadowQuality.All;
         public static Rendering.RenderPipelineAsset renderPipeline;
     }
-    public enum ShadowQuality { Disable, HardOnly, All }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None }
     public static partial class Cursor
     {
         public static CursorLockMode lockState = CursorLockMode.None;
-        public static bool visible = true;
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) { }
     }
-    public enum CursorMode { Auto, ForceSoftware }
 }
 
 namespace UnityEngine.Rendering
@@ -251,6 +189,5 @@ namespace UnityEngine.Rendering
     {
         public static RenderPipelineAsset renderPipelineAsset;
         public static RenderPipelineAsset currentRenderPipeline => QualitySettings.renderPipeline ?? renderPipelineAsset;
-        public static RenderPipelineAsset defaultRenderPipeline => renderPipelineAsset;
     }
 }

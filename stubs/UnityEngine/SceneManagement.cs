@@ -6,18 +6,14 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public partial struct Scene : IEquatable<Scene>
     {
         internal int m_Handle;
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded => m_Handle != 0 && SceneManager.IsLoaded(m_Handle);
         public bool IsValid() => m_Handle != 0;
-        public int handle => m_Handle;
-        public int rootCount => GetRootGameObjects().Length;
-        public GameObject[] GetRootGameObjects() { var h = m_Handle; return PlayerLoop.RootObjects().Where(g => g.scene.m_Handle == h).ToArray(); }
         public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
         public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
         public bool Equals(Scene o) => m_Handle == o.m_Handle;
@@ -33,7 +29,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<(Entry entry, LoadSceneMode mode, AsyncOperation op)> s_Pending = new List<(Entry, LoadSceneMode, AsyncOperation)>();
         static int s_NextHandle = 1;
         static Scene s_Active;
-        internal static Scene DontDestroyScene = new Scene { m_Handle = -1, name = "DontDestroyOnLoad", buildIndex = -1 };
         /// <summary>The scene that objects created now belong to.</summary>
         internal static Scene LoadingScene => s_Building ?? s_Active;
         static Scene? s_Building;
@@ -46,16 +41,8 @@ namespace UnityEngine.SceneManagement
         public static void Register(string name, int buildIndex, Action build) => s_Registered.Add(new Entry { name = name, index = buildIndex, build = build });
         /// <summary>Host: the registered scenes, in build order.</summary>
         public static IEnumerable<(string name, int buildIndex)> Registered => s_Registered.OrderBy(e => e.index).Select(e => (e.name, e.index));
-        internal static bool IsLoaded(int handle) => s_Loaded.Any(s => s.m_Handle == handle);
         internal static void Reset() { s_Loaded.Clear(); s_Pending.Clear(); s_Active = default; s_Building = null; sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null; }
-
-        public static int sceneCount => s_Loaded.Count;
-        public static int sceneCountInBuildSettings => s_Registered.Count;
         public static Scene GetActiveScene() => s_Active;
-        public static bool SetActiveScene(Scene s) { var old = s_Active; s_Active = s; activeSceneChanged?.Invoke(old, s); return true; }
-        public static Scene GetSceneAt(int i) => s_Loaded[i];
-        public static Scene GetSceneByName(string name) => s_Loaded.FirstOrDefault(s => s.name == name);
-        public static Scene GetSceneByBuildIndex(int i) => s_Loaded.FirstOrDefault(s => s.buildIndex == i);
 
         static Entry Find(string name) => s_Registered.FirstOrDefault(e => e.name == name || e.name == System.IO.Path.GetFileNameWithoutExtension(name))
             ?? throw new ArgumentException($"Scene '{name}' couldn't be loaded because it has not been added to the build settings");
@@ -66,10 +53,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int index) => LoadScene(index, LoadSceneMode.Single);
         public static void LoadScene(string name, LoadSceneMode mode) => s_Pending.Add((Find(name), mode, null));
         public static void LoadScene(int index, LoadSceneMode mode) => s_Pending.Add((Find(index), mode, null));
-        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode = LoadSceneMode.Single) { var op = new AsyncOperation(); s_Pending.Add((Find(name), mode, op)); return op; }
-        public static AsyncOperation LoadSceneAsync(int index, LoadSceneMode mode = LoadSceneMode.Single) { var op = new AsyncOperation(); s_Pending.Add((Find(index), mode, op)); return op; }
-        public static AsyncOperation UnloadSceneAsync(Scene s) { Unload(s); var op = new AsyncOperation(); op.Complete(); return op; }
-        public static AsyncOperation UnloadSceneAsync(string name) => UnloadSceneAsync(GetSceneByName(name));
 
         static void Unload(Scene s)
         {
