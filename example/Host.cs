@@ -9,6 +9,7 @@ using System.Linq;
 using System.Text;
 using TMPro;
 using UnityEngine;
+using UnityEngine.PlayerLoop;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -27,7 +28,7 @@ namespace Host
             this.output = output;
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-            PlayerLoop.Reset();
+            EngineLoop.Reset();
             DG.Tweening.DOTween.Clear();
             Debug.Sink = (type, message) => output.WriteLine(message);
             Scenes.Register();
@@ -53,8 +54,8 @@ namespace Host
             {
                 // Unity sends OnMouseOver each frame to the collider under the pointer (the hovered object's).
                 if (mouseOver != null && mouseOver.activeInHierarchy)
-                    foreach (var mb in mouseOver.GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, "OnMouseOver");
-                PlayerLoop.Frame();
+                    foreach (var mb in mouseOver.GetComponents<MonoBehaviour>()) EngineLoop.CallMessage(mb, "OnMouseOver");
+                EngineLoop.Frame();
                 if (Application.isQuitting) { Ended = true; output.WriteLine("[the game quit]"); }
             }
         }
@@ -101,7 +102,7 @@ namespace Host
         public static GameObject FindPath(string path)
         {
             var parts = path.Split('/');
-            foreach (var root in PlayerLoop.RootObjects())
+            foreach (var root in EngineLoop.RootObjects())
             {
                 if (root.name != parts[0]) continue;
                 var t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
@@ -186,9 +187,9 @@ namespace Host
 
         static void MouseMessages(GameObject go)
         {
-            foreach (var mb in go.GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, "OnMouseDown");
-            foreach (var mb in go.GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, "OnMouseUp");
-            foreach (var mb in go.GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, "OnMouseUpAsButton");
+            foreach (var mb in go.GetComponents<MonoBehaviour>()) EngineLoop.CallMessage(mb, "OnMouseDown");
+            foreach (var mb in go.GetComponents<MonoBehaviour>()) EngineLoop.CallMessage(mb, "OnMouseUp");
+            foreach (var mb in go.GetComponents<MonoBehaviour>()) EngineLoop.CallMessage(mb, "OnMouseUpAsButton");
         }
 
         void Hover(string path, bool enter)
@@ -203,7 +204,7 @@ namespace Host
                 else ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerExitHandler);
             }
             if (go.GetComponent<Collider>() != null)
-                foreach (var mb in go.GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, enter ? "OnMouseEnter" : "OnMouseExit");
+                foreach (var mb in go.GetComponents<MonoBehaviour>()) EngineLoop.CallMessage(mb, enter ? "OnMouseEnter" : "OnMouseExit");
             mouseOver = enter ? go.GetComponentInParent<Collider>()?.gameObject : null;
             RunFrames(1);
         }
@@ -267,7 +268,7 @@ namespace Host
         // ---- showing ----
         void Screen()
         {
-            foreach (var root in PlayerLoop.RootObjects())
+            foreach (var root in EngineLoop.RootObjects())
                 ShowUi(root.transform);
         }
 
@@ -360,7 +361,7 @@ namespace Host
         void Tree(string path)
         {
             if (path.Length > 0) TreeOf(Active(path).transform, 0);
-            else foreach (var root in PlayerLoop.RootObjects()) if (root.activeInHierarchy) TreeOf(root.transform, 0);
+            else foreach (var root in EngineLoop.RootObjects()) if (root.activeInHierarchy) TreeOf(root.transform, 0);
         }
 
         void TreeOf(Transform t, int depth)

@@ -6,6 +6,7 @@ using System.Linq;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using UnityEngine;
+using UnityEngine.PlayerLoop;
 
 namespace DG.Tweening
 {
@@ -168,7 +169,7 @@ namespace DG.Tweening
 
         internal static void Add(Tween t)
         {
-            if (!s_Hooked) { s_Hooked = true; UnityEngine.PlayerLoop.OnUpdate += Update; }
+            if (!s_Hooked) { s_Hooked = true; EngineLoop.OnUpdate += Update; }
             s_Tweens.Add(t);
         }
         internal static void Remove(Tween t) => s_Tweens.Remove(t);

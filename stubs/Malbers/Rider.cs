@@ -2,6 +2,7 @@
 // mount point and the rider, who finds the mount in reach, mounts and dismounts over the mount's time
 // with the start and end events of each, and rides at the animal's position.
 using UnityEngine;
+using UnityEngine.PlayerLoop;
 using UnityEngine.Events;
 
 namespace MalbersAnimations
@@ -52,10 +53,10 @@ namespace MalbersAnimations.HAP
             Montura = findMount();
             Montura.Rider = this;
             _busy = true;
-            PlayerLoop.Schedule(0f, () =>
+            EngineLoop.Schedule(0f, () =>
             {
                 OnStartMounting.Invoke();
-                PlayerLoop.Schedule(Montura.MountTime, () => { Mounted = true; _busy = false; OnEndMounting.Invoke(); });
+                EngineLoop.Schedule(Montura.MountTime, () => { Mounted = true; _busy = false; OnEndMounting.Invoke(); });
             });
         }
 
@@ -63,10 +64,10 @@ namespace MalbersAnimations.HAP
         {
             if (!Mounted || _busy) return;
             _busy = true;
-            PlayerLoop.Schedule(0f, () =>
+            EngineLoop.Schedule(0f, () =>
             {
                 OnStartDismounting.Invoke();
-                PlayerLoop.Schedule(Montura.MountTime, () =>
+                EngineLoop.Schedule(Montura.MountTime, () =>
                 {
                     Mounted = false; _busy = false; Montura.Rider = null;
                     OnEndDismounting.Invoke();

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.PlayerLoop;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -17,12 +18,12 @@ namespace UnityEngine
         [NonSerialized] public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, false) { PlayerLoop.Created(this); }
+        public GameObject(string name) : this(name, false) { EngineLoop.Created(this); }
         public GameObject(string name, params Type[] components) : this(name, false)
         {
             foreach (var t in components)
                 if (typeof(Transform).IsAssignableFrom(t)) ReplaceTransform((Transform)Activator.CreateInstance(t, true));
-            PlayerLoop.Created(this);
+            EngineLoop.Created(this);
             foreach (var t in components)
                 if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
@@ -33,7 +34,7 @@ namespace UnityEngine
             var t = new Transform();
             t.m_GameObject = this;
             m_Components.Add(t);
-            PlayerLoop.Register(this);
+            EngineLoop.Register(this);
         }
 
         internal void ReplaceTransform(Transform t)
@@ -56,8 +57,8 @@ namespace UnityEngine
         {
             if (m_ActiveSelf == value) return;
             bool was = activeInHierarchy;
-            if (!value) { m_ActiveSelf = false; if (was) PlayerLoop.Deactivated(this); }
-            else { m_ActiveSelf = true; if (activeInHierarchy) PlayerLoop.Activated(this); }
+            if (!value) { m_ActiveSelf = false; if (was) EngineLoop.Deactivated(this); }
+            else { m_ActiveSelf = true; if (activeInHierarchy) EngineLoop.Activated(this); }
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -72,7 +73,7 @@ namespace UnityEngine
                 foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (rt != null && GetComponent(rt) is null) AddComponent(rt);
             var c = AddComponentRaw(type);
-            PlayerLoop.ComponentAdded(c);
+            EngineLoop.ComponentAdded(c);
             return c;
         }
         internal Component AddComponentRaw(Type type)
@@ -80,7 +81,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);
-            if (c is MonoBehaviour mb) PlayerLoop.RegisterBehaviour(mb);
+            if (c is MonoBehaviour mb) EngineLoop.RegisterBehaviour(mb);
             return c;
         }
 
@@ -119,7 +120,7 @@ namespace UnityEngine
             if (name.Contains('/'))
             {
                 var parts = name.TrimStart('/').Split('/');
-                foreach (var root in PlayerLoop.RootObjects())
+                foreach (var root in EngineLoop.RootObjects())
                 {
                     if (root.name != parts[0] || !root.activeInHierarchy) continue;
                     var t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
@@ -127,7 +128,7 @@ namespace UnityEngine
                 }
                 return null;
             }
-            return PlayerLoop.AllGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            return EngineLoop.AllGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
     }
 
@@ -157,7 +158,7 @@ namespace UnityEngine
             {
                 if (m_Enabled == value) return;
                 m_Enabled = value;
-                if (this is MonoBehaviour mb) PlayerLoop.EnabledChanged(mb);
+                if (this is MonoBehaviour mb) EngineLoop.EnabledChanged(mb);
             }
         }
         public bool isActiveAndEnabled => m_Enabled && gameObject != null && gameObject.activeInHierarchy;
@@ -167,9 +168,9 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool m_Awoken, m_Started, m_OnEnableCalled;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) => PlayerLoop.StopCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => PlayerLoop.StopCoroutine(routine);
+        public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
+        public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCoroutine(this, routine);
+        public void StopCoroutine(Coroutine routine) => EngineLoop.StopCoroutine(routine);
     }
 
     public class YieldInstruction { }

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using UnityEngine.PlayerLoop;
 
 namespace UnityEngine
 {
@@ -37,9 +38,9 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             if (IsNull(obj)) return;
-            PlayerLoop.ScheduleDestroy(obj, t);
+            EngineLoop.ScheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) PlayerLoop.DestroyNow(obj); }
+        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
 
         // ---- Find ----
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
@@ -48,7 +49,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type, bool includeInactive)
         {
             var result = new List<Object>();
-            foreach (var go in PlayerLoop.AllGameObjects())
+            foreach (var go in EngineLoop.AllGameObjects())
             {
                 if (!includeInactive && !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) result.Add(go);
@@ -75,7 +76,7 @@ namespace UnityEngine
                 return copy;
             }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            PlayerLoop.BeginDefer();
+            EngineLoop.BeginDefer();
             GameObject clone;
             try
             {
@@ -96,14 +97,14 @@ namespace UnityEngine
                 if (position.HasValue) t.position = position.Value;
                 if (rotation.HasValue) t.rotation = rotation.Value;
             }
-            finally { PlayerLoop.EndDefer(); }
+            finally { EngineLoop.EndDefer(); }
             return original is GameObject ? clone : (Object)map[original];
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
             var go = new GameObject(src.name, true);
-            PlayerLoop.Created(go); // deferred: awoken at the end of Instantiate, with its fields copied
+            EngineLoop.Created(go); // deferred: awoken at the end of Instantiate, with its fields copied
             go.m_ActiveSelf = src.m_ActiveSelf;
             go.layer = src.layer;
             go.tag = src.tag;
@@ -205,15 +206,15 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject
         {
             var o = (T)Activator.CreateInstance(typeof(T), true);
-            PlayerLoop.CallMessage(o, "Awake");
-            PlayerLoop.CallMessage(o, "OnEnable");
+            EngineLoop.CallMessage(o, "Awake");
+            EngineLoop.CallMessage(o, "OnEnable");
             return o;
         }
         public static ScriptableObject CreateInstance(Type t)
         {
             var o = (ScriptableObject)Activator.CreateInstance(t, true);
-            PlayerLoop.CallMessage(o, "Awake");
-            PlayerLoop.CallMessage(o, "OnEnable");
+            EngineLoop.CallMessage(o, "Awake");
+            EngineLoop.CallMessage(o, "OnEnable");
             return o;
         }
     }

@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.PlayerLoop;
 
 namespace UnityEngine
 {
@@ -162,10 +163,10 @@ namespace UnityEngine
             currentState = stateName;
             m_StateTime = Time.time;
             if (!Clips.TryGetValue(stateName, out var events)) return;
-            foreach (var e in events) PlayerLoop.Schedule(e.time, () =>
+            foreach (var e in events) EngineLoop.Schedule(e.time, () =>
             {
                 if (this && gameObject.activeInHierarchy && currentState == stateName)
-                    foreach (var mb in GetComponents<MonoBehaviour>()) PlayerLoop.CallMessage(mb, e.function, e.argument);
+                    foreach (var mb in GetComponents<MonoBehaviour>()) EngineLoop.CallMessage(mb, e.function, e.argument);
             });
         }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)

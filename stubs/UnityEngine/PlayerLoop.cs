@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop: Awake/OnEnable when an active object is created or activated, Start
 // before the first Update, Update, LateUpdate, OnDisable, OnDestroy; coroutines, Destroy at the
-// end of the frame. The host calls Frame() once a frame.
+// end of the frame. The host calls Frame() once a frame. It stands in namespace UnityEngine.PlayerLoop,
+// Unity's namespace of the loop's phases, as EngineLoop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,9 +9,9 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
-namespace UnityEngine
+namespace UnityEngine.PlayerLoop
 {
-    public static partial class PlayerLoop
+    public static partial class EngineLoop
     {
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<GameObject> s_Roots = new List<GameObject>();

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using UnityEngine.PlayerLoop;
 
 namespace UnityEngine
 {
@@ -83,7 +84,7 @@ namespace UnityEngine
             isQuitting = true;
             Debug.Log("Application.Quit");
             quitting?.Invoke();
-            foreach (var mb in Object.FindObjectsOfType<MonoBehaviour>(true)) PlayerLoop.CallMessage(mb, "OnApplicationQuit");
+            foreach (var mb in Object.FindObjectsOfType<MonoBehaviour>(true)) EngineLoop.CallMessage(mb, "OnApplicationQuit");
             PlayerPrefs.Save();
         }
         internal static void Reset() { isQuitting = false; quitting = null; PlayerPrefs.Reload(); }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.PlayerLoop;
 
 namespace UnityEngine.SceneManagement
 {
@@ -56,7 +57,7 @@ namespace UnityEngine.SceneManagement
 
         static void Unload(Scene s)
         {
-            PlayerLoop.UnloadScene(s);
+            EngineLoop.UnloadScene(s);
             s_Loaded.RemoveAll(x => x.m_Handle == s.m_Handle);
             sceneUnloaded?.Invoke(s);
         }
@@ -82,9 +83,9 @@ namespace UnityEngine.SceneManagement
                 var old = s_Active;
                 if (mode == LoadSceneMode.Single || !s_Active.IsValid()) s_Active = scene;
                 s_Building = scene;
-                PlayerLoop.BeginDefer();
+                EngineLoop.BeginDefer();
                 try { entry.build(); }
-                finally { s_Building = null; PlayerLoop.EndDefer(); }
+                finally { s_Building = null; EngineLoop.EndDefer(); }
                 Time.LevelLoaded();
                 if (s_Active == scene && old != scene) activeSceneChanged?.Invoke(old, scene);
                 sceneLoaded?.Invoke(scene, mode);

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.PlayerLoop;
 
 namespace UnityEngine
 {
@@ -31,7 +32,7 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => m_Children.ToList().GetEnumerator();
         public void SetSiblingIndex(int index)
         {
-            if (m_Parent == null) { PlayerLoop.SetRootIndex(gameObject, index); return; }
+            if (m_Parent == null) { EngineLoop.SetRootIndex(gameObject, index); return; }
             var l = m_Parent.m_Children; l.Remove(this); l.Insert(Math.Max(0, Math.Min(index, l.Count)), this);
         }
         public void SetAsFirstSibling() => SetSiblingIndex(0);
@@ -51,8 +52,8 @@ namespace UnityEngine
                 m_LocalScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             }
             bool nowActive = gameObject.activeInHierarchy;
-            if (wasActive && !nowActive) PlayerLoop.Deactivated(gameObject);
-            else if (!wasActive && nowActive) PlayerLoop.Activated(gameObject);
+            if (wasActive && !nowActive) EngineLoop.Deactivated(gameObject);
+            else if (!wasActive && nowActive) EngineLoop.Activated(gameObject);
         }
         static float Div(float a, float b) => b == 0 ? a : a / b;
         internal void SetParentRaw(Transform p)
@@ -60,7 +61,7 @@ namespace UnityEngine
             m_Parent?.m_Children.Remove(this);
             m_Parent = p;
             if (p != null) { p.m_Children.Add(this); gameObject.SetSceneRecursive(p.gameObject.scene); }
-            PlayerLoop.ParentChanged(gameObject);
+            EngineLoop.ParentChanged(gameObject);
         }
 
         public Transform Find(string path)

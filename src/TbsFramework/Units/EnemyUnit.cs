@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
+using UnityEngine.PlayerLoop;
 using UnityEngine.Serialization;
 using GarlaNo;
 using TbsFramework.Cells;
@@ -10,9 +11,6 @@ using TbsFramework.Grid.GridStates;
 
 namespace TbsFramework.Units
 {
-    // A global type of this name would win the lookup over 'using GarlaNo'.
-    using WeaponType = GarlaNo.WeaponType;
-
     /// <summary>
     /// AI-controlled unit. It is shown or hidden with its cell's fog state, shows a shield coloured
     /// by attack direction, watches the cells in its view and shares awareness with its group.
