@@ -22,7 +22,6 @@ public class CanvasUIController : MonoBehaviour {
 
     private void Start() {
         _unitUIButtons = new List<UnitUiButton>();
-        _worldNavigator.DialogsNavigator.init(this);
     }
 
     public void mapModeOn() {

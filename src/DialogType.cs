@@ -1,4 +1,6 @@
-public class DialogType
+using UnityEngine;
+
+public class DialogType : MonoBehaviour
 {
     /// <summary>
     /// Keys into the DialogsFactory prefab dictionary. Each value needs a matching serialized

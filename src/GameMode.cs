@@ -1,8 +1,7 @@
 /// <summary>
-/// The values of WorldNavigator.GameMode: exploring the world, or a battle.
+/// The value of WorldNavigator.GameMode while exploring the world.
 /// </summary>
 public class GameMode
 {
     public const int EXPLORE = 0;
-    public const int BATTLE = 1;
 }

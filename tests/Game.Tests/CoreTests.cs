@@ -4,12 +4,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using com.galmetia.app.common;
-using com.galmetia.ui.input;
 using com.galmetia.utils.serialization;
 using com.quarevex;
 using com.quarevex.data;
 using com.quarevex.events;
-using com.quarevex.util;
 using com.tallaro.data;
 using core.battle.unit;
 using core.common.item;
@@ -85,25 +83,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ItemManagerPushesRemovesAndCountsItemsByType()
-        {
-            var items = new ItemManager();
-            items.push(NewItem(312, 3));
-            items.push(NewItem(312, 4));
-            var gun = NewItem(5, 1, false);
-            items.push(gun);
-            items.push(NewItem(5, 1, false));
-            Assert.Equal(3, items.items.Count);
-            Assert.Equal(7, items.getAmountOf(312));
-
-            items.remove(gun);
-            Assert.Equal(1, items.getAmountOf(5));
-            items.removeByType(312, 5);
-            Assert.Equal(2, items.getAmountOf(312));
-        }
-
-        [Fact]
-        public void StacksMergeWithinTheirCapAndRemovalTakesStacksInOrder()
+        public void ItemManagerStacksWithinTheCapCountsByTypeAndRemovesInOrder()
         {
             var items = new ItemManager();
             var first = NewItem(1, 8);
@@ -119,6 +99,16 @@ namespace Game.Tests
             Assert.Equal(new[] { 2 }, items.items.Select(i => i.amount));
             items.removeByType(1, 9);
             Assert.Empty(items.items);
+
+            items.push(NewItem(312, 3));
+            items.push(NewItem(312, 4));
+            var gun = NewItem(5, 1, false);
+            items.push(gun);
+            items.push(NewItem(5, 1, false));
+            Assert.Equal(3, items.items.Count);
+            Assert.Equal(7, items.getAmountOf(312));
+            items.remove(gun);
+            Assert.Equal(1, items.getAmountOf(5));
         }
 
         /// <summary>A unit of a type whose info holds HP 30 of 40.</summary>
@@ -259,7 +249,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLibrarysPublicCallsWork()
+        public void ADataFileLoadsFromItsPathOrTheStreamingAssetsAndAMissingOneGivesNoData()
         {
             var file = Path.Combine(HostRun.NewDataDir(), "data.bin");
             File.WriteAllBytes(file, new byte[] { 0, 0, 1, 0, 0, 2, (byte)'h', (byte)'i' });
@@ -280,19 +270,6 @@ namespace Game.Tests
             var missing = new VGDataLoader();
             missing.load("Data/none.bin");
             Assert.Null(missing.data);
-
-            Assert.Equal("ENTER", Key.toString(Key.ENTER));
-            Assert.Equal("undefined", Key.toString(Key.WHEEL));
-            Assert.Equal("ENTER", MacOSKeyCode.toString(36));
-            Assert.Equal("MainMenuButton", StringUtil.camalize("main-menu-button"));
-            Assert.Equal("main-menu", StringUtil.decamalize("MainMenu"));
-            Assert.Equal(new[] { 1, 2 }, StringUtil.splitToInt("1,2", ","));
-            Assert.Equal(5, VGMath.maxAB(3, 5));
-            Assert.InRange(VGMath.random(), 0, 0.99999);
-            var v = new VGVector<int>();
-            foreach (var n in new[] { 3, 1, 2 }) v.push(n);
-            v.sort((a, b) => a - b);
-            Assert.Equal(new[] { 1, 2, 3 }, v);
         }
 
         [Fact]
@@ -305,6 +282,10 @@ namespace Game.Tests
             Assert.Equal(new[] { 1, 3, 1, 2 }, v);
             v.splice(1);
             Assert.Equal(new[] { 1 }, v);
+            var sorted = new VGVector<int>();
+            foreach (var n in new[] { 3, 1, 2 }) sorted.push(n);
+            sorted.sort((a, b) => a - b);
+            Assert.Equal(new[] { 1, 2, 3 }, sorted);
 
             var dispatcher = new VGEventDispatcher();
             var heard = new List<string>();

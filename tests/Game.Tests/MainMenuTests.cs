@@ -104,19 +104,18 @@ namespace Game.Tests
             const string show = "click Canvas/MainMenu/Buttons/Settings\nwait 0.5\n";
             var o = Run(Open + show + "set Canvas/Settings/Quality Low\nset Canvas/Settings/Resolution 1280 x 720\nset Canvas/Settings/TextureSize 50 %\n" +
                         "set Canvas/Settings/HDR No\nset Canvas/Settings/MSAA MSAA8x\nset Canvas/Settings/MasterVolume 0.3\nset Canvas/Settings/MusicVolume 0.5\n" +
-                        "set Canvas/Settings/Language Polish\nscreen\nget Music AudioSource.volume\nset Canvas/Settings/Language Niemiecki\nscreen", dir);
-            Assert.Contains("Canvas/Settings/Language [dropdown 'Polski' of 3]", o[13]);
+                        "set Canvas/Settings/Language Polish\nscreen\nget Music AudioSource.volume", dir);
+            Assert.Contains("Canvas/Settings/Language [dropdown 'Polski' of 2]", o[13]);
             Assert.Contains("Canvas/MainMenu/Buttons/Missions/Text \"Misje\"", o[13]);
             Assert.Contains("Canvas/Settings/Quality [dropdown 'Niska(Zmieniony)' of 6]", o[13]);
             Assert.Equal(0.4f, Number(o[14]), 3);
-            Assert.Contains("Canvas/Settings/Language [dropdown 'Deutsch' of 3]", o[16]);
 
             var next = Run("get AudioListener.volume\nget Music AudioSource.volume\n" + Open + show + "screen", dir);
             Assert.Equal(0.3f, Number(next[1]), 3);
             Assert.Equal(0.4f, Number(next[2]), 3);
-            foreach (var shown in new[] { "Quality [dropdown 'Niedrig' of 6]", "Resolution [dropdown '1280 x 720' of 3]", "TextureSize [dropdown '50 %' of 4]",
-                                          "HDR [dropdown 'Nein' of 2]", "MSAA [dropdown 'MSAA8x' of 4]", "MasterVolume [slider 0.3 of 0..1]",
-                                          "MusicVolume [slider 0.5 of 0..1]", "Language [dropdown 'Deutsch' of 3]" })
+            foreach (var shown in new[] { "Quality [dropdown 'Niska' of 6]", "Resolution [dropdown '1280 x 720' of 3]", "TextureSize [dropdown '50 %' of 4]",
+                                          "HDR [dropdown 'Nie' of 2]", "MSAA [dropdown 'MSAA8x' of 4]", "MasterVolume [slider 0.3 of 0..1]",
+                                          "MusicVolume [slider 0.5 of 0..1]", "Language [dropdown 'Polski' of 2]" })
                 Assert.Contains("Canvas/Settings/" + shown, next[7]);
         }
 

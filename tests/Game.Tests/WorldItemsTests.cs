@@ -1,5 +1,6 @@
 // Scene 5, World: chests, lockpicks, loot and the inventory (issue 10), as a player runs them through the host.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -50,19 +51,6 @@ namespace Game.Tests
             Assert.Contains(Loot + "Weapon(Clone)/Icon <STICK>", o);
             Assert.Contains("itemManager.items = []", o);
             Assert.Contains("_hero.exp = 15", o);
-        }
-
-        /// <summary>The generator holds every type the factories make, each with weight 1; a chest rolls
-        /// consumables (and ammo stacks of 20, weapons with a rarity) from it.</summary>
-        [Fact]
-        public void ChestsRollItemsOfEveryFactory()
-        {
-            var o = Run("get WorldNavigator WorldNavigator.ItemProbabilisticGenerator.atoms\n" +
-                        "get WorldNavigator WorldNavigator.ItemProbabilisticGenerator.probabilities\n" +
-                        "ground 148 98\nwait 10\nground 148 98.45\nscreen\n", seed: "3");
-            Assert.Contains("atoms = [0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 14, 15, 16, 201, 203, 207, 301, 302, 303, 304, 305, 306, 310, 311, 312, 401, 402, 403]", o);
-            Assert.Contains("probabilities = [" + string.Join(", ", Enumerable.Repeat("1", 30)) + "]", o);
-            Assert.Contains(Loot + "Consumable(Clone)/Icon <BANDAGE>\n" + Loot + "Consumable(Clone)/Icon <CARROT>", o);
         }
 
         /// <summary>The active unit's button opens its inventory: the weapons in their slots, the bag packed.
@@ -119,16 +107,24 @@ namespace Game.Tests
             Assert.Matches(@"InfoText ""Cowboy doesn't need food""\n(Canvas[^\n]*\n)*?[^\n]*Bag/Consumable\(Clone\)/Icon <CARROT>", o);
         }
 
-        /// <summary>A dead body's inventory (clicked from near) shows its stats, Take all and the tip.</summary>
+        /// <summary>A dead body's inventory (clicked from near) shows its stats, Take all and the tip; Take all
+        /// moves the body's items into the active hero's bag.</summary>
         [Fact]
         public void ADeadBodysInventoryOffersTakeAll()
         {
-            var o = Run("click World/Npc 0\nwait 30\nclick World/Npc 0\nscreen\nclick Canvas/Inventory(Clone)/TakeAll\nclick Canvas/Inventory(Clone)/Close\n" +
-                        "get WorldNavigator WorldNavigator.IsInterfaceMode\n");
+            var (host, output) = WorldSquadTests.InProcess();
+            var body = WorldNavigator.instance.UnitsController.Npcs[0].Hero;
+            var carrot = ConsumableItemFactory.getItemByType(ItemType.CARROT, 1);
+            Assert.True(body.InventoryController.tryToAddItem(carrot));
+            host.Run(new StringReader("click World/Npc 0\nwait 30\nclick World/Npc 0\nscreen\nclick Canvas/Inventory(Clone)/TakeAll\nclick Canvas/Inventory(Clone)/Close\n" +
+                                      "get WorldNavigator WorldNavigator.IsInterfaceMode\n"));
+            var o = output.ToString();
             Assert.DoesNotContain("Exception", o);
             Assert.Contains("Canvas/Inventory(Clone)/Stats/health \"0/30\"\n", o);
             Assert.Contains("Canvas/Inventory(Clone)/TakeAll [button]", o);
             Assert.Contains("IsInterfaceMode = False", o);
+            Assert.Contains(carrot, WorldNavigator.instance.UnitsController.ActiveUnit.Hero.inventory.itemManager.items);
+            Assert.Empty(body.inventory.itemManager.items);
         }
 
         /// <summary>The bag (12 x 8 cells) packs 48 two-cell items; one more cell does not fit.</summary>

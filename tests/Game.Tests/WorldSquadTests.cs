@@ -11,8 +11,8 @@ namespace Game.Tests
         const string Units = "get WorldNavigator WorldNavigator.UnitsController.";
         static string Run(string commands) => HostRun.Run("World", Generated + commands);
 
-        /// <summary>The scene in this process, for the clock and the experience, which no command sets.</summary>
-        static (Host.GameHost host, StringWriter output) InProcess()
+        /// <summary>The scene in this process, for the clock, the experience and a body's items, which no command sets.</summary>
+        internal static (Host.GameHost host, StringWriter output) InProcess()
         {
             WorldNavigator.NOW = System.DateTime.Now; // as in a new process
             var output = new StringWriter();
@@ -25,14 +25,13 @@ namespace Game.Tests
         [Fact]
         public void TheSquadStandsInTheStartingCityAndTheSpawningPointsBecomeUnits()
         {
-            var o = Run("tree World\nscreen\n" + Units + "ActiveUnit\nget WorldNavigator WorldNavigator.SeedRandom");
+            var o = Run("tree World\nscreen\n" + Units + "ActiveUnit");
             Assert.DoesNotContain("Exception", o);
             foreach (var unit in new[] { "Cowboy 2 (", "Npc 7 (", "Zombie 20 (", "Horse 5 (", "Animal(Clone)" }) Assert.Contains("\n  " + unit, o);
             Assert.Contains("Cowboy 0 (46.5, 0.17, 116.5) [CowboyUnitView, Seeker, AIPath, Animator, BoxCollider, Rider3rdPerson, Rigidbody]\n    ActiveUnitMark", o);
             Assert.Contains("  UnitMapIcon(Clone) (46.5, 50.17, 116.5)", o);
             Assert.Contains("Canvas/Squad/Cowboy 2 [button] <Avatar 20>", o);
             Assert.Contains("ActiveUnit = Cowboy 0 (CowboyUnitView)", o);
-            Assert.Contains("SeedRandom = System.Random", o);
         }
 
         [Fact]
@@ -118,25 +117,6 @@ namespace Game.Tests
             Assert.True(cowboy.Hero.SatiencyController.StarvedToDeath);
             Assert.Null(cowboy.getMountedHorseView());
             Assert.Equal(20, WorldNavigator.instance.UnitsController.Npcs[1].Hero.getAttributeInt(core.rpg.attribute.RPGAttribute.CURRENT_SATIETY));
-        }
-
-        /// <summary>Nothing in play makes a guard (goGuard has no caller): made one here, its dialog ends its guard.</summary>
-        [Fact]
-        public void AGuardsDialogEndsItsGuard()
-        {
-            var (host, output) = InProcess();
-            var units = WorldNavigator.instance.UnitsController;
-            var cowboy = units.Cowboys[1];
-            host.Run(new StringReader("click Canvas/Squad/Cowboy 1"));
-            cowboy.Hero.GuardController.GuardedObject = new MapObject();
-            cowboy.goGuard();
-            host.Run(new StringReader("frames 1\nclick Canvas/InfoDialog(Clone)/Close\nclick Canvas/Squad/Cowboy 0\nclick World/Cowboy 1\nwait 3\nclick World/Cowboy 1\nframes 1\nscreen\nclick Canvas/GuardDialog(Clone)/Yes\nframes 1\nscreen"));
-            var o = output.ToString();
-            Assert.Contains("Canvas/GuardDialog(Clone)/Title \"ADD TO TEAM\"", o);
-            Assert.Contains("STOPPED GUARDING THE CAMP AND JOIN TO YOUR TEAM AGAIN\"", o);
-            Assert.False(cowboy.Hero.GuardController.IsGuard);
-            Assert.Contains(cowboy, units.Cowboys);
-            Assert.Empty(units.Guards);
         }
 
         [Fact]

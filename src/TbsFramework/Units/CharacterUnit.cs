@@ -11,9 +11,8 @@ using TbsFramework.Grid.GridStates;
 
 namespace TbsFramework.Units
 {
-    // Global types of these names would win the lookup over 'using GarlaNo'.
+    // A global type of this name would win the lookup over 'using GarlaNo'.
     using Weapon = GarlaNo.Weapon;
-    using WeaponType = GarlaNo.WeaponType;
 
     /// <summary>
     /// Player-controlled unit. It reveals the cells it can see, shows a coloured circle for its

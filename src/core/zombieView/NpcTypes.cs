@@ -30,7 +30,7 @@ namespace core.zombieView
     }
 
     /// <summary>
-    /// The weapon an NPC spawns with, as an item type; UNDEFINED leaves the choice to its class.
+    /// An NPC's weapon type, as an item type; UNDEFINED is none given.
     /// Not global, where it would hide GarlaNo.WeaponType from the files that import GarlaNo.
     /// </summary>
     public static class WeaponType
