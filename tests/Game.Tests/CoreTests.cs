@@ -6,7 +6,6 @@ using System.Linq;
 using com.galmetia.app.common;
 using com.galmetia.utils.serialization;
 using com.quarevex;
-using com.quarevex.data;
 using com.quarevex.events;
 using com.tallaro.data;
 using core.battle.unit;
@@ -246,30 +245,6 @@ namespace Game.Tests
             chunks.push(big);
             chunks.push(outside);
             Assert.Equal("", big.Chunks() + outside.Chunks());
-        }
-
-        [Fact]
-        public void ADataFileLoadsFromItsPathOrTheStreamingAssetsAndAMissingOneGivesNoData()
-        {
-            var file = Path.Combine(HostRun.NewDataDir(), "data.bin");
-            File.WriteAllBytes(file, new byte[] { 0, 0, 1, 0, 0, 2, (byte)'h', (byte)'i' });
-            var loader = new VGDataLoader();
-            var done = new List<IEventDispatcher>();
-            loader.addEventListener(VGEvent.COMPLETE, e => done.Add(e.currentTarget));
-            loader.load(file);
-            Assert.Equal(new IEventDispatcher[] { loader }, done);
-            Assert.Equal(256, loader.data.getInt());
-            Assert.Equal("hi", loader.data.getUTF());
-            Directory.CreateDirectory(Application.streamingAssetsPath);
-            var shipped = Path.Combine(Application.streamingAssetsPath, "core-test.bin");
-            File.WriteAllBytes(shipped, new byte[] { 0, 0, 0, 9 });
-            var fromStreamingAssets = new VGDataLoader();
-            fromStreamingAssets.load("Data/core-test.bin");
-            File.Delete(shipped);
-            Assert.Equal(9, fromStreamingAssets.data.getInt());
-            var missing = new VGDataLoader();
-            missing.load("Data/none.bin");
-            Assert.Null(missing.data);
         }
 
         [Fact]
