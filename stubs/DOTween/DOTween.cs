@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): real tweens driven by the player loop, in scaled or unscaled time,
-// with delays, eases, loops, sequences and callbacks. Written from what the game calls.
+// with eases, loops, sequences and completion callbacks. Written from what the game calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,20 +11,17 @@ using UnityEngine.PlayerLoop;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InQuart, OutQuart, InOutQuart, InBack = 26, OutBack = 27, InOutBack = 28, OutBounce = 30, OutElastic = 24 }
+    public enum Ease { Linear, OutQuad }
     public enum LoopType { Yoyo }
 
     public abstract class Tween : YieldInstruction
     {
-        internal float duration, delay, elapsed, delayElapsed;
+        internal float duration, elapsed;
         internal int loops = 1, completedLoops;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
-        internal bool isIndependentUpdate, playing = true, active = true, started, isRelative, autoKill = true;
-        internal TweenCallback onComplete, onUpdate, onStart, onKill, onStepComplete;
-        internal Sequence sequenceParent;
-        public object target;
-        public float timeScale = 1;
+        internal bool isIndependentUpdate, playing = true, active = true, started, autoKill = true;
+        internal TweenCallback onComplete;
 
         protected Tween() { DOTween.Add(this); }
 
@@ -36,35 +33,7 @@ namespace DG.Tweening
         {
             if (duration <= 0) return 1;
             float x = Mathf.Clamp01(t / duration);
-            switch (ease)
-            {
-                case Ease.Linear: return x;
-                case Ease.InSine: return 1 - Mathf.Cos(x * Mathf.PI / 2);
-                case Ease.OutSine: return Mathf.Sin(x * Mathf.PI / 2);
-                case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * x) - 1) / 2;
-                case Ease.InQuad: return x * x;
-                case Ease.Unset: case Ease.OutQuad: return 1 - (1 - x) * (1 - x);
-                case Ease.InOutQuad: return x < 0.5f ? 2 * x * x : 1 - Mathf.Pow(-2 * x + 2, 2) / 2;
-                case Ease.InCubic: return x * x * x;
-                case Ease.OutCubic: return 1 - Mathf.Pow(1 - x, 3);
-                case Ease.InOutCubic: return x < 0.5f ? 4 * x * x * x : 1 - Mathf.Pow(-2 * x + 2, 3) / 2;
-                case Ease.InQuart: return x * x * x * x;
-                case Ease.OutQuart: return 1 - Mathf.Pow(1 - x, 4);
-                case Ease.InOutQuart: return x < 0.5f ? 8 * x * x * x * x : 1 - Mathf.Pow(-2 * x + 2, 4) / 2;
-                case Ease.InBack: return 2.70158f * x * x * x - 1.70158f * x * x;
-                case Ease.OutBack: return 1 + 2.70158f * Mathf.Pow(x - 1, 3) + 1.70158f * Mathf.Pow(x - 1, 2);
-                case Ease.InOutBack: { float c2 = 1.70158f * 1.525f; return x < 0.5f ? Mathf.Pow(2 * x, 2) * ((c2 + 1) * 2 * x - c2) / 2 : (Mathf.Pow(2 * x - 2, 2) * ((c2 + 1) * (x * 2 - 2) + c2) + 2) / 2; }
-                case Ease.OutBounce:
-                    {
-                        const float n = 7.5625f, d = 2.75f;
-                        if (x < 1 / d) return n * x * x;
-                        if (x < 2 / d) { x -= 1.5f / d; return n * x * x + 0.75f; }
-                        if (x < 2.5f / d) { x -= 2.25f / d; return n * x * x + 0.9375f; }
-                        x -= 2.625f / d; return n * x * x + 0.984375f;
-                    }
-                case Ease.OutElastic: return x == 0 ? 0 : x == 1 ? 1 : Mathf.Pow(2, -10 * x) * Mathf.Sin((x * 10 - 0.75f) * (2 * Mathf.PI / 3)) + 1;
-                default: return x;
-            }
+            return ease == Ease.Linear ? x : 1 - (1 - x) * (1 - x);
         }
 
         /// <summary>Advances the tween by dt seconds; false when it has ended.</summary>
@@ -72,22 +41,17 @@ namespace DG.Tweening
         {
             if (!active) return false;
             if (!playing) return true;
-            dt *= timeScale;
-            if (delayElapsed < delay) { delayElapsed += dt; if (delayElapsed < delay) return true; dt = delayElapsed - delay; }
-            if (!started) { started = true; Startup(); onStart?.Invoke(); }
+            if (!started) { started = true; Startup(); }
             elapsed += dt;
             while (true)
             {
                 if (elapsed < duration)
                 {
                     Goto(elapsed, loopType == LoopType.Yoyo && completedLoops % 2 == 1);
-                    onUpdate?.Invoke();
                     return true;
                 }
                 Goto(duration, loopType == LoopType.Yoyo && completedLoops % 2 == 1);
-                onUpdate?.Invoke();
                 completedLoops++;
-                onStepComplete?.Invoke();
                 if (loops >= 0 && completedLoops >= loops) { Finish(); return false; }
                 elapsed -= duration;
                 if (duration <= 0) { elapsed = 0; return true; }
@@ -100,19 +64,15 @@ namespace DG.Tweening
         internal void Seek(float total)
         {
             if (!active) return;
-            if (!started) { started = true; Startup(); onStart?.Invoke(); }
-            if (total < delay) return;
-            float tt = total - delay;
-            if (loops >= 0 && tt >= duration * loops)
+            if (!started) { started = true; Startup(); }
+            if (loops >= 0 && total >= duration * loops)
             {
                 Goto(duration, loopType == LoopType.Yoyo && (loops - 1) % 2 == 1);
-                onUpdate?.Invoke();
                 completedLoops = loops; playing = false; onComplete?.Invoke(); active = false;
                 return;
             }
-            int loop = duration > 0 ? (int)(tt / duration) : 0;
-            Goto(tt - loop * duration, loopType == LoopType.Yoyo && loop % 2 == 1);
-            onUpdate?.Invoke();
+            int loop = duration > 0 ? (int)(total / duration) : 0;
+            Goto(total - loop * duration, loopType == LoopType.Yoyo && loop % 2 == 1);
         }
 
         internal void Finish()
@@ -121,7 +81,7 @@ namespace DG.Tweening
             onComplete?.Invoke();
             if (autoKill) DoKill();
         }
-        internal void DoKill() { if (!active) return; active = false; onKill?.Invoke(); }
+        internal void DoKill() => active = false;
 
         internal void CompleteNow()
         {
@@ -139,24 +99,17 @@ namespace DG.Tweening
     public class Sequence : Tween
     {
         readonly List<(float at, Tween tween)> items = new List<(float, Tween)>();
-        readonly List<(float at, TweenCallback cb)> callbacks = new List<(float, TweenCallback)>();
-        float lastAppendStart;
-        float fired = -1;
         internal Sequence() { ease = Ease.Linear; }
 
-        void Adopt(Tween t) { DOTween.Remove(t); t.sequenceParent = this; }
-        public Sequence Append(Tween t) { Adopt(t); lastAppendStart = duration; items.Add((duration, t)); duration = Math.Max(duration, duration + Length(t)); return this; }
-        static float Length(Tween t) => t.delay + (t.loops < 0 ? t.duration : t.duration * t.loops);
+        public Sequence Append(Tween t) { DOTween.Remove(t); items.Add((duration, t)); duration = Math.Max(duration, duration + Length(t)); return this; }
+        static float Length(Tween t) => t.loops < 0 ? t.duration : t.duration * t.loops;
 
-        internal override void NextLoop() { fired = -1; foreach (var i in items) { i.tween.completedLoops = 0; i.tween.active = true; } }
+        internal override void NextLoop() { foreach (var i in items) { i.tween.completedLoops = 0; i.tween.active = true; } }
 
         internal override void Goto(float t, bool yoyoBack)
         {
             foreach (var (at, tw) in items)
                 if (t >= at) tw.Seek(t - at);
-            foreach (var (at, cb) in callbacks.OrderBy(c => c.at))
-                if (at <= t && at > fired) cb();
-            fired = t;
         }
     }
 
@@ -164,8 +117,6 @@ namespace DG.Tweening
     {
         static readonly List<Tween> s_Tweens = new List<Tween>();
         static bool s_Hooked;
-        public static bool defaultAutoKill = true;
-        public static Ease defaultEaseType = Ease.OutQuad;
 
         internal static void Add(Tween t)
         {
@@ -218,12 +169,11 @@ namespace DG.Tweening
     /// <summary>DOTween's shortcuts on engine objects.</summary>
     public static class ShortcutExtensions
     {
-        static T On<T>(T t, object target) where T : Tween { t.target = target; return t; }
-        public static TweenerCore<float, float, FloatOptions> DOFade(this CanvasGroup g, float endValue, float duration) => On(DOTween.To(() => g.alpha, x => g.alpha = x, endValue, duration), g);
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material m, Color endValue, float duration) => On(DOTween.To(() => m.color, x => m.color = x, endValue, duration), m);
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) => On(DOTween.To(() => t.position, x => t.position = x, endValue, duration), t);
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) => On(DOTween.To(() => t.localPosition, x => t.localPosition = x, endValue, duration), t);
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform t, Vector3 endValue, float duration) => On(DOTween.To(() => t.localScale, x => t.localScale = x, endValue, duration), t);
+        public static TweenerCore<float, float, FloatOptions> DOFade(this CanvasGroup g, float endValue, float duration) => DOTween.To(() => g.alpha, x => g.alpha = x, endValue, duration);
+        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material m, Color endValue, float duration) => DOTween.To(() => m.color, x => m.color = x, endValue, duration);
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) => DOTween.To(() => t.position, x => t.position = x, endValue, duration);
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) => DOTween.To(() => t.localPosition, x => t.localPosition = x, endValue, duration);
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform t, Vector3 endValue, float duration) => DOTween.To(() => t.localScale, x => t.localScale = x, endValue, duration);
         public static Tween DOPunchScale(this Transform t, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1) { var s = t.localScale; return DOTween.Sequence().Append(t.DOScale(s + punch, duration / 2)).Append(t.DOScale(s, duration / 2)); }
     }
 }
@@ -239,21 +189,17 @@ namespace DG.Tweening.Core
         readonly DOSetter<T1> setter;
         readonly Func<T1, T1, float, T1> lerp;
         public T1 startValue;
-        public T2 endValue;
         readonly T1 end;
 
         internal TweenerCore(DOGetter<T1> getter, DOSetter<T1> setter, T1 endValue, float duration, Func<T1, T1, float, T1> lerp)
         {
-            this.getter = getter; this.setter = setter; end = endValue; this.endValue = (T2)(object)endValue; this.duration = duration; this.lerp = lerp;
-            ease = DOTween.defaultEaseType;
-            autoKill = DOTween.defaultAutoKill;
+            this.getter = getter; this.setter = setter; end = endValue; this.duration = duration; this.lerp = lerp;
         }
         internal override void Startup() => startValue = getter();
         internal override void Goto(float t, bool yoyoBack)
         {
-            var target = isRelative ? lerp(startValue, end, 1) : end;
             var k = Eased(t);
-            setter(yoyoBack ? lerp(target, startValue, k) : lerp(startValue, target, k));
+            setter(yoyoBack ? lerp(end, startValue, k) : lerp(startValue, end, k));
         }
     }
 }

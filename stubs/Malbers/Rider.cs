@@ -2,8 +2,8 @@
 // mount point and the rider, who finds the mount in reach, mounts and dismounts over the mount's time
 // with the start and end events of each, and rides at the animal's position.
 using UnityEngine;
-using UnityEngine.PlayerLoop;
 using UnityEngine.Events;
+using UnityEngine.PlayerLoop;
 
 namespace MalbersAnimations
 {

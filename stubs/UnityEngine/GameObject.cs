@@ -70,8 +70,7 @@ namespace UnityEngine
                 return transform;
             }
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (rt != null && GetComponent(rt) is null) AddComponent(rt);
+                if (rc.m_Type0 != null && GetComponent(rc.m_Type0) is null) AddComponent(rc.m_Type0);
             var c = AddComponentRaw(type);
             EngineLoop.ComponentAdded(c);
             return c;

@@ -213,32 +213,21 @@ namespace UnityEngine.UI
         }
     }
 
-    public partial class ToggleGroup : UIBehaviour
-    {
-        public bool allowSwitchOff;
-        internal readonly List<Toggle> m_Toggles = new List<Toggle>();
-        internal void NotifyOn(Toggle on) { foreach (var t in m_Toggles.ToList()) if (t != on && t.isOn) t.isOn = false; }
-    }
-
     public partial class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField] bool m_IsOn;
-        [SerializeField] ToggleGroup m_Group;
-        void Awake() { if (m_Group != null && !m_Group.m_Toggles.Contains(this)) m_Group.m_Toggles.Add(this); }
         public bool isOn { get => m_IsOn; set => Set(value, true); }
         void Set(bool v, bool notify)
         {
             if (m_IsOn == v) return;
             m_IsOn = v;
-            if (v && m_Group != null) m_Group.NotifyOn(this);
             if (notify) onValueChanged.Invoke(v);
         }
         public virtual void OnPointerClick(PointerEventData d)
         {
             if (d.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
-            if (m_IsOn && m_Group != null && !m_Group.allowSwitchOff) return;
             isOn = !isOn;
         }
     }
