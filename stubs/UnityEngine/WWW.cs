@@ -1,10 +1,10 @@
 // Stands in for UnityEngine.WWW (obsolete in Unity): here it reads a local file path or file:// URL
-// at once, so it is done on return; a missing file gives an error and no bytes.
+// at once, so it is done on return; a missing file gives an error and no bytes. Dispose has nothing to free.
 using System.IO;
 
 namespace UnityEngine
 {
-    public partial class WWW
+    public partial class WWW : System.IDisposable
     {
         public WWW(string url)
         {
@@ -16,5 +16,7 @@ namespace UnityEngine
         public bool isDone => true;
         public string error { get; }
         public byte[] bytes { get; }
+
+        public void Dispose() { }
     }
 }

@@ -3,10 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using com.galmetia.app.common;
 using com.galmetia.utils.serialization;
 using com.quarevex;
 using com.quarevex.events;
+using com.quarevex.util;
 using com.tallaro.data;
 using core.battle.unit;
 using core.common.item;
@@ -35,6 +37,10 @@ namespace Game.Tests
         public void StoredValuesAreThereAfterFlushAndANewStart()
         {
             var dir = NewStart();
+            // A flush before any other storage call, as at a quit with nothing saved since the start.
+            typeof(VGStorage).GetField("_sharedObject", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            VGStorage.flush();
+            Assert.False(File.Exists(Path.Combine(dir, "vgstorage.dat")));
             VGStorage.saveInt("i", 7);
             VGStorage.saveFloat("f", 2.5);
             VGStorage.saveString("s", "hello");
@@ -257,6 +263,12 @@ namespace Game.Tests
             Assert.Equal(new[] { 1, 3, 1, 2 }, v);
             v.splice(1);
             Assert.Equal(new[] { 1 }, v);
+            foreach (var n in new[] { 2, 3 }) v.push(n);
+            v.splice(1, 1, 5);
+            Assert.Equal(new[] { 1, 5, 3 }, v);
+            v.setLength(1);
+            Assert.Equal(new[] { 1 }, v);
+            Assert.Equal("a1b", StringUtil.concatList("a", 1, "b"));
             var sorted = new VGVector<int>();
             foreach (var n in new[] { 3, 1, 2 }) sorted.push(n);
             sorted.sort((a, b) => a - b);

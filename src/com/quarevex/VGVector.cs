@@ -54,7 +54,9 @@ namespace com.quarevex
 
         public void setLength(int value)
         {
+            if (value < base.Count) base.RemoveRange(value, base.Count - value);
             base.Capacity = value;
+            while (base.Count < value) base.Add(default(T));
         }
 
         public int size()
@@ -101,6 +103,7 @@ namespace com.quarevex
 
         public VGVector<T> splice(int index, int temp, T value)
         {
+            base.RemoveRange(index, temp);
             base.Insert(index, value);
             return this;
         }

@@ -27,19 +27,21 @@ namespace com.quarevex.data
 				dispatchEvent(new VGEvent(VGEvent.COMPLETE));
 			} else {
 				string finalPath = "";
-				string dataRelative = fileName.Substring(fileName.IndexOf("/"));
+				string dataRelative = "/" + fileName.Substring(fileName.IndexOf("/") + 1);
 
 				finalPath = Application.streamingAssetsPath + $"{dataRelative}";
 				if (!finalPath.Contains("file://")) {
 					finalPath = $"file://{finalPath}";
 				}
 
-				WWW request = new WWW(finalPath);
+				using WWW request = new WWW(finalPath);
 				while (!request.isDone) {
 					// Wait till file loaded.
 				}
 				if (!String.IsNullOrEmpty(request.error)) {
 					Debug.Log($"Can't read file:{finalPath}");
+					dispatchEvent(new VGEvent(VGEvent.FAILED));
+					return;
 				} else {
 					Debug.Log($"File loaded:{finalPath}");
 					_data = new Pack (request.bytes);

@@ -54,7 +54,7 @@ namespace com.quarevex.data
 
 			if (File.Exists(fileName)) {
 				BinaryFormatter bf = new BinaryFormatter();
-				FileStream file = File.Open (fileName, FileMode.Open);
+				using FileStream file = File.Open (fileName, FileMode.Open);
 				
 				_sharedObject = (VGSerializableObject) bf.Deserialize(file);
 				file.Close();

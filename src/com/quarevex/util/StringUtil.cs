@@ -47,7 +47,7 @@ namespace com.quarevex.util {
 		
 		public static VGVector<string> split(string str, string delimiter) {
 			VGVector<string> result = new VGVector<string>();
-			foreach (string str2 in str.Split(delimiter.ToCharArray()))
+			foreach (string str2 in str.Split(delimiter))
 			{
 				result.push(str2);
 			}
@@ -56,7 +56,7 @@ namespace com.quarevex.util {
 		
 		public static VGVector<int> splitToInt(string str, string delimiter) {
 			VGVector<int> result = new VGVector<int>();
-			foreach (string str2 in str.Split(delimiter.ToCharArray()))
+			foreach (string str2 in str.Split(delimiter))
 			{
 				result.push(int.Parse(str2));
 			}
@@ -87,7 +87,8 @@ namespace com.quarevex.util {
 			{
 				if (obj is int)
 				{
-					break;
+					result = result + intToString((int) obj);
+					continue;
 				}
 				result = result + obj.ToString();
 			}
@@ -168,7 +169,7 @@ namespace com.quarevex.util {
 		}
 		
 		public static string SremoveFileExtension(string input) {
-			int dotIndex = input.IndexOf(".");
+			int dotIndex = input.LastIndexOf(".");
 			if (dotIndex < 0) return input;
 			return input.Substring(0, dotIndex);
 		}

@@ -39,9 +39,7 @@ namespace com.tallaro.data
 
 		public static void flush()
 		{
-			// Reads the field directly rather than through the lazy getter, so a storage call or
-			// initCustomStorageFile must come first or _sharedObject is null.
-			_sharedObject.flush();
+			getDefaultSharedObject().flush();
 		}
 
 		public static void clear()

@@ -9,6 +9,7 @@ namespace com.quarevex.data.dataUnit
 
 		public DataUnit(string name, TValue defaultValue) : base (name)
 		{
+			_value = defaultValue;
 		}
 
 		public DataUnit() : base (null)
