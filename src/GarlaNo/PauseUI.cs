@@ -18,6 +18,7 @@ namespace GarlaNo
         private CanvasGroupFader currentCGF;
 
         private bool _isPauseUIVisible;
+        private float _timeScaleBeforePause = 1;
         #endregion
 
         #region Visibility control methods
@@ -26,14 +27,16 @@ namespace GarlaNo
         {
             if (condition)
             {
+                _timeScaleBeforePause = Time.timeScale;
                 parentCGF.ShowGroup();
             } else
             {
                 parentCGF.HideGroup();
             }
-            // A time scale of 0 freezes gameplay while paused. Resuming always sets 1, whatever
-            // the value was before pausing.
-            Time.timeScale = condition ? 0 : 1;
+            // A time scale of 0 freezes gameplay while paused. Resuming gives back the value from
+            // before pausing (0 while a pop-up froze time), unless the pause's 0 was changed
+            // meanwhile.
+            Time.timeScale = condition ? 0 : (Time.timeScale == 0 ? _timeScaleBeforePause : Time.timeScale);
             _isPauseUIVisible = condition;
         }
 

@@ -36,9 +36,10 @@ namespace GarlaNo
         #endregion
         private void Start()
         {
-            // Screen.resolutions can list one size several times, once per refresh rate.
-            // Neighbouring entries of the same width and height are collapsed so each size shows
-            // once. This relies on equal sizes being listed next to each other.
+            // Screen.resolutions can list one size several times, once per refresh rate, in
+            // ascending order. Neighbouring entries of the same width and height are collapsed so
+            // each size shows once, keeping the last (highest) refresh rate. This relies on equal
+            // sizes being listed next to each other.
             resolutionPresets = Screen.resolutions.ToList<Resolution>();
             for (int i = 1; i < resolutionPresets.Count; i++)
             {
@@ -46,7 +47,7 @@ namespace GarlaNo
                 {
                     if (resolutionPresets[i-1].height == resolutionPresets[i].height)
                     {
-                        resolutionPresets.RemoveAt(i);
+                        resolutionPresets.RemoveAt(i-1);
                         // Step back so the entry that slid into index i is compared too.
                         i--;
                     }
@@ -184,8 +185,8 @@ namespace GarlaNo
             });
             resolutionDropdown.AddOptions(resolutionNamePresets);
             // Gives -1 when the current size is not among the presets.
-            int currentResolutionIndex = resolutionPresets.FindIndex(res => res.width == Screen.currentResolution.width
-                                                                         && res.height == Screen.currentResolution.height);
+            int currentResolutionIndex = resolutionPresets.FindIndex(res => res.width == Screen.width
+                                                                         && res.height == Screen.height);
             resolutionDropdown.SetValueWithoutNotify(currentResolutionIndex);
 
             // Detailed settings

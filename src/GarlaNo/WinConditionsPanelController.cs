@@ -178,7 +178,7 @@ namespace GarlaNo {
                 case WinConditions.DefendBuildings:
                     _defendBuildingsGoal.gameObject.SetActive(true);
                     _defendBuildingsGoal.Mark.color = unmarkedColor;
-                    _defendBuildingsGoal.TextValue.text = _cellGrid.AttackableBuildingParts.ToString();
+                    _defendBuildingsGoal.TextValue.text = _cellGrid.BuildingsLeft.ToString();
                     OpenAndClosePanel(_defendBuildingsGoal.Mark);
                     break;
                 case WinConditions.SurviveWaves:

@@ -142,12 +142,13 @@ namespace UnityEngine
         public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
     }
 
-    /// <summary>The screen: its resolutions and mode. The host's screen is 1920 x 1080.</summary>
+    /// <summary>The screen: its resolutions and mode. The host's screen is 1920 x 1080; at 1280 x 720 it has two refresh rates.</summary>
     public static partial class Screen
     {
         public static Resolution[] resolutions { get; set; } =
         {
             new Resolution { width = 1280, height = 720, refreshRate = 60 },
+            new Resolution { width = 1280, height = 720, refreshRate = 75 },
             new Resolution { width = 1600, height = 900, refreshRate = 60 },
             new Resolution { width = 1920, height = 1080, refreshRate = 60 },
         };

@@ -104,11 +104,12 @@ namespace Game.Tests
             const string show = "click Canvas/MainMenu/Buttons/Settings\nwait 0.5\n";
             var o = Run(Open + show + "set Canvas/Settings/Quality Low\nset Canvas/Settings/Resolution 1280 x 720\nset Canvas/Settings/TextureSize 50 %\n" +
                         "set Canvas/Settings/HDR No\nset Canvas/Settings/MSAA MSAA8x\nset Canvas/Settings/MasterVolume 0.3\nset Canvas/Settings/MusicVolume 0.5\n" +
-                        "set Canvas/Settings/Language Polish\nscreen\nget Music AudioSource.volume", dir);
+                        "set Canvas/Settings/Language Polish\nscreen\nget Music AudioSource.volume\nget Screen.currentResolution", dir);
             Assert.Contains("Canvas/Settings/Language [dropdown 'Polski' of 2]", o[13]);
             Assert.Contains("Canvas/MainMenu/Buttons/Missions/Text \"Misje\"", o[13]);
             Assert.Contains("Canvas/Settings/Quality [dropdown 'Niska(Zmieniony)' of 6]", o[13]);
             Assert.Equal(0.4f, Number(o[14]), 3);
+            Assert.Contains("1280 x 720 @ 75Hz", o[15]);                     // the size's highest refresh rate
 
             var next = Run("get AudioListener.volume\nget Music AudioSource.volume\n" + Open + show + "screen", dir);
             Assert.Equal(0.3f, Number(next[1]), 3);

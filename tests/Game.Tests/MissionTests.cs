@@ -137,6 +137,26 @@ screen");
         }
 
         [Fact]
+        public void TheAttackCloseUpGoesToTheSideOfTheAttackerThatIsFree()
+        {
+            // The Ranger faces east to shoot: the Medic stands where the camera would be, were the unit not turned.
+            var output = HostRun.Run("Mission2", "wait 1\nclick Units/Ranger\nclick Units/Zombie3\nwait 0.5\ntree CameraRig");
+            Assert.Contains("Main Camera (-0.49, 1.8, 0.2)", output);
+            // Zombie3 bites the Medic at 3,1 facing west: the Ranger at 5,0 stands at that unturned spot.
+            output = HostRun.Run("Mission2", @"wait 1
+click Units/Ranger
+click Grid/Cell_5_0
+wait 4
+click Units/Medic
+click Grid/Cell_3_1
+wait 3
+key N
+wait 1.5
+tree CameraRig");
+            Assert.Contains("Main Camera (5.46, 1.81, 1.85)", output);
+        }
+
+        [Fact]
         public void CharactersRevealTheCellsTheySeeAndZombiesShowWithTheirCells()
         {
             var output = HostRun.Run("Mission2", @"wait 1
@@ -362,8 +382,10 @@ screen", data);
         public void LosingTheSquadShowsNoStarsAndSavesNothing()
         {
             var data = HostRun.NewDataDir();
-            var output = HostRun.Run("Mission2", "wait 1\n" + string.Concat(System.Linq.Enumerable.Repeat("key N\nwait 15\n", 8)) + "get Grid CellGrid.Units\nscreen", data);
+            var output = HostRun.Run("Mission2", "wait 1\n" + string.Concat(System.Linq.Enumerable.Repeat("key N\nwait 15\n", 8)) +
+                                        "get Grid CellGrid.Units\nget Players/AI NaiveAiPlayer._enemyUnits\nscreen", data);
             Assert.Contains("CellGrid.Units = [Zombie1 (EnemyUnit), Zombie2 (EnemyUnit), Zombie3 (EnemyUnit)]", output);
+            Assert.Contains("NaiveAiPlayer._enemyUnits = [Ranger (CharacterUnit)]", output);  // the Medic, fallen a turn before, is no target
             Assert.Contains("HUD/GameEnd/Lost \"Mission failed\"", output);
             Assert.Contains("HUD/GameEnd/Stars/Star1 <StarMissing>", output);
             Assert.False(File.Exists(Path.Combine(data, "playerprefs.json")));

@@ -44,6 +44,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PausingOverAPopUpAndResumingKeepsTimeFrozenUntilThePopUpCloses()
+        {
+            var output = HostRun.Run("Mission1", "wait 1.5\nkey Escape\nframes 2\nkey Escape\nframes 2\nget Time.timeScale\n" +
+                                                 "click HUD/PopUp/Window/Close\nget Time.timeScale");
+            Assert.Contains("> get Time.timeScale\nTime.timeScale = 0\n> click HUD/PopUp/Window/Close\n> get Time.timeScale\nTime.timeScale = 1", output);
+        }
+
+        [Fact]
         public void WhileTheTutorialRunsAClickOnAnythingButTheMarkedUnitOrCellChangesNothing()
         {
             var output = HostRun.Run("Mission1", Script(

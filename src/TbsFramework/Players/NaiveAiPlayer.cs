@@ -306,7 +306,7 @@ namespace TbsFramework.Players
             for (int i = 0; i < list.Count; i++)
             {
                 // Check for destroyed unit
-                if(list[i] == null)
+                if(list[i] as Object == null)
                 {
                     RemoveAttackableObjectFromAllUnits(list[i]);
                     list.RemoveAt(i);
@@ -474,6 +474,11 @@ namespace TbsFramework.Players
 
             // Revert list
             listOfShortestPath.Reverse();
+            // An empty path (an unreachable cell, or a first step beyond the range) moves nothing.
+            if (listOfShortestPath.Count == 0)
+            {
+                yield break;
+            }
 
             // Camera moved and unit moved complete.
             bool noVisibleCells = true;

@@ -136,14 +136,14 @@ namespace TbsFramework.Players
 
         /// <summary>
         /// A unit collects targets only while it is aware of the player and the target is
-        /// targetable. A target that stops being targetable is dropped again. Null entries are
+        /// targetable. A target that stops being targetable is dropped again. Destroyed entries are
         /// purged here and from every unit's list.
         /// </summary>
         private void GetAttackableObjectsFromList<T>(List<T> list, Unit myUnit) where T : IAttackable
         {
             for (int i = 0; i < list.Count; i++)
             {
-                if (list[i] == null)
+                if (list[i] as Object == null)
                 {
                     RemoveAttackableObjectFromAllUnits(list[i]);
                     list.RemoveAt(i);
@@ -319,8 +319,12 @@ namespace TbsFramework.Players
             }
 
             // Restores the destination-first order, so pathInRange[0] is the farthest reachable
-            // cell.
+            // cell. When even the first step costs more than the range, the unit stays.
             pathInRange.Reverse();
+            if (pathInRange.Count == 0)
+            {
+                yield break;
+            }
 
             unit.Move(pathInRange[0], pathInRange, _cellGrid.CellsDictionary, 1f);
 

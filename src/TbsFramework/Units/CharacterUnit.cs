@@ -593,7 +593,7 @@ namespace TbsFramework.Units
                 Vector3 cameraAttackPoint2 = _attackCameraPosition2.localPosition;
                 // If any collider overlaps a 0.5 sphere at the camera spot, both camera points are
                 // mirrored to the unit's other side.
-                if (Physics.OverlapSphere(transform.position + cameraAttackPoint, 0.5f).Length > 0)
+                if (Physics.OverlapSphere(transform.TransformPoint(cameraAttackPoint), 0.5f).Length > 0)
                 {
                     cameraAttackPoint.x *= -1;
                     cameraAttackPoint2.x *= -1;

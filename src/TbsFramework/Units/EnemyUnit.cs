@@ -33,7 +33,7 @@ namespace TbsFramework.Units
         [SerializeField] private Transform _shield;
         private Renderer _shieldRenderer;
         private MaterialPropertyBlock _shieldPropertyBlock;
-        private Dictionary<Pair, Cell> _observedCells;
+        private Dictionary<Pair, Cell> _observedCells = new Dictionary<Pair, Cell>();
 
         public override void Initialize(CellGrid cellGrid)
         {
@@ -410,7 +410,7 @@ namespace TbsFramework.Units
             Vector3 cameraAttackPoint2 = _attackCameraPosition2.localPosition;
             // If a 0.5 sphere at the first camera point hits any collider, both points are
             // mirrored to the other side.
-            if (Physics.OverlapSphere(transform.position + cameraAttackPoint, 0.5f).Length > 0)
+            if (Physics.OverlapSphere(transform.TransformPoint(cameraAttackPoint), 0.5f).Length > 0)
             {
                 cameraAttackPoint.x *= -1;
                 cameraAttackPoint2.x *= -1;

@@ -907,6 +907,7 @@ namespace TbsFramework.Units
             // ceil(9 / 7) = 2.
             _currentActionCost = Mathf.CeilToInt(path.Sum(cell => cell.MovementCost) / MovementRangePerPoint);
 
+            Cell sourceCell = Cell;
             // The destination is claimed and the old cell freed before the animation starts, so
             // the target cell already counts as taken during the walk.
             Cell = destinationCell;
@@ -926,7 +927,7 @@ namespace TbsFramework.Units
             }
 
 
-            UnitMoved?.Invoke(this, new MovementEventArgs(Cell, destinationCell, path));
+            UnitMoved?.Invoke(this, new MovementEventArgs(sourceCell, destinationCell, path));
         }
 
         /// <summary>
@@ -959,6 +960,7 @@ namespace TbsFramework.Units
             else
             {
                 transform.position = destination;
+                onComplete?.Invoke();
             }
         }
 
@@ -979,6 +981,8 @@ namespace TbsFramework.Units
             else
             {
                 transform.position = destinationCell.transform.position;
+                OnMoveFinished();
+                onComplete();
             }
         }
 

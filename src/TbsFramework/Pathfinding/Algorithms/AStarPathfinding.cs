@@ -50,8 +50,9 @@ namespace TbsFramework.Pathfinding.Algorithms
 
             // Construct the path
             List<T> path = new List<T>();
-            // An unreachable destination gives an empty list, not null.
-            if (!parentDictionary.ContainsKey(destinationNode))
+            // An unreachable destination gives an empty list, not null, and so does the origin
+            // itself (its parent is default(T)), as in findAllPaths.
+            if (!parentDictionary.ContainsKey(destinationNode) || destinationNode.Equals(originNode))
             {
                 return path;
             }

@@ -84,9 +84,9 @@ namespace TbsFramework.Pathfinding.Algorithms
 
             // Construct the path
             List<T> path = new List<T>();
-            // An unreachable destination gives an empty list. Callers treat a zero-cost path as
-            // unreachable.
-            if (!parentDictionary.ContainsKey(destinationNode))
+            // An unreachable destination gives an empty list, and so does the origin itself (its
+            // parent is default(T)). Callers treat a zero-cost path as unreachable.
+            if (!parentDictionary.ContainsKey(destinationNode) || destinationNode.Equals(originNode))
             {
                 return path;
             }
