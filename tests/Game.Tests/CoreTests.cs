@@ -1,5 +1,6 @@
 // The library layer (src/core, src/com) called directly, as the game's own code calls it.
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -8,9 +9,12 @@ using com.galmetia.utils.serialization;
 using com.quarevex;
 using com.quarevex.events;
 using com.tallaro.data;
+using core.battle.mechanics;
 using core.battle.unit;
 using core.common.item;
 using core.common.map.chunk;
+using core.common.perk;
+using core.common.perk.loopers;
 using core.common.team;
 using core.rpg.attribute;
 using core.rpg.attribute.info;
@@ -110,6 +114,27 @@ namespace Game.Tests
             Assert.Equal(1, items.getAmountOf(5));
         }
 
+        class TickingItem : Item
+        {
+            public int ticks;
+            public override void tick() => ticks++;
+        }
+
+        [Fact]
+        public void StacksThatLeaveTheItemsLeaveTheTickListToo()
+        {
+            var items = new ItemManager();
+            TickingItem emptied = new TickingItem { type = 1, amount = 3, stackable = true, tickable = true },
+                taken = new TickingItem { type = 2, amount = 3, stackable = true, tickable = true };
+            items.push(emptied);
+            items.push(taken);
+            items.push(NewItem(1, -3));
+            items.removeByType(2, 3);
+            items.tick();
+            Assert.Empty(items.items);
+            Assert.Equal(new[] { 0, 0 }, new[] { emptied.ticks, taken.ticks });
+        }
+
         /// <summary>A unit of a type whose info holds HP 30 of 40.</summary>
         static BattleUnit NewUnit(out InfoWithAttributes type)
         {
@@ -168,6 +193,92 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnUnarmedHeroGetsAHitChanceFromItsOwnAccuracy()
+        {
+            var holder = new GameObject("Navigator");
+            holder.SetActive(false);
+            WorldNavigator.instance = holder.AddComponent<WorldNavigator>();
+            try
+            {
+                var info = new InfoWithAttributes();
+                info.attributes.setInt(RPGAttribute.OFFHAND_ACCURACY, 20);
+                info.attributes.setInt(RPGAttribute.DEXTERITY, 6);
+                Hero hero = new Hero(0, 0, "A", "", info, WorldNavigator.instance), target = new Hero(0, 0, "B", "", info, WorldNavigator.instance);
+                var fists = new GazAttackSkill(new Weapon { type = ItemType.HAND });
+                fists.Weapon = null;
+                hero.currentWeapon = fists;
+                Assert.Equal(70, new GazDamageMechanics().calcChanceToHit(hero, target));
+            }
+            finally
+            {
+                WorldNavigator.instance = null;
+            }
+        }
+
+        class CountingPerk : Perk
+        {
+            public int runs;
+            public override void execute() => runs++;
+        }
+
+        [Fact]
+        public void AWaveLooperRestartedRunsItsFirstWaveAtOnceAgain()
+        {
+            var perk = new CountingPerk();
+            perk.setAttributeInt(305, 0);
+            perk.setAttributeInt(307, 2);
+            perk.setAttributeInt(308, 3);
+            perk.looper = new TickCounterLooper();
+            for (int i = 0; i < 5; i++) perk.looper.tick();
+            Assert.Equal(2, perk.runs);
+            perk.start();
+            perk.looper.tick();
+            Assert.Equal(3, perk.runs);
+        }
+
+        [Fact]
+        public void SplashRadiusAndTeleportDirectionAndGenderAndMeleeTagsAreApart()
+        {
+            var list = new AttributeList();
+            list.setInt(RPGAttribute.SPLASH_RADIUS, 3);
+            list.setInt(RPGAttribute.TELEPORT_DIRECTION, 1);
+            list.addTag(PerkTag.GENDER_MALE);
+            Assert.Equal(3, list.getInt(RPGAttribute.SPLASH_RADIUS));
+            Assert.False(list.hasTag(PerkTag.MELEE));
+        }
+
+        class FloatAttribute : RPGAttribute
+        {
+            public override int getType(int attribute) => attribute == 7 ? 10 : base.getType(attribute);
+        }
+
+        [Fact]
+        public void AFloatAttributeIsReadAndSoIsWhatFollowsIt()
+        {
+            var bytes = new byte[2 + 8 + 8 + 2 + 4];
+            BinaryPrimitives.WriteInt16BigEndian(bytes.AsSpan(0), 2);
+            BinaryPrimitives.WriteInt32BigEndian(bytes.AsSpan(2), 7);
+            BinaryPrimitives.WriteSingleBigEndian(bytes.AsSpan(6), 1.5f);
+            BinaryPrimitives.WriteInt32BigEndian(bytes.AsSpan(10), RPGAttribute.POWER);
+            BinaryPrimitives.WriteInt32BigEndian(bytes.AsSpan(14), 42);
+            BinaryPrimitives.WriteInt16BigEndian(bytes.AsSpan(18), 1);
+            BinaryPrimitives.WriteInt32BigEndian(bytes.AsSpan(20), PerkTag.FIRE);
+            core.rpg.attribute.Attribute.instance = new FloatAttribute();
+            try
+            {
+                var list = new AttributeList();
+                list.deserialize(new Pack(bytes));
+                Assert.Equal(1.5, list.getDouble(7));
+                Assert.Equal(42, list.getInt(RPGAttribute.POWER));
+                Assert.True(list.hasTag(PerkTag.FIRE));
+            }
+            finally
+            {
+                core.rpg.attribute.Attribute.instance = null;
+            }
+        }
+
+        [Fact]
         public void EnemyTeamsSeeEachOthersUnitsAsTheyComeAndGo()
         {
             Team player = new Team(), enemy = new Team();
@@ -186,6 +297,27 @@ namespace Game.Tests
             ai.removeUnit(theirs);
             Assert.Empty(player.getEnemyUnits());
             Assert.Empty(enemy.getAlliedUnits());
+        }
+
+        [Fact]
+        public void TeamsTakeOutOnlyUnitsTheyHold()
+        {
+            Team player = new Team(), enemy = new Team(), other = new Team();
+            TeamPlayer human = new TeamPlayer { team = player }, ai = new TeamPlayer { team = enemy },
+                rival = new TeamPlayer { team = other }, lone = new TeamPlayer();
+            TeamUnit mine = new TeamUnit(), late = new TeamUnit(), theirs = new TeamUnit();
+            human.addUnit(mine);
+            rival.addUnit(theirs);
+            player.addEnemyTeam(other);
+            player.addEnemyTeam(enemy);
+            ai.addUnit(late);
+            player.removeEnemyTeam(enemy);
+            Assert.Equal(new[] { theirs }, player.getEnemyUnits());
+
+            Assert.Equal(new[] { mine }, player.getAlliedNonPlayerUnits(rival));
+            human.unitManager.removeUnit(theirs);
+            Assert.Equal(new[] { mine }, human.units);
+            Assert.False(lone.isAlly(player));
         }
 
         class Thing : ISceneObject, IChunkMember
@@ -245,6 +377,22 @@ namespace Game.Tests
             chunks.push(big);
             chunks.push(outside);
             Assert.Equal("", big.Chunks() + outside.Chunks());
+        }
+
+        class NoData : IChunkMember
+        {
+            public ChunkData getChunkData() => null;
+        }
+
+        [Fact]
+        public void AMemberWithoutChunkDataIsSkipped()
+        {
+            var chunks = new ChunkManager(ChunkManagerID.VISUAL);
+            chunks.init(250, 250, 100, 100);
+            chunks.push(new NoData());
+            var thing = new Thing(50, 50, 10);
+            chunks.push(thing);
+            Assert.Equal("0:0", thing.Chunks());
         }
 
         [Fact]

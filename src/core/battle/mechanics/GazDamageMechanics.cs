@@ -158,11 +158,12 @@ namespace core.battle.mechanics
             Vector2Int targetLocation = new Vector2Int((int)(targetHero.x / 5), (int)(targetHero.z / 5));
             
             int fieldsDistance = (int) Vector2Int.Distance(heroLocation, targetLocation);
-            int weaponRange = (int) skill.Weapon.getModifiedAttribute(RPGAttribute.RANGE);
+            // Unarmed (no weapon) has range 0 and spread 100, so only the hero's accuracy counts.
+            int weaponRange = skill.Weapon != null ? (int) skill.Weapon.getModifiedAttribute(RPGAttribute.RANGE) : 0;
             
             int bonusDistance = Math.Max(0, fieldsDistance - weaponRange);
 
-            double spread = skill.Weapon.getModifiedAttribute(RPGAttribute.SPREAD);
+            double spread = skill.Weapon != null ? skill.Weapon.getModifiedAttribute(RPGAttribute.SPREAD) : 100;
 
             // With shotType 40, dexterity 6 and spread 50: 20 + (20 + 30) * 50 / 100 = 45. At 7
             // fields with range 5, subtract 2*4 and 7*2 for 23. Capped at 95, with no lower bound.

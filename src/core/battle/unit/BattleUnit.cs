@@ -90,9 +90,10 @@ namespace core.battle.unit
 
         public void fullHeal()
         {
-            // Passing max HP as the amount always reaches the cap, because heal clamps.
+            // Passing the HP missing to max as the amount always reaches the cap, because heal
+            // clamps.
             int maxHp = (int)getModifiedAttribute(RPGAttribute.MAX_HP);
-            heal(maxHp);
+            heal(maxHp - _currentHp);
         }
 
         public override bool inSight(ObjectInSpace target)

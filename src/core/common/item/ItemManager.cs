@@ -36,9 +36,11 @@ namespace core.common.item {
                     if ((tmpItem.type == item.type) && (tmpItem.amount + item.amount <= tmpItem.maxStackableNumber)) {
                         tmpItem.amount += item.amount;
                         // A negative amount shrinks the stack, and a stack reaching exactly 0 is
-                        // removed.
-                        if ((tmpItem.amount) == 0)
+                        // removed, from the tick list too.
+                        if ((tmpItem.amount) == 0) {
                             _items.splice(i, 1);
+                            removeTickable(tmpItem);
+                        }
                         return;
                     }
                 }
@@ -124,6 +126,7 @@ namespace core.common.item {
                     } else {
                         amount -= item.amount;
                         _items.splice(i, 1);
+                        removeTickable(item);
                         i--;
                     }
                 }

@@ -90,7 +90,10 @@ namespace core.common.team
                     foreach (var unit in player.units)
                     {
                         var unitIndex = _enemyUnits.indexOf(unit, 0);
-                        _enemyUnits.splice(unitIndex, 1);
+                        if (unitIndex != -1)
+                        {
+                            _enemyUnits.splice(unitIndex, 1);
+                        }
                     }
                 }
             }
@@ -121,7 +124,8 @@ namespace core.common.team
         }
 
         /// <summary>
-        /// Each source unit is added once. Then every unit in except is spliced out of destination.
+        /// Each source unit is added once. Then every unit in except that destination holds is
+        /// spliced out of it.
         /// </summary>
         private void addUnitsToVector(VGVector<TeamUnit> source, VGVector<TeamUnit> destination, VGVector<TeamUnit> except)
         {
@@ -142,7 +146,11 @@ namespace core.common.team
             {
                 foreach (var unit in except)
                 {
-                    destination.splice(destination.indexOf(unit, 0), 1); 
+                    var index = destination.indexOf(unit, 0);
+                    if (index != -1)
+                    {
+                        destination.splice(index, 1);
+                    }
                 }
             }
         }

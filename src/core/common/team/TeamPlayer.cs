@@ -54,14 +54,19 @@ namespace core.common.team
         }
 
         /// <summary>
-        /// True for the same team, or when any teammate's team is the given one. When the teams
-        /// differ, _team is read without a null check.
+        /// True for the same team, or when any teammate's team is the given one. A player without a
+        /// team is no ally of another team.
         /// </summary>
         public bool isAlly(Team team)
         {
             if (_team == team)
             {
                 return true;
+            }
+
+            if (_team == null)
+            {
+                return false;
             }
             
             foreach (var player in _team.alliedPlayers)

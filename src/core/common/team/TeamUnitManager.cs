@@ -38,7 +38,11 @@ namespace core.common.team
         /// </summary>
         public void removeUnit(TeamUnit unit)
         {
-            _units.splice(_units.indexOf(unit, 0), 1);
+            var id = _units.indexOf(unit, 0);
+            if (id != -1)
+            {
+                _units.splice(id, 1);
+            }
         }
         
         public void addUnit(TeamUnit unit)

@@ -120,6 +120,10 @@ namespace core.rpg.attribute {
                     setInt(attribute, pack.getInt());
                     break;
 
+                case 10:
+                    setDouble(attribute, pack.getFloat());
+                    break;
+
                 case 11:
                     setDouble(attribute, pack.getDouble());
                     break;

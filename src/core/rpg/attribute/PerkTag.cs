@@ -31,8 +31,8 @@ public class PerkTag : VGObject {
     public const int ENVIRONMENT_EFFECT = 300;
     public const int AREA = 301;
 
-    public const int GENDER_MALE = 400;
-    public const int GENDER_FEMALE = 401;
+    public const int GENDER_MALE = 402;
+    public const int GENDER_FEMALE = 403;
 
     public const int REFLECTING = 500;
 

@@ -116,7 +116,7 @@ public class RPGAttribute : Attribute {
     public const int APPEARANCE_CHANCE = 1102;
     public const int EFFECT_TIME = 1103;
     public const int TELEPORT_DIRECTION = 1104;
-    public const int SPLASH_RADIUS = 1104;
+    public const int SPLASH_RADIUS = 1105;
 
     public const int INCREMENT = 1120;
     public const int MULTIPLIER = 1121;

@@ -386,7 +386,7 @@ namespace core.common.map.chunk
         public void push(IChunkMember item)
         {
             var chunkData = item.getChunkData();
-            var bounds = chunkData.bounds;
+            var bounds = chunkData != null ? chunkData.bounds : default(Rect);
 
             if (!validatePush(chunkData, bounds, item))
             {

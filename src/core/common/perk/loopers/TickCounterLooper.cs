@@ -40,7 +40,7 @@ namespace core.common.perk.loopers {
 
         public override void resetCounters() {
             base.resetCounters();
-            _counter = 0;
+            _counter = -1;
         }
     }
 }

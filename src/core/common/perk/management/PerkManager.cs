@@ -203,12 +203,17 @@ namespace core.common.perk.management {
         }
 
         /// <summary>
-        /// Undoes the index entries made by add. The owner is told before and after.
+        /// Undoes the index entries made by add, for sub perks still in this manager recursively. The
+        /// owner is told before and after.
         /// </summary>
         public void deletePerk(Perk perk) {
             if (perk.ownerUnit != null)
                 perk.ownerUnit.beforePerkDeleted(perk);
-            if (perk.perkClass == PerkClass.IMMUNITY) {
+            if (perk.subPerks != null) {
+                foreach (Perk perkLocal in perk.subPerks)
+                    if (perkLocal.manager == this)
+                        deletePerk(perkLocal);
+            } else if (perk.perkClass == PerkClass.IMMUNITY) {
                 ImmunityPerk immunity = (ImmunityPerk)perk;
                 _immunityPerks.splice(_immunityPerks.indexOf(immunity), 1);
             } else if (perk.perkClass == PerkClass.MODIFIER) {
@@ -218,7 +223,7 @@ namespace core.common.perk.management {
                 perkList.splice(index, 1);
             }
 
-            if (perk.triggerOn != TriggerType.NONE) {
+            if (perk.subPerks == null && perk.triggerOn != TriggerType.NONE) {
                 removeTrigger(perk);
             }
             _allPerks.splice(_allPerks.indexOf(perk), 1);
