@@ -41,9 +41,8 @@ namespace worldGenerator
         {
             for (var i = 0; i < maxTriesToPlace; i++)
             {
-                // Needs at least one flat point, because System.Random.Next throws on a negative
-                // bound.
-                var posId = _random.Next(_flatMap.flatPointsCount() - 1);
+                // Needs at least one flat point, because with none there is no point to take.
+                var posId = _random.Next(_flatMap.flatPointsCount());
                 Vector2Int p = _flatMap.flatPoints[posId];
                 if (isValidPos(p, radius))
                 {

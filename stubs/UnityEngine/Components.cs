@@ -162,6 +162,7 @@ namespace UnityEngine
         public int[] triangles = new int[0];
         public Vector2[] uv = new Vector2[0], uv2 = new Vector2[0];
         public Color[] colors = new Color[0];
+        public Rendering.IndexFormat indexFormat;
         Bounds m_Bounds;
         public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; m_Bounds = default; }
         public void RecalculateBounds()
@@ -260,6 +261,7 @@ namespace UnityEngine.Audio
 
 namespace UnityEngine.Rendering
 {
+    public enum IndexFormat { UInt16, UInt32 }
 }
 
 namespace UnityEngine.Serialization

@@ -23,9 +23,9 @@ namespace Game.Tests
         [Fact]
         public void AChestFarAwayIsWalkedToAndItsLootTaken()
         {
-            var o = Run("ground 46 129\nscreen\nwait 5\nground 46 129.45\nscreen\nclick " + Loot + "Weapon(Clone)\n" +
+            var o = Run("ground 40 123\nscreen\nwait 5\nground 40 123.45\nscreen\nclick " + Loot + "Weapon(Clone)\n" +
                         "get World/Cowboy 0 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
-                        "click Canvas/LootMenu(Clone)/Close\nget WorldNavigator WorldNavigator.IsInterfaceMode\nground 46 129.45\nscreen\n");
+                        "click Canvas/LootMenu(Clone)/Close\nget WorldNavigator WorldNavigator.IsInterfaceMode\nground 40 123.45\nscreen\n");
             Assert.DoesNotContain("Exception", o);
             Assert.Contains("Canvas/InfoText \"Character too far to make an action\"", o);
             Assert.Contains(Loot + "Weapon(Clone)/Icon <THROWING_KNIFE>\n" + Loot + "Weapon(Clone)/Icon <WINBUSTER_1887_LEVER_ACTION>", o);
@@ -39,10 +39,10 @@ namespace Game.Tests
         [Fact]
         public void ALockedChestWantsALockpick()
         {
-            var o = Run("ground 83 8\nwait 25\nground 83 8.45\nscreen\nclick Canvas/InfoDialog(Clone)/Close\n" +
-                        "ground 40 58\nwait 25\nground 40 58.45\nclick Canvas/LootMenu(Clone)/Close\n" +
-                        "ground 16 57\nwait 8\nground 16 57.45\nclick " + Loot + "Consumable(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
-                        "ground 83 8\nwait 25\nground 83 8.45\nscreen\nclick Canvas/LockpickDialog(Clone)/Use1\nscreen\n" +
+            var o = Run("ground 129 15\nwait 35\nground 129 15.45\nscreen\nclick Canvas/InfoDialog(Clone)/Close\n" +
+                        "ground 41 55\nwait 32\nground 40.6 55.45\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "ground 16 57\nwait 9\nground 15.6 57.45\nclick " + Loot + "Consumable(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "ground 129 15\nwait 40\nground 129 15.45\nscreen\nclick Canvas/LockpickDialog(Clone)/Use1\nscreen\n" +
                         "get World/Cowboy 0 CowboyUnitView._hero.inventory.itemManager.items\nget World/Cowboy 0 CowboyUnitView._hero.exp\n", seed: "2");
             Assert.DoesNotContain("Exception", o);
             Assert.Contains("Canvas/InfoDialog(Clone)/Title \"CHEST IS LOCKED\"", o);
@@ -61,17 +61,17 @@ namespace Game.Tests
         public void TheInventoryMovesSwapsUsesAndHandsOverItems()
         {
             const string Inv = "Canvas/Inventory(Clone)";
-            var o = Run("ground 46 129\nwait 5\nground 46 129.45\nclick " + Loot + "Weapon(Clone)\nclick " + Loot + "Weapon(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
-                        "ground 48 106\nwait 6\nground 48 106.45\nclick " + Loot + "Weapon(Clone)\nclick " + Loot + "Weapon(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
+            var o = Run("ground 40 123\nwait 5\nground 40 123.45\nclick " + Loot + "Weapon(Clone)\nclick " + Loot + "Weapon(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "ground 46 95\nwait 9\nground 46 95.45\nclick " + Loot + "Weapon(Clone)\nclick " + Loot + "Weapon(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
                         "click Canvas/Squad/Cowboy 0\nscreen\ntree " + Inv + "/Bag\n" +
                         // the knife from its slot to the bag's cell (240, 0)
-                        "click " + Inv + "/MainWeapon/Weapon(Clone)\nhover " + Inv + "/Bag\nmove 5376.17 10920.71\nframes 1\nclick " + Inv + "\ntree " + Inv + "/Bag\n" +
+                        "click " + Inv + "/MainWeapon/Weapon(Clone)\nhover " + Inv + "/Bag\nmove 5259.77 10314.71\nframes 1\nclick " + Inv + "\ntree " + Inv + "/Bag\n" +
                         // the board onto the empty main slot, then the knuckles onto it: the board is picked up, put in the bag
-                        "click " + Inv + "/Bag/Weapon(Clone)\nhover " + Inv + "/MainWeapon\nmove 5466.17 11130.71\nframes 1\nclick " + Inv + "\n" +
+                        "click " + Inv + "/Bag/Weapon(Clone)\nhover " + Inv + "/MainWeapon\nmove 5349.77 10524.71\nframes 1\nclick " + Inv + "\n" +
                         "get World/Cowboy 0 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
-                        "click " + Inv + "/Bag/Weapon(Clone)\nhover " + Inv + "/MainWeapon\nmove 5406.17 11100.71\nframes 1\nclick " + Inv + "\n" +
+                        "click " + Inv + "/Bag/Weapon(Clone)\nhover " + Inv + "/MainWeapon\nmove 5289.77 10494.71\nframes 1\nclick " + Inv + "\n" +
                         "get World/Cowboy 0 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
-                        "hover " + Inv + "/Bag\nmove 5556.17 11190.71\nframes 1\nclick " + Inv + "\ntree " + Inv + "/Bag\n" +
+                        "hover " + Inv + "/Bag\nmove 5439.77 10584.71\nframes 1\nclick " + Inv + "\ntree " + Inv + "/Bag\n" +
                         "rclick " + Inv + "/Bag/Weapon(Clone)\nscreen\n" +
                         "click " + Inv + "/Bag/Weapon(Clone)\nclick Canvas/Squad/Cowboy 1\nget World/Cowboy 1 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
                         // his button shows his inventory; the world under it takes no clicks
@@ -88,7 +88,7 @@ namespace Game.Tests
             Assert.Contains("Canvas/InfoText \"Throwing knife: Damage: 3, Accuracy: 80, AP: 2\"", o);
             Assert.Contains("Cowboy 1 CowboyUnitView._hero.InventoryController.MainWeapon.Name = Throwing knife", o);
             Assert.Contains("IsInterfaceMode = True\n", o);
-            Assert.Contains("Cowboy 1 (46.5, 0.17, 122.5)", o);
+            Assert.Contains("Cowboy 1 (46.5, 0.17, 123.5)", o);
             Assert.Contains("IsInterfaceMode = False", o);
         }
 
@@ -97,14 +97,15 @@ namespace Game.Tests
         [Fact]
         public void HealAndFoodAreRefusedWhenFull()
         {
-            var o = Run("ground 148 98\nwait 10\nground 148 98.45\nclick " + Loot + "Consumable(Clone)\nclick " + Loot + "Consumable(Clone)\n" +
+            var o = Run("ground 148 98\nwait 10\nground 147.6 98.45\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "ground 134 86\nwait 9\nground 133.6 86.45\nclick " + Loot + "Consumable(Clone)\nclick " + Loot + "Consumable(Clone)\n" +
                         "click Canvas/LootMenu(Clone)/Close\nclick Canvas/Squad/Cowboy 0\n" +
                         "rclick Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nscreen\n" +
                         "click Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nhover Canvas/Inventory(Clone)/Bag\nframes 1\nclick Canvas/Squad/Cowboy 1\n" +
                         "rclick Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nscreen\n", seed: "3");
             Assert.DoesNotContain("Exception", o);
             Assert.Matches(@"InfoText ""Cowboy health points are already full""\n(Canvas[^\n]*\n)*?[^\n]*Bag/Consumable\(Clone\)/Icon <BANDAGE>", o);
-            Assert.Matches(@"InfoText ""Cowboy doesn't need food""\n(Canvas[^\n]*\n)*?[^\n]*Bag/Consumable\(Clone\)/Icon <CARROT>", o);
+            Assert.Matches(@"InfoText ""Cowboy doesn't need food""\n(Canvas[^\n]*\n)*?[^\n]*Bag/Consumable\(Clone\)/Icon <PUMPKIN>", o);
         }
 
         /// <summary>A dead body's inventory (clicked from near) shows its stats, Take all and the tip; Take all

@@ -28,8 +28,8 @@ namespace Game.Tests
             var o = Run("tree World\nscreen\n" + Units + "ActiveUnit");
             Assert.DoesNotContain("Exception", o);
             foreach (var unit in new[] { "Cowboy 2 (", "Npc 7 (", "Zombie 20 (", "Horse 5 (", "Animal(Clone)" }) Assert.Contains("\n  " + unit, o);
-            Assert.Contains("Cowboy 0 (46.5, 0.17, 116.5) [CowboyUnitView, Seeker, AIPath, Animator, BoxCollider, Rider3rdPerson, Rigidbody]\n    ActiveUnitMark", o);
-            Assert.Contains("  UnitMapIcon(Clone) (46.5, 50.17, 116.5)", o);
+            Assert.Contains("Cowboy 0 (48.5, 0.17, 117.5) [CowboyUnitView, Seeker, AIPath, Animator, BoxCollider, Rider3rdPerson, Rigidbody]\n    ActiveUnitMark", o);
+            Assert.Contains("  UnitMapIcon(Clone) (48.5, 50.17, 117.5)", o);
             Assert.Contains("Canvas/Squad/Cowboy 2 [button] <Avatar 20>", o);
             Assert.Contains("ActiveUnit = Cowboy 0 (CowboyUnitView)", o);
         }
@@ -42,7 +42,7 @@ namespace Game.Tests
                         "get World/Cowboy 1 AIPath.maxSpeed\nget World/Cowboy 1 Animator.currentState\n" +
                         "click Canvas/Squad/Cowboy 2\n" + Units + "ActiveUnit");
             Assert.Contains("Cowboy 0 AIPath.maxSpeed = 3.5", o);
-            Assert.Contains("Cowboy 0 (46.02, 0.02, 110.3)", o);
+            Assert.Contains("Cowboy 0 (46.09, 0.02, 110.28)", o);
             Assert.Contains("SelectedUnits = [Cowboy 1 (CowboyUnitView)]", o);
             Assert.Contains("Cowboy 1 AIPath.maxSpeed = 6", o);
             Assert.Contains("Animator.currentState = Run", o);
@@ -56,7 +56,7 @@ namespace Game.Tests
                         Units + "SelectedUnits\ntree CameraContainer");
             Assert.Contains("IsMapMode = False", o);
             Assert.Contains("SelectedUnits = []", o);
-            Assert.Contains("CameraContainer (62.79, 0.67, 145.83)", o);
+            Assert.Contains("CameraContainer (63.7, 0.7, 147.4)", o);
         }
 
         [Fact]
@@ -96,8 +96,8 @@ namespace Game.Tests
                         "click Canvas/HorseButton\nwait 1\nget World/Horse 3 HorseView.Mount\nget World/Cowboy 1 Rigidbody.mass");
             Assert.Contains("Canvas/InfoText \"You have to be close to the mounted horse to ride it\"", o);
             Assert.Contains("Mount = True", o);
-            Assert.Contains("Horse 3 (59.8, 0.02, 124)", o);
-            Assert.Contains("Cowboy 1 (59.8, 0.02, 124)", o);
+            Assert.Contains("Horse 3 (59.8, 0.02, 124.02)", o);
+            Assert.Contains("Cowboy 1 (59.8, 0.02, 124.02)", o);
             Assert.Contains("Mount = False", o);
             Assert.Contains("Rigidbody.mass = 70", o);
         }

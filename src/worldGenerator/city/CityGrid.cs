@@ -101,7 +101,7 @@ namespace worldGenerator.city
 
         /// <summary>
         /// Marks cells as not free. Bad coordinates are only logged. An area that runs past the
-        /// grid in either direction is cut at both far edges of the grid.
+        /// grid is cut at each far edge of the grid that it runs past.
         /// </summary>
         public void addForbiddenArea(int x, int y, int width, int height)
         {
@@ -120,8 +120,8 @@ namespace worldGenerator.city
 
             if (lengthX > _cells.GetLength(0) || lengthY > _cells.GetLength(1))
             {
-                lengthX = _cells.GetLength(0);
-                lengthY = _cells.GetLength(1);
+                lengthX = Mathf.Min(lengthX, _cells.GetLength(0));
+                lengthY = Mathf.Min(lengthY, _cells.GetLength(1));
                 Debug.LogError("wrong area size!!! Out of bounds");
             }
 

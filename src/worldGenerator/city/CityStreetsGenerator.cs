@@ -102,7 +102,7 @@ namespace worldGenerator.city
             int leftStreetCount = streetsCount / 2;
             generateMinor(leftStreetCount, 0, rightCells, 0);
 
-            leftCells = city.radius - 1 + _streetWidth / 2;
+            leftCells = city.radius - 1 - _streetWidth / 2 + _streetWidth;
             rightCells = city.radius - 1 - _streetWidth / 2;
             int rightStreetCount = streetsCount - leftStreetCount;
             generateMinor(rightStreetCount, leftCells, rightCells, 0);

@@ -104,7 +104,7 @@ namespace worldGenerator.city
             while (areas.Count > 0)
             {
                 RoadBuildArea area = areas[0];
-                BuildingInfo randomInfo = _infoBySize[_random.Next(0, (_infoBySize.Count - 1))];
+                BuildingInfo randomInfo = _infoBySize[_random.Next(0, _infoBySize.Count)];
                 if (!(area.isFits(randomInfo)))
                 {
                     // null means no narrower building fits, so this area is dropped.
@@ -225,7 +225,7 @@ namespace worldGenerator.city
                 }
                 if (suitableInfos.Count > 0)
                 {
-                    int randomInfoId = _random.Next(0, (suitableInfos.Count - 1));
+                    int randomInfoId = _random.Next(0, suitableInfos.Count);
                     return suitableInfos[randomInfoId];
                 }
             }

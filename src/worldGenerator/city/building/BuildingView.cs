@@ -67,9 +67,9 @@ namespace worldGenerator.city.building
                     _info.size.x : _info.size.y;
             int buildLength = (_frontDirection == 4 || _frontDirection == 5) ?
                     _info.size.y : _info.size.x;
-            // buildWidth / 2 is integer division. Width 4 gives +1.5, width 3 gives +0.5.
-            pos.x += buildWidth / 2 - 0.5f;
-            pos.y += buildLength / 2 - 0.5f;
+            // Moves to the footprint centre. Width 4 gives +1.5, width 3 gives +1.
+            pos.x += buildWidth / 2f - 0.5f;
+            pos.y += buildLength / 2f - 0.5f;
             _container.transform.localPosition = new Vector3(pos.x, -0.2f, pos.y);
         }
 

@@ -68,9 +68,9 @@ namespace worldGenerator.city.street
             float y1 = coord.y - 0.5f + (l / 2f);
             Gizmos.DrawWireCube(new Vector3(x1, 0, y1), new Vector3(w, 0.55f, l));
             Gizmos.color = Color.gray;
-            // The road box shares the band's centre, which matches roadBounds because the road is
-            // centred.
-            Gizmos.DrawWireCube(new Vector3(x1, 0, y1), new Vector3(_roadBounds.width, 0.55f, _roadBounds.height));
+            // The road box is drawn at roadBounds' own centre, which is half a cell off the band's
+            // when the road was rounded down.
+            Gizmos.DrawWireCube(new Vector3(coord.x - 0.5f + _roadBounds.center.x - _x, 0, coord.y - 0.5f + _roadBounds.center.y - _y), new Vector3(_roadBounds.width, 0.55f, _roadBounds.height));
         }
         public bool isMajor { get { return _isMajor; } set { _isMajor = value; } }
         public int x { get { return _x; } }

@@ -67,13 +67,16 @@ namespace worldGenerator.terrain.mapGenerator
         /// </summary>
         public void update()
         {
-            if (_mapDataThreadInfoQueue.Count > 0)
+            lock (_mapDataThreadInfoQueue)
             {
-                for (int i = 0; i < _mapDataThreadInfoQueue.Count; i++)
+                if (_mapDataThreadInfoQueue.Count > 0)
                 {
-                    NoiseThreadInfo threadInfo = _mapDataThreadInfoQueue.Dequeue();
+                    for (int i = 0; i < _mapDataThreadInfoQueue.Count; i++)
+                    {
+                        NoiseThreadInfo threadInfo = _mapDataThreadInfoQueue.Dequeue();
 
-                    threadInfo.onSliceReady();
+                        threadInfo.onSliceReady();
+                    }
                 }
             }
         }

@@ -30,6 +30,8 @@ namespace worldGenerator.terrain.mesh.data
         protected override void generateMesh()
         {
             _mesh = new Mesh();
+            // Past 65535 vertices, e.g. over 10922 quads, 16-bit indices no longer reach them all.
+            if (vertices.Length > 65535) _mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
             _mesh.vertices = vertices;
             _mesh.triangles = triangles;
             _mesh.uv = uvs;

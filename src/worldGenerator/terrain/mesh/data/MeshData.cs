@@ -63,6 +63,7 @@ namespace worldGenerator.terrain.mesh.data
             if (_mesh)
             {
                 _mesh.Clear();
+                Object.Destroy(_mesh);
                 _mesh = null;
             }
         }
