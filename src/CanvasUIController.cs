@@ -12,6 +12,7 @@ public class CanvasUIController : MonoBehaviour {
     private MapUiController _mapUiController;
     [SerializeField] private UnitUiButton _unitUiButtonPrefab;
     [SerializeField] private Transform _unitUiButtonsPanel;
+    private Coroutine _cleanInfoTextCoroutine;
 
     private void Awake() {
         _worldNavigator = WorldNavigator.instance;
@@ -40,12 +41,15 @@ public class CanvasUIController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Every call schedules its own clear. A clear started by an earlier call still runs and blanks
-    /// whatever text is showing at that moment.
+    /// Every call schedules its own clear and stops the one an earlier call started, so each text
+    /// stays for its own seconds.
     /// </summary>
     public void showInfoText(string text, float seconds = 3f) {
         _infoText.text = text;
-        StartCoroutine(cleanInfoText(seconds));
+        if (_cleanInfoTextCoroutine != null) {
+            StopCoroutine(_cleanInfoTextCoroutine);
+        }
+        _cleanInfoTextCoroutine = StartCoroutine(cleanInfoText(seconds));
     }
 
     public IEnumerator cleanInfoText(float seconds) {

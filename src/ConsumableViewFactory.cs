@@ -24,9 +24,7 @@ public class ConsumableViewFactory : ItemViewFactory
     public override InventoryItemSlotView GetInventoryItemView(GazItem item, Transform parent)
     {
         InventoryItemSlotView view = GameObject.Instantiate(this.InvetoryItemViewPrefab, parent);
-        // There is no fallback here: an unmapped type passes a null sprite to init.
-        this.itemUiIcons.TryGetValue(item.type, out Sprite sprite);
-        view.init(item, sprite);
+        view.init(item, getItemUIIcon(item.type));
         return view;
     }
 }

@@ -206,17 +206,17 @@ public class CowboyUnitView : UnitView
                 // Both ends are raised by 2 so the sight line clears the ground.
                 Vector3 startWorldPosition = new Vector3(transform.position.x, transform.position.y + 2, transform.position.z);
                 // E.g. perception 100 and stealth 10 take (int)(2 + 2) = 4 off 18, giving 14.
-                checkDistance -= (int) (_hero.getModifiedAttribute(RPGAttribute.PERCEPTION) / 50.0 +
-                                        _hero.getModifiedAttribute(RPGAttribute.STEALTH) / 5.0);
+                int radius = checkDistance - (int) (_hero.getModifiedAttribute(RPGAttribute.PERCEPTION) / 50.0 +
+                                                    _hero.getModifiedAttribute(RPGAttribute.STEALTH) / 5.0);
                 if (_hero.type == 5)
                 {
-                    checkDistance -= 2; 
+                    radius -= 2; 
                 }
 
                 // The radius never drops below 14, however high the stats.
-                checkDistance = Mathf.Max(14, checkDistance);
-                if (Vector3.Distance(transform.position, targetWorldPosition) < checkDistance &&
-                    !Physics.Linecast(startWorldPosition, targetWorldPosition, LayerMask.NameToLayer(LayerType.getLayerNameByType(LayerType.OBSTACLES_LAYER_TYPE))))
+                radius = Mathf.Max(14, radius);
+                if (Vector3.Distance(transform.position, targetWorldPosition) < radius &&
+                    !Physics.Linecast(startWorldPosition, targetWorldPosition, 1 << LayerMask.NameToLayer(LayerType.getLayerNameByType(LayerType.OBSTACLES_LAYER_TYPE))))
                 {
                     return true;
                 }

@@ -37,6 +37,7 @@ public class InternalInventoryItemPacker
     {
         TreeStart = new TreeNode();
         TreeStart.SetRect(new TreeNode.Rectangle(0F, 0F, W, H));
+        resultPreviewItems.Clear();
         TreeNode treeNode = null;
         PreviewItem previewItem = null;
         ExcesspreviewItem = null;

@@ -75,6 +75,10 @@ public class InventoryItemSlotView : MonoBehaviour, IInventoryItemSlot,
         }
         UnitView currenttUnit = _canvasUIController.WorldNavigator.UnitsController.ActiveUnit;
         InventoryPanel inventoryContainer = this.GetComponentInParent<InventoryPanel>();
+        if (currenttUnit == null)
+        {
+            return;
+        }
         if (Input.GetMouseButtonUp(1) && _canUseItem)
         {
 
@@ -88,10 +92,8 @@ public class InventoryItemSlotView : MonoBehaviour, IInventoryItemSlot,
             }
         } else if (Input.GetMouseButtonUp(1) && !_canUseItem && inventoryContainer != null)
         {
-            if (currenttUnit.Hero.InventoryController.tryToAddItem(_item))
+            if (takeItem())
             {
-                _inventoryUIController.Hero.inventory.itemManager.remove(_item);
-                Destroy(gameObject);
                 return;
             }
             _canvasUIController.showInfoText("There is no place in inventory.", 3f);

@@ -213,6 +213,13 @@ public class InventoryUIManager
     /// </summary>
     public bool TryToPutItemInSlot(IInventoryItemSlot ItemWidget, Vector2 Position)
     {
+        _draggedItemWidget = ItemWidget;
+
+        if (ItemWidget == null)
+        {
+            return false;
+        }
+
         if(_inventoryUIController.InventoryController.MainWeapon == ItemWidget.GetItem())
         {
             _inventoryUIController.InventoryController.MainWeapon = null;
@@ -226,13 +233,6 @@ public class InventoryUIManager
         if (ItemWidget.GetTransform().GetComponentsInParent< IInventoryBagSlot>()!=null)
         {
             _inventoryUIController.InventoryController.RemoveItem(ItemWidget.GetItem());
-        }
-
-        _draggedItemWidget = ItemWidget;
-
-        if (ItemWidget == null)
-        {
-            return false;
         }
 
         // Only the first attempt of a drag records the state to fall back to. Later attempts

@@ -30,7 +30,7 @@ public class LayerType
             case DEFAULT:
                 return "Default";
             case TRANSPARENT_FX:
-                return "TransoarentFX";
+                return "TransparentFX";
             case IGNORE_RAYCAST:
                 return "Ignore Raycast";
             case WATER:

@@ -31,8 +31,14 @@ public class LootSpawningManager : PlaceWorldObjectsManager
             // 10 gives 0, so the loop is skipped.
             var count = (int) (city.radius / 10);
             // Redraws cells until count chests are placed. Cells on buildings or too close to
-            // objects are drawn again.
+            // objects are drawn again; the city is left with an error log after 10000 draws.
+            var iterCount = 0;
             while (count != 0) {
+                iterCount++;
+                if (iterCount > 10000) {
+                    Debug.LogError("Too long loop in placeChestsInCities");
+                    break;
+                }
                 var xCoord = _randomSeed.Next(0, city.grid.width);
                 var yCoord = _randomSeed.Next(0, city.grid.height);
 

@@ -64,7 +64,7 @@ public class MapGenerator
     void mapDataThread (Action<MapData> callback, WorldSettings settings)
     {
         MapData mapData = GenerateMapData (settings);
-        // The worker thread enqueues while Update dequeues, so the enqueue is done under the lock.
+        // The worker thread enqueues while Update dequeues, so both are done under the lock.
         lock (mapDataThreadInfoQueue) {
             mapDataThreadInfoQueue.Enqueue(new MapThreadInfo<MapData> (callback, mapData));
         }
@@ -77,10 +77,12 @@ public class MapGenerator
     {
         _noiseGenerator.update();
         
-        if (mapDataThreadInfoQueue.Count > 0) {
-            for (int i = 0; i < mapDataThreadInfoQueue.Count; i++) {
-                MapThreadInfo<MapData> threadInfo = mapDataThreadInfoQueue.Dequeue ();
-                threadInfo.callback(threadInfo.parameter);
+        lock (mapDataThreadInfoQueue) {
+            if (mapDataThreadInfoQueue.Count > 0) {
+                for (int i = 0; i < mapDataThreadInfoQueue.Count; i++) {
+                    MapThreadInfo<MapData> threadInfo = mapDataThreadInfoQueue.Dequeue ();
+                    threadInfo.callback(threadInfo.parameter);
+                }
             }
         }
     }

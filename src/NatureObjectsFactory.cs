@@ -53,7 +53,7 @@ public class NatureObjectsFactory : MonoBehaviour
     {
         if (type == -1)
         {
-            type = randomSeed.Next(0, collection.Count - 1);
+            type = randomSeed.Next(0, collection.Count);
         }
 
         collection.TryGetValue(type, out GameObject chosenPrefab);

@@ -95,14 +95,13 @@ public class RegionManager
 
     /// <summary>
     /// Step 1 grows every radius by 1 per pass until each circle touches a neighbour. A region only
-    /// gets its raw form by touching another one, so this loop relies on there being at least two
-    /// regions.
+    /// gets its raw form by touching another one, so a lone region keeps its radius.
     /// </summary>
     public void separate()
     {
         int count = _regions.Count;
         
-        while(!madedRawRegion())
+        while(count > 1 && !madedRawRegion())
         {    
             for(int i = 0; i < count; i++)
             {
@@ -145,9 +144,9 @@ public class RegionManager
             int minY = (int)(region.centerY - size/2);
             int maxY = (int)(region.centerY + size/2);
             
-            for(int nodeX = minX; nodeX < maxX; nodeX++)
+            for(int nodeX = minX; nodeX <= maxX; nodeX++)
             {
-                for(int nodeY = minY; nodeY < maxY; nodeY++)
+                for(int nodeY = minY; nodeY <= maxY; nodeY++)
                 {
                     if(cellInMap(nodeX, nodeY))
                     {

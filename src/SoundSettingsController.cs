@@ -50,7 +50,10 @@ public class SoundSettingsController : DialogController
 
     public void SfxVolumeScrollBarChanged()
     {
-        GAZApplication.Instance.SoundOptions.SfxVolume = (int)_sfxVolumeSlider.value;
+        if (GAZApplication.Instance != null)
+        {
+            GAZApplication.Instance.SoundOptions.SfxVolume = (int)_sfxVolumeSlider.value;
+        }
     }
 
     /// <summary>
@@ -59,7 +62,10 @@ public class SoundSettingsController : DialogController
     /// </summary>
     public void MusicVolumeScrollBarChanged()
     {
-        GAZApplication.Instance.SoundOptions.MusicVolume = (int)_musicVolumeSlider.value;
+        if (GAZApplication.Instance != null)
+        {
+            GAZApplication.Instance.SoundOptions.MusicVolume = (int)_musicVolumeSlider.value;
+        }
     }
 
     public override void OnCloseButtonClicked()

@@ -62,7 +62,7 @@ public class VideoQualityController : DialogController
         {
             // Matches on the same "WIDTHXHEIGHT" text the options were built with; if the current
             // size is not listed, the selection stays as it was.
-            if (op.text == "" + Screen.currentResolution.width + "X" + Screen.currentResolution.height)
+            if (op.text == "" + Screen.width + "X" + Screen.height)
             {
                 _dropdownResolution.value = i;
                 break;
@@ -170,8 +170,8 @@ public class VideoQualityController : DialogController
         com.tallaro.data.VGStorage.saveString(STORAGE_VIDEO_SETTINGS, "VideoSettings");
 
         com.tallaro.data.VGStorage.saveInt(STORAGE_VIDEO_QUALITY, QualitySettings.GetQualityLevel());
-        com.tallaro.data.VGStorage.saveInt(STORAGE_SCREEN_RESOLUTION_WIDTH, Screen.currentResolution.width);
-        com.tallaro.data.VGStorage.saveInt(STORAGE_SCREEN_RESOLUTION_HEIGHT, Screen.currentResolution.height);
+        com.tallaro.data.VGStorage.saveInt(STORAGE_SCREEN_RESOLUTION_WIDTH, Screen.width);
+        com.tallaro.data.VGStorage.saveInt(STORAGE_SCREEN_RESOLUTION_HEIGHT, Screen.height);
         // The raw vSyncCount is stored, and loading writes the same number back.
         com.tallaro.data.VGStorage.saveInt(STORAGE_VSYNC_ON, QualitySettings.vSyncCount);
         com.tallaro.data.VGStorage.saveInt(STORAGE_ZOOM_CAMERA_ON, GameConfig.CAMERA_MOVE_ON_HIT_IS_ON ? 1 : 0);

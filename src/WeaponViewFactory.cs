@@ -83,7 +83,7 @@ public class WeaponViewFactory : ItemViewFactory {
         Sprite icon;
         // icon stays null when the type has no entry, and init then receives null.
         weaponUiIcons.TryGetValue(item.type, out icon);
-        // Every listed weapon type gets the same init. Other types return null.
+        // Every listed weapon type gets the same init. Other types destroy the view and return null.
         switch (item.type) {
             case ItemType.KNIFE:
                 InventoryEquipItemSlotView.init(item, icon);
@@ -140,6 +140,7 @@ public class WeaponViewFactory : ItemViewFactory {
                 InventoryEquipItemSlotView.init(item, icon);
                 return InventoryEquipItemSlotView;
             default:
+                Destroy(InventoryEquipItemSlotView.gameObject);
                 return null;
         }
     }

@@ -110,7 +110,7 @@ public class ZombieSpawningManager : PlaceWorldObjectsManager {
         //place random zombies spawning points
         int numberOfPlacedZombiePacks = 0;
         int whileProtector = 0;
-        while (numberOfPlacedZombiePacks < -1) {
+        while (numberOfPlacedZombiePacks < 12) {
             int random = _randomSeed.Next(shuffled.Count);
             Vector2Int vector2Int = shuffled[random];
 
@@ -119,7 +119,7 @@ public class ZombieSpawningManager : PlaceWorldObjectsManager {
                 numberOfPlacedZombiePacks++;
             }
             whileProtector++;
-            if (whileProtector > -100) {
+            if (whileProtector > 1200) {
                 Debug.LogError("Too long loop in placeRandomZombiesSpawningPoints");
                 return;
             }

@@ -142,7 +142,8 @@ namespace UnityEngine
         public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
     }
 
-    /// <summary>The screen: its resolutions and mode. The host's screen is 1920 x 1080.</summary>
+    /// <summary>The screen: its resolutions and mode. The host's screen is 1920 x 1080; as in Unity,
+    /// currentResolution is the desktop's while windowed, and width and height are the window's.</summary>
     public static partial class Screen
     {
         public static Resolution[] resolutions { get; set; } =
@@ -151,14 +152,16 @@ namespace UnityEngine
             new Resolution { width = 1600, height = 900, refreshRate = 60 },
             new Resolution { width = 1920, height = 1080, refreshRate = 60 },
         };
-        public static Resolution currentResolution { get; private set; } = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
-        public static int width => currentResolution.width;
-        public static int height => currentResolution.height;
+        static readonly Resolution s_Desktop = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+        static Resolution s_Window = s_Desktop;
+        public static Resolution currentResolution => fullScreen ? s_Window : s_Desktop;
+        public static int width => s_Window.width;
+        public static int height => s_Window.height;
         public static bool fullScreen { get; set; } = true;
-        public static void SetResolution(int width, int height, bool fullscreen) => SetResolution(width, height, fullscreen, currentResolution.refreshRate);
+        public static void SetResolution(int width, int height, bool fullscreen) => SetResolution(width, height, fullscreen, s_Window.refreshRate);
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
         {
-            currentResolution = new Resolution { width = width, height = height, refreshRate = preferredRefreshRate == 0 ? 60 : preferredRefreshRate };
+            s_Window = new Resolution { width = width, height = height, refreshRate = preferredRefreshRate == 0 ? 60 : preferredRefreshRate };
             fullScreen = fullscreen;
         }
     }

@@ -28,10 +28,10 @@ namespace Game.Tests
                         "click Canvas/LootMenu(Clone)/Close\nget WorldNavigator WorldNavigator.IsInterfaceMode\nground 46 129.45\nscreen\n");
             Assert.DoesNotContain("Exception", o);
             Assert.Contains("Canvas/InfoText \"Character too far to make an action\"", o);
-            Assert.Contains(Loot + "Weapon(Clone)/Icon <THROWING_KNIFE>\n" + Loot + "Weapon(Clone)/Icon <WINBUSTER_1887_LEVER_ACTION>", o);
-            Assert.Contains("MainWeapon.Name = Throwing knife", o);
+            Assert.Contains(Loot + "Weapon(Clone)/Icon <WUNBUSTER_1894>\n" + Loot + "Weapon(Clone)/Icon <TRIPLE_DERRINGER>", o);
+            Assert.Contains("MainWeapon.Name = 1894 Winbuster", o);
             Assert.Contains("IsInterfaceMode = False", o);
-            Assert.Matches(@"Canvas/LootMenu\(Clone\)/Title ""Chest""\n[^\n]*<WINBUSTER_1887_LEVER_ACTION>\nCanvas/LootMenu\(Clone\)/Close", o);
+            Assert.Matches(@"Canvas/LootMenu\(Clone\)/Title ""Chest""\n[^\n]*<TRIPLE_DERRINGER>\nCanvas/LootMenu\(Clone\)/Close", o);
         }
 
         /// <summary>A locked chest (at an outpost) without lockpicks says so; with one, the dialog shows the
@@ -39,21 +39,22 @@ namespace Game.Tests
         [Fact]
         public void ALockedChestWantsALockpick()
         {
-            var o = Run("ground 83 8\nwait 25\nground 83 8.45\nscreen\nclick Canvas/InfoDialog(Clone)/Close\n" +
-                        "ground 40 58\nwait 25\nground 40 58.45\nclick Canvas/LootMenu(Clone)/Close\n" +
-                        "ground 16 57\nwait 8\nground 16 57.45\nclick " + Loot + "Consumable(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
-                        "ground 83 8\nwait 25\nground 83 8.45\nscreen\nclick Canvas/LockpickDialog(Clone)/Use1\nscreen\n" +
-                        "get World/Cowboy 0 CowboyUnitView._hero.inventory.itemManager.items\nget World/Cowboy 0 CowboyUnitView._hero.exp\n", seed: "2");
+            var o = Run("ground 66 17\nwait 20\nground 66 17.45\nscreen\nclick Canvas/InfoDialog(Clone)/Close\n" +
+                        "ground 58 69\nwait 20\nground 58 69.45\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "ground 86 48\nwait 15\nground 86 48.45\nclick " + Loot + "Consumable(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
+                        "ground 66 17\nwait 15\nground 66 17.45\nscreen\nclick Canvas/LockpickDialog(Clone)/Use1\nscreen\n" +
+                        "get World/Cowboy 0 CowboyUnitView._hero.inventory.itemManager.items\nget World/Cowboy 0 CowboyUnitView._hero.exp\n", seed: "21");
             Assert.DoesNotContain("Exception", o);
             Assert.Contains("Canvas/InfoDialog(Clone)/Title \"CHEST IS LOCKED\"", o);
             Assert.Contains("Canvas/LockpickDialog(Clone)/Chance \"CHANCE TO OPEN THE CHEST IS 35 PERCENT\"", o);
             Assert.Contains("Canvas/LockpickDialog(Clone)/Lockpicks \"YOU HAVE 1 LOCK PICK\"", o);
-            Assert.Contains(Loot + "Weapon(Clone)/Icon <STICK>", o);
+            Assert.Contains(Loot + "Weapon(Clone)/Icon <WUNBUSTER_1894>", o);
             Assert.Contains("itemManager.items = []", o);
             Assert.Contains("_hero.exp = 15", o);
         }
 
-        /// <summary>The active unit's button opens its inventory: the weapons in their slots, the bag packed.
+        /// <summary>The active unit's button opens its inventory: the weapons it was given in their slots (the
+        /// first two), the bag packed (the rest).
         /// An item picked up follows the pointer (the host's move), drops on a bag cell, on a weapon slot
         /// (swapping with what is there); a right-click shows a weapon's stats; dropped on a teammate's
         /// button it goes to him; his button then shows his inventory, the interface mode kept; Close ends it.</summary>
@@ -61,9 +62,11 @@ namespace Game.Tests
         public void TheInventoryMovesSwapsUsesAndHandsOverItems()
         {
             const string Inv = "Canvas/Inventory(Clone)";
-            var o = Run("ground 46 129\nwait 5\nground 46 129.45\nclick " + Loot + "Weapon(Clone)\nclick " + Loot + "Weapon(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
-                        "ground 48 106\nwait 6\nground 48 106.45\nclick " + Loot + "Weapon(Clone)\nclick " + Loot + "Weapon(Clone)\nclick Canvas/LootMenu(Clone)/Close\n" +
-                        "click Canvas/Squad/Cowboy 0\nscreen\ntree " + Inv + "/Bag\n" +
+            var (host, output) = WorldSquadTests.InProcess();
+            var hero = WorldNavigator.instance.UnitsController.Cowboys[0].Hero;
+            foreach (var type in new[] { ItemType.THROWING_KNIFE, ItemType.WINBUSTER_1887_LEVER_ACTION, ItemType.BOARD_WITH_NAILS, ItemType.BRASS_KNUCKELS })
+                Assert.True(hero.InventoryController.tryToAddItem(WorldNavigator.instance.generateItem(type, ItemClass.WEAPON)));
+            host.Run(new StringReader("click Canvas/Squad/Cowboy 0\nscreen\ntree " + Inv + "/Bag\n" +
                         // the knife from its slot to the bag's cell (240, 0)
                         "click " + Inv + "/MainWeapon/Weapon(Clone)\nhover " + Inv + "/Bag\nmove 5376.17 10920.71\nframes 1\nclick " + Inv + "\ntree " + Inv + "/Bag\n" +
                         // the board onto the empty main slot, then the knuckles onto it: the board is picked up, put in the bag
@@ -76,7 +79,8 @@ namespace Game.Tests
                         "click " + Inv + "/Bag/Weapon(Clone)\nclick Canvas/Squad/Cowboy 1\nget World/Cowboy 1 CowboyUnitView._hero.InventoryController.MainWeapon.Name\n" +
                         // his button shows his inventory; the world under it takes no clicks
                         "click Canvas/Squad/Cowboy 1\nframes 2\nget WorldNavigator WorldNavigator.IsInterfaceMode\nrground 40 118\nframes 25\ntree World/Cowboy 1\n" +
-                        "click " + Inv + "/Close\nget WorldNavigator WorldNavigator.IsInterfaceMode\n");
+                        "click " + Inv + "/Close\nget WorldNavigator WorldNavigator.IsInterfaceMode\n"));
+            var o = output.ToString();
             Assert.DoesNotContain("Exception", o);
             Assert.Contains(Inv + "/MainWeapon/Weapon(Clone)/Icon <THROWING_KNIFE>\n" + Inv + "/SecondaryWeapon/Weapon(Clone)/Icon <WINBUSTER_1887_LEVER_ACTION>", o);
             Assert.Contains(Inv + "/Stats/health \"30/30\"", o);
@@ -97,14 +101,58 @@ namespace Game.Tests
         [Fact]
         public void HealAndFoodAreRefusedWhenFull()
         {
-            var o = Run("ground 148 98\nwait 10\nground 148 98.45\nclick " + Loot + "Consumable(Clone)\nclick " + Loot + "Consumable(Clone)\n" +
-                        "click Canvas/LootMenu(Clone)/Close\nclick Canvas/Squad/Cowboy 0\n" +
+            var (host, output) = WorldSquadTests.InProcess();
+            var hero = WorldNavigator.instance.UnitsController.Cowboys[0].Hero;
+            foreach (var type in new[] { ItemType.BANDAGE, ItemType.CARROT })
+                Assert.True(hero.InventoryController.tryToAddItem(ConsumableItemFactory.getItemByType(type, 1)));
+            host.Run(new StringReader("click Canvas/Squad/Cowboy 0\n" +
                         "rclick Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nscreen\n" +
                         "click Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nhover Canvas/Inventory(Clone)/Bag\nframes 1\nclick Canvas/Squad/Cowboy 1\n" +
-                        "rclick Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nscreen\n", seed: "3");
+                        "rclick Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nscreen\n"));
+            var o = output.ToString();
             Assert.DoesNotContain("Exception", o);
             Assert.Matches(@"InfoText ""Cowboy health points are already full""\n(Canvas[^\n]*\n)*?[^\n]*Bag/Consumable\(Clone\)/Icon <BANDAGE>", o);
             Assert.Matches(@"InfoText ""Cowboy doesn't need food""\n(Canvas[^\n]*\n)*?[^\n]*Bag/Consumable\(Clone\)/Icon <CARROT>", o);
+        }
+
+        /// <summary>With the inventory open, a click on the active unit leaves no active unit: a right-click
+        /// on an item then does nothing.</summary>
+        [Fact]
+        public void ARightClickWithNoActiveUnitDoesNothing()
+        {
+            var (host, output) = WorldSquadTests.InProcess();
+            var hero = WorldNavigator.instance.UnitsController.Cowboys[0].Hero;
+            var carrot = ConsumableItemFactory.getItemByType(ItemType.CARROT, 1);
+            Assert.True(hero.InventoryController.tryToAddItem(carrot));
+            host.Run(new StringReader("click Canvas/Squad/Cowboy 0\nclick World/Cowboy 0\nrclick Canvas/Inventory(Clone)/Bag/Consumable(Clone)\nframes 1\n"));
+            Assert.DoesNotContain("Exception", output.ToString());
+            Assert.Null(WorldNavigator.instance.UnitsController.ActiveUnit);
+            Assert.Contains(carrot, hero.inventory.itemManager.items);
+        }
+
+        /// <summary>A weapon put into a dead body's weapon slot and right-clicked goes to the active hero and
+        /// leaves the body's slot.</summary>
+        [Fact]
+        public void ARightClickTakesAWeaponFromABodysWeaponSlot()
+        {
+            const string Inv = "Canvas/Inventory(Clone)";
+            var (host, output) = WorldSquadTests.InProcess();
+            var body = WorldNavigator.instance.UnitsController.Npcs[0].Hero;
+            Assert.True(body.InventoryController.tryToAddItemToBag(WorldNavigator.instance.generateItem(ItemType.THROWING_KNIFE, ItemClass.WEAPON)));
+            host.Run(new StringReader("click World/Npc 0\nwait 30\nclick World/Npc 0\n" +
+                                      "click " + Inv + "/Bag/Weapon(Clone)\nhover " + Inv + "/MainWeapon\nmove -1182.98 -734.08\nframes 1\nclick " + Inv + "\n" +
+                                      "get World/Npc 0 CowboyUnitView._hero.InventoryController.MainWeapon.Name\nrclick " + Inv + "/MainWeapon/Weapon(Clone)\n"));
+            Assert.DoesNotContain("Exception", output.ToString());
+            Assert.Contains("InventoryController.MainWeapon.Name = Throwing knife", output.ToString());
+            Assert.Equal("Throwing knife", WorldNavigator.instance.UnitsController.ActiveUnit.Hero.InventoryController.MainWeapon.Name);
+            Assert.Null(body.InventoryController.MainWeapon);
+        }
+
+        /// <summary>No widget finds no slot.</summary>
+        [Fact]
+        public void NoWidgetIsPutInASlot()
+        {
+            Assert.False(new InventoryUIManager().TryToPutItemInSlot(null, UnityEngine.Vector2.zero));
         }
 
         /// <summary>A dead body's inventory (clicked from near) shows its stats, Take all and the tip; Take all

@@ -53,22 +53,24 @@ namespace Game.Tests
             var o = HostRun.Run("World", Generated + "click Canvas/MenuButton\nclick Canvas/CommonMenu/Video\nscreen\n" +
                 "set Canvas/VideoSettings/Quality Low\nset Canvas/VideoSettings/Resolution 1600X900\n" +
                 "set Canvas/VideoSettings/VSync false\nset Canvas/VideoSettings/FullScreen false\nset Canvas/VideoSettings/ZoomCameraOnHit false\n" +
-                "get QualitySettings.vSyncCount\nget Screen.currentResolution\n" +
+                "get QualitySettings.vSyncCount\nget Screen.width\nget Screen.height\n" +
                 "click Canvas/VideoSettings/Close\n" + InterfaceMode + "screen", dir);
             Assert.DoesNotContain("Exception", o);
             Assert.Contains("Quality [dropdown 'Ultra' of 6]", o);
             Assert.Contains("Resolution [dropdown '1920X1080' of 2]", o);
             Assert.Contains("vSyncCount = 0", o);
-            Assert.Contains("currentResolution = 1600 x 900", o);
+            Assert.Contains("Screen.width = 1600\n", o);
+            Assert.Contains("Screen.height = 900\n", o);
             Assert.Contains("IsInterfaceMode = False", o);
             Assert.DoesNotContain("Canvas/VideoSettings/", o.Substring(o.LastIndexOf("> screen")));
 
             o = HostRun.Run("World", Generated + "get Screen.fullScreen\nget GameConfig.CAMERA_MOVE_ON_HIT_IS_ON\n" +
-                "click Canvas/MenuButton\nclick Canvas/CommonMenu/Video\nscreen", dir);
+                "click Canvas/MenuButton\nclick Canvas/CommonMenu/Video\nscreen\nget Screen.width", dir);
             Assert.Contains("Screen.fullScreen = False", o);
             Assert.Contains("CAMERA_MOVE_ON_HIT_IS_ON = False", o);
             Assert.Contains("Quality [dropdown 'Low' of 6]", o);
             Assert.Contains("Resolution [dropdown '1600X900' of 2]", o);
+            Assert.Contains("Screen.width = 1600\n", o);
             Assert.Contains("VSync [ ]", o);
         }
     }

@@ -1,6 +1,8 @@
 // Scene 5, World: the squad, moving, zombies, map mode, NPCs, horses, hunger and level-up, as a player does them.
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -57,6 +59,30 @@ namespace Game.Tests
             Assert.Contains("IsMapMode = False", o);
             Assert.Contains("SelectedUnits = []", o);
             Assert.Contains("CameraContainer (62.79, 0.67, 145.83)", o);
+        }
+
+        /// <summary>A zombie in range is seen across open ground, and not through a building (a collider on the
+        /// city layer) between them.</summary>
+        [Fact]
+        public void ABuildingBetweenHidesAZombieInRange()
+        {
+            InProcess();
+            var units = WorldNavigator.instance.UnitsController;
+            var cowboy = units.Cowboys[0];
+            var sees = typeof(CowboyUnitView).GetMethod("checkForZombie", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (var zombie in units.Zombies) zombie.transform.position = new Vector3(0, 0.17f, 0);
+            units.Zombies[0].transform.position = cowboy.transform.position + new Vector3(-8, 0, 0);
+            Assert.True((bool)sees.Invoke(cowboy, new object[] { 18, true }));
+            var building = new GameObject("Building") { layer = LayerType.CITY_LAYER };
+            building.AddComponent<BoxCollider>().size = new Vector3(1, 5, 10);
+            building.transform.position = cowboy.transform.position + new Vector3(-4, 0, 0);
+            Assert.False((bool)sees.Invoke(cowboy, new object[] { 18, true }));
+        }
+
+        [Fact]
+        public void TheTransparentEffectsLayerIsFoundByItsName()
+        {
+            Assert.Equal(LayerType.TRANSPARENT_FX, LayerMask.NameToLayer(LayerType.getLayerNameByType(LayerType.TRANSPARENT_FX)));
         }
 
         [Fact]
