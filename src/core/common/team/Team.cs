@@ -89,11 +89,7 @@ namespace core.common.team
 
                     foreach (var unit in player.units)
                     {
-                        var unitIndex = _enemyUnits.indexOf(unit, 0);
-                        if (unitIndex != -1)
-                        {
-                            _enemyUnits.splice(unitIndex, 1);
-                        }
+                        _enemyUnits.Remove(unit);
                     }
                 }
             }
@@ -125,7 +121,7 @@ namespace core.common.team
 
         /// <summary>
         /// Each source unit is added once. Then every unit in except that destination holds is
-        /// spliced out of it.
+        /// removed from it.
         /// </summary>
         private void addUnitsToVector(VGVector<TeamUnit> source, VGVector<TeamUnit> destination, VGVector<TeamUnit> except)
         {
@@ -146,11 +142,7 @@ namespace core.common.team
             {
                 foreach (var unit in except)
                 {
-                    var index = destination.indexOf(unit, 0);
-                    if (index != -1)
-                    {
-                        destination.splice(index, 1);
-                    }
+                    destination.Remove(unit);
                 }
             }
         }

@@ -38,11 +38,7 @@ namespace core.common.team
         /// </summary>
         public void removeUnit(TeamUnit unit)
         {
-            var id = _units.indexOf(unit, 0);
-            if (id != -1)
-            {
-                _units.splice(id, 1);
-            }
+            _units.Remove(unit);
         }
         
         public void addUnit(TeamUnit unit)
