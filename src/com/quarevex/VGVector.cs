@@ -101,9 +101,9 @@ namespace com.quarevex
             return this;
         }
 
-        public VGVector<T> splice(int index, int temp, T value)
+        public VGVector<T> splice(int index, int deleteCount, T value)
         {
-            base.RemoveRange(index, temp);
+            base.RemoveRange(index, deleteCount);
             base.Insert(index, value);
             return this;
         }
@@ -129,13 +129,13 @@ namespace com.quarevex
             int j = high;
             int middle = (low + high) / 2;
 
-            T temp = base[middle];
+            T pivot = base[middle];
 
             do
             {
                 while (i < high)
                 {
-                    if (compareFunction(base[i], temp) >= 0) break;
+                    if (compareFunction(base[i], pivot) >= 0) break;
 
                     if( i < high)
                     {
@@ -145,16 +145,16 @@ namespace com.quarevex
 
                 while (j > low)
                 {
-                    if (compareFunction(temp, base[j]) >= 0) break;
+                    if (compareFunction(pivot, base[j]) >= 0) break;
 
                     j--;
                 }
 
                 if (i <= j )
                 {
-                    T temp1 = base[i];
+                    T temp = base[i];
                     base[i] = base[j];
-                    base[j] = temp1;
+                    base[j] = temp;
 
                     i++;
                     j--;
