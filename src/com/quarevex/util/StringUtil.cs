@@ -5,13 +5,11 @@ namespace com.quarevex.util {
 	public class StringUtil {
 		
 		public static int toInt(string str) {
-			int result = int.Parse(str);
-			return result;
+			return int.Parse(str);
 		}
 		
 		public static float toFloat(string str) {
-			float result = float.Parse(str);
-			return result;
+			return float.Parse(str);
 		}
 		
 		public static string intToString(int n) {
@@ -68,8 +66,7 @@ namespace com.quarevex.util {
 		}
 		
 		public static bool toBoolean(string str) {
-			bool result = Convert.ToBoolean(str);
-			return result;
+			return Convert.ToBoolean(str);
 		}
 		
 		public static bool endsWith(string fullString, string ending) {
@@ -77,8 +74,7 @@ namespace com.quarevex.util {
 		}
 		
 		public static string concat(string str1, string str2) {
-			string result = str1 + str2;
-			return result;
+			return str1 + str2;
 		}
 		
 		public static string concatList(string str, params object[] list) {
@@ -131,8 +127,7 @@ namespace com.quarevex.util {
 		}
 		
 		public static int charCodeAt(string text, int i) {
-			int result = text[i];
-			return result;
+			return text[i];
 		}
 		
 		public static string trim(string str) {

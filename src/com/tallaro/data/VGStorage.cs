@@ -85,8 +85,7 @@ namespace com.tallaro.data
 		public static void savePack(string key, Pack value)
 		{
 			// de referenced copy
-			Pack p = new Pack(value);
-			getDefaultSharedObject().saveValue(key, p);
+			getDefaultSharedObject().saveValue(key, new Pack(value));
 		}
 
 		public static void saveCustomValue<TValue>(string key, TValue value)
