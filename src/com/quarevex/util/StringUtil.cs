@@ -163,7 +163,7 @@ namespace com.quarevex.util {
 			return String.IsNullOrEmpty(input);
 		}
 		
-		public static string SremoveFileExtension(string input) {
+		public static string removeFileExtension(string input) {
 			int dotIndex = input.LastIndexOf(".");
 			if (dotIndex < 0) return input;
 			return input.Substring(0, dotIndex);
