@@ -75,13 +75,13 @@ namespace worldGenerator.city
                 // The upper bound is excluded; equal bounds give the minimum, and min > max
                 // throws.
                 int rCity = _random.Next(config.CityMinRadius, config.CityMaxRadius);
-                Vector2Int temp = _cityPlaceFinder.findFreePos(rCity);
+                Vector2Int freePos = _cityPlaceFinder.findFreePos(rCity);
 
                 // Vector2Int.zero means no place was found, and that city is skipped; a spot at
                 // the origin is treated the same.
-                if (temp != Vector2Int.zero) {
+                if (freePos != Vector2Int.zero) {
                     // The id equals the city's index in _cities.
-                    City city = new City(isMajor, rCity, new Vector2(temp.x, temp.y), _cities.Count);
+                    City city = new City(isMajor, rCity, new Vector2(freePos.x, freePos.y), _cities.Count);
                     _cities.Add(city);
                 }
             }
@@ -99,14 +99,14 @@ namespace worldGenerator.city
 
             // The first minor city in list order becomes the starting one; major cities never do.
             bool isFirst = false;
-            foreach (City racc in _cities)
+            foreach (City city in _cities)
             {
-                if (racc.isMajor) {
+                if (city.isMajor) {
                     majorCities++;
                 } else {
                     minorCities++;
                     if (!isFirst) {
-                        racc.IsStarting = true;
+                        city.IsStarting = true;
                         isFirst = true;
                     }
                 }
@@ -138,10 +138,10 @@ namespace worldGenerator.city
         /// </summary>
         public City getStartingCity()
         {
-            foreach (var VARIABLE in _cities)
+            foreach (var city in _cities)
             {
-                if (VARIABLE.IsStarting)
-                    return VARIABLE;
+                if (city.IsStarting)
+                    return city;
             }
             return _cities[0];
         }
