@@ -134,10 +134,10 @@ namespace worldGenerator.city
         private void generateMainStreet(City city)
         {
             int initialWidth = _config.RoadWidthCells + _config.MaxHouseWidth * 2;
-            int initialMinX = city.radius - 1 - initialWidth / 2;
+            int initialMinY = city.radius - 1 - initialWidth / 2;
             // initialWidth equals _streetWidth, so the band's rows are centred on the centre row.
-            int length = city.grid.getMaxHorizontalLengthWithWidthAt(initialMinX, initialWidth);
-            Street mainStreet = new Street(city.radius - 1 - length / 2, initialMinX, length, _streetWidth,  _config.RoadWidthCells, true, 0);
+            int length = city.grid.getMaxHorizontalLengthWithWidthAt(initialMinY, initialWidth);
+            Street mainStreet = new Street(city.radius - 1 - length / 2, initialMinY, length, _streetWidth,  _config.RoadWidthCells, true, 0);
             city.streets.Add(mainStreet);
         }
 
