@@ -37,10 +37,10 @@ namespace worldGenerator.terrain
             }
 
             long summarySize = 0;
-            // These hold the circle centre, not sizes; the radius is half the map width.
-            var width = mapData.width / 2;
-            var height = mapData.height / 2;
-            var r = width;
+            // The circle centre; the radius is half the map width.
+            var centerX = mapData.width / 2;
+            var centerY = mapData.height / 2;
+            var r = centerX;
             for (var chunkNumX = 0; chunkNumX < numChunksX; chunkNumX++)
             {
                 var chunkX = WorldGenerator.CHUNK_SIZE * chunkNumX;
@@ -50,10 +50,10 @@ namespace worldGenerator.terrain
                     // A chunk is skipped only when all four corners lie outside the circle, so
                     // chunks crossing the rim are kept.
                     if (worldSettings.IsRoundWorld &&
-                        !isPointInCircle(width, height, r, chunkX, chunkY) &&
-                        !isPointInCircle(width, height, r, chunkX + WorldGenerator.CHUNK_SIZE, chunkY) &&
-                        !isPointInCircle(width, height, r, chunkX, chunkY + WorldGenerator.CHUNK_SIZE) &&
-                        !isPointInCircle(width, height, r, chunkX + WorldGenerator.CHUNK_SIZE,
+                        !isPointInCircle(centerX, centerY, r, chunkX, chunkY) &&
+                        !isPointInCircle(centerX, centerY, r, chunkX + WorldGenerator.CHUNK_SIZE, chunkY) &&
+                        !isPointInCircle(centerX, centerY, r, chunkX, chunkY + WorldGenerator.CHUNK_SIZE) &&
+                        !isPointInCircle(centerX, centerY, r, chunkX + WorldGenerator.CHUNK_SIZE,
                             chunkY + WorldGenerator.CHUNK_SIZE))
                     {
                         continue;
@@ -61,12 +61,12 @@ namespace worldGenerator.terrain
 
                     var chunk = new TerrainChunk(new Vector2Int(chunkNumX, chunkNumY), WorldGenerator.CHUNK_SIZE,
                         meshSettings.Material);
-                    var threeBoundsChunkMesh = MeshGenerator.GenerateMeshChunk(mapData, chunkX, chunkY,
+                    var chunkMeshData = MeshGenerator.GenerateMeshChunk(mapData, chunkX, chunkY,
                         WorldGenerator.CHUNK_SIZE, WorldGenerator.CHUNK_SIZE, meshSettings, worldSettings.Seed);
                     // Total mesh memory, used only for the log line below.
-                    summarySize += threeBoundsChunkMesh.getSizeInBytes();
+                    summarySize += chunkMeshData.getSizeInBytes();
 
-                    chunk.initAndPlace(terrainGo.transform, threeBoundsChunkMesh);
+                    chunk.initAndPlace(terrainGo.transform, chunkMeshData);
                     terrain.addChunk(chunk);
                 }
             }
