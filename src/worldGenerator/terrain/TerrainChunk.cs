@@ -20,7 +20,7 @@ namespace worldGenerator.terrain
         private MeshRenderer _meshRenderer;
         private MeshFilter _meshFilter;
         private ChunkData _chunkData;
-        private Rect _bounds2;
+        private Rect _localBounds;
         private bool _visible = true;
 
         public TerrainChunk(Vector2Int positionInGrid, int size, Material material)
@@ -28,9 +28,9 @@ namespace worldGenerator.terrain
             // World offset is grid position times size. For example, grid (2,1) with size 96 gives
             // (192,96), and the second component becomes world z.
             position = positionInGrid * size;
-            // _bounds2 is a rect at the origin of the chunk's size, passed to the chunk data;
+            // _localBounds is a rect at the origin of the chunk's size, passed to the chunk data;
             // _bounds sits at the world offset.
-            _bounds2 = new Rect(Vector2.zero, Vector2.one * size);
+            _localBounds = new Rect(Vector2.zero, Vector2.one * size);
             _bounds = new Bounds(position, Vector2.one * size);
             _size = size;
             this.positionInGrid = positionInGrid;
@@ -96,7 +96,7 @@ namespace worldGenerator.terrain
 
         public void updateBounds()
         {
-            _chunkData.updateBounds(_bounds2);
+            _chunkData.updateBounds(_localBounds);
         }
     }
 }
