@@ -13,7 +13,7 @@ namespace worldGenerator.terrain.mesh.data
         public DiscretteMeshData(int meshWidth, int meshHeight) : base(meshWidth, meshHeight)
         {
             // Six corners per quad. addPoint may be called at most width*height*6 times.
-            int triangleCount = meshWidth * meshHeight * 6;
+            int triangleCount = meshWidth * meshHeight * NUM_VERTICES_PER_QUAD;
             vertices = new Vector3[triangleCount];
             triangles = new int[triangleCount];
             uvs = new Vector2[triangleCount];
