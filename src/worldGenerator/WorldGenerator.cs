@@ -79,8 +79,7 @@ namespace worldGenerator
                 return;
             }
 
-            MapData newMapData = _mapGenerator.GenerateMapData(WorldSettings);
-            OnMapDataReceived(newMapData);
+            OnMapDataReceived(_mapGenerator.GenerateMapData(WorldSettings));
         }
 
         private void ChooseWorldSettings(WorldSize worldSize)

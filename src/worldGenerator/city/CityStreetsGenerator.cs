@@ -98,7 +98,7 @@ namespace worldGenerator.city
             int leftCells = 0;
             // Horizontal minors are split into a half above and a half below the main street band,
             // which is centred on row radius - 1.
-            int rightCells = city.radius - 1 - _streetWidth / 2; ;
+            int rightCells = city.radius - 1 - _streetWidth / 2;
             int leftStreetCount = streetsCount / 2;
             generateMinor(leftStreetCount, 0, rightCells, 0);
 

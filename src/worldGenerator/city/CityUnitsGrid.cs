@@ -44,12 +44,11 @@ namespace worldGenerator.city
 
         override public bool isAreaFree(int x, int y, int width, int height)
         {
-            bool overLaps = isOverLapsBuilding(x, y, width, height);
-            if (overLaps)
+            if (isOverLapsBuilding(x, y, width, height))
             {
                 return false;
             }
-            return base.isAreaFree(x, y, width, height);;
+            return base.isAreaFree(x, y, width, height);
         }
 
         /// <summary>

@@ -121,7 +121,7 @@ namespace worldGenerator.city
                 building.info = randomInfo;
                 building.setFrontDirection(area.getHouseFrontDirection());
                 Vector2Int pos = area.spliceAndGetBuildPos(randomInfo);
-                building.setCellPosition(new Vector2Int(pos.x, pos.y));
+                building.setCellPosition(pos);
                 _city.addBuilding(building);
                 
             }
