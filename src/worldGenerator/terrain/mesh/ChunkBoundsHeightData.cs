@@ -24,13 +24,13 @@ namespace worldGenerator.terrain.mesh
 
             // Interior boundary lines are the chunk count minus 1. For example, 1056 / 96 = 11
             // chunks gives 10 lines.
-            var numChunksX = (dataWidth / chunkWidth) - 1;
-            var numChunksY = (dataHeight / chunkHeight) - 1;
+            var numBoundLinesX = (dataWidth / chunkWidth) - 1;
+            var numBoundLinesY = (dataHeight / chunkHeight) - 1;
 
-            // Horizontal lines come first (numChunksY * dataWidth entries); vertical lines start
+            // Horizontal lines come first (numBoundLinesY * dataWidth entries); vertical lines start
             // at verticalDataOffset.
-            var arraySize = numChunksX * dataHeight + numChunksY * dataWidth;
-            verticalDataOffset = numChunksY * dataWidth;
+            var arraySize = numBoundLinesX * dataHeight + numBoundLinesY * dataWidth;
+            verticalDataOffset = numBoundLinesY * dataWidth;
 
 
             _heightMap = new float[arraySize];
