@@ -19,11 +19,11 @@ namespace worldGenerator.city {
 
         protected override bool isOverlapWithExisting(Vector2Int c, int r) {
             // The minimum distance is squared before it is compared with distanceWR2.
-            int wr = _config.MinDistanceBetweenCities * _config.MinDistanceBetweenCities;
+            int minDistance2 = _config.MinDistanceBetweenCities * _config.MinDistanceBetweenCities;
             foreach (City city in _cities) {
                 float d = distanceWR2(city.position.x, city.position.y, city.radius, c.x, c.y, r);
 
-                if (d <= wr) {
+                if (d <= minDistance2) {
                     return true;
                 }
             }
