@@ -72,7 +72,7 @@ namespace TbsFramework.Players
 
                 // The unit attacks from where it stands if it can. Otherwise it moves and tries
                 // the attack again from its new cell.
-                if (!TryAttackClosestObject(myUnit, _attackableObjectsForEachUnit[myUnit]))
+                if (!TryAttackLowestHPObject(myUnit, _attackableObjectsForEachUnit[myUnit]))
                 {
                     // The graph edges are rebuilt for each unit because units earlier in the loop
                     // may have moved.
@@ -85,7 +85,7 @@ namespace TbsFramework.Players
                         unitMoved = true;
                     }
 
-                    if (TryAttackClosestObject(myUnit, _attackableObjectsForEachUnit[myUnit]))
+                    if (TryAttackLowestHPObject(myUnit, _attackableObjectsForEachUnit[myUnit]))
                     {
                         unitMoved = false;
                     }
@@ -362,7 +362,7 @@ namespace TbsFramework.Players
             return shortestPath;
         }
 
-        private bool TryAttackClosestObject(Unit unit, List<IAttackable> attackables)
+        private bool TryAttackLowestHPObject(Unit unit, List<IAttackable> attackables)
         {
             List<IAttackable> attackable = new List<IAttackable>();
             foreach (IAttackable attackableObject in attackables)
