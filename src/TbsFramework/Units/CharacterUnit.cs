@@ -171,9 +171,9 @@ namespace TbsFramework.Units
                         // This is the direction from this cell to the other one, not a position.
                         // Its magnitude limits the ray, so only colliders between the two cells
                         // block sight.
-                        Vector3 otherCellPosition = otherCell.transform.position + Vector3.up * 1.5f - thisCellPosition;
-                        if (!Physics.Raycast(thisCellPosition, otherCellPosition,
-                            otherCellPosition.magnitude, ViewMask))
+                        Vector3 directionToOtherCell = otherCell.transform.position + Vector3.up * 1.5f - thisCellPosition;
+                        if (!Physics.Raycast(thisCellPosition, directionToOtherCell,
+                            directionToOtherCell.magnitude, ViewMask))
                         {
                             _visibleCells.Add(otherCell);
                             otherCell.MarkAsVisible();
@@ -339,8 +339,7 @@ namespace TbsFramework.Units
             }
             else
             {
-                Weapon newWeapon = WeaponsInInventory.FirstOrDefault();
-                ChangeWeapon(newWeapon);
+                ChangeWeapon(WeaponsInInventory.FirstOrDefault());
             }
         }
 

@@ -196,9 +196,9 @@ namespace TbsFramework.Units
                     if (otherCell != null && Cell.GetDistance(otherCell) <= ViewRange)
                     {
                         Vector3 thisCellPosition = Cell.transform.position + Vector3.up * 1.5f;
-                        Vector3 otherCellPosition = otherCell.transform.position + Vector3.up * 1.5f - thisCellPosition;
-                        if (!Physics.Raycast(thisCellPosition, otherCellPosition,
-                            otherCellPosition.magnitude, ViewMask))
+                        Vector3 directionToOtherCell = otherCell.transform.position + Vector3.up * 1.5f - thisCellPosition;
+                        if (!Physics.Raycast(thisCellPosition, directionToOtherCell,
+                            directionToOtherCell.magnitude, ViewMask))
                         {
                             _observedCells.Add(otherCell.Key, otherCell);
                         }

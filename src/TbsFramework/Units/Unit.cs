@@ -192,8 +192,7 @@ namespace TbsFramework.Units
             ActionPerformed();
             var lootInit = Loot;
             Loot += loot;
-            var sq = Cell as TbsSquare;
-            sq.DropOverloadedLoot(this);
+            (Cell as TbsSquare).DropOverloadedLoot(this);
             if (loot != 0 || forceAnimationOnUI == true)
             {
                 if (Loot > lootInit)
@@ -566,8 +565,8 @@ namespace TbsFramework.Units
             // normalized, and its length limits the ray to the target.
             Vector3 origin = sourceCell.transform.position + Vector3.up * 1.5f;
             //emitir raycast para checar range
-            Vector3 destination = otherCell.transform.position + Vector3.up * 1.5f - origin;
-            bool obstacleIsBlockingSigth = Physics.Raycast(origin, destination, destination.magnitude, _obstacles);
+            Vector3 direction = otherCell.transform.position + Vector3.up * 1.5f - origin;
+            bool obstacleIsBlockingSigth = Physics.Raycast(origin, direction, direction.magnitude, _obstacles);
 
 
 
@@ -944,9 +943,9 @@ namespace TbsFramework.Units
             {
                 int enemyLayer = LayerMask.NameToLayer("Enemy");
                 int playerLayer = LayerMask.NameToLayer("Player");
-                bool _interaction = Physics.GetIgnoreLayerCollision(playerLayer, enemyLayer);
+                bool ignoredBefore = Physics.GetIgnoreLayerCollision(playerLayer, enemyLayer);
                 Physics.IgnoreLayerCollision(playerLayer, enemyLayer);
-                onComplete += () => { Physics.IgnoreLayerCollision(playerLayer, enemyLayer, _interaction); };
+                onComplete += () => { Physics.IgnoreLayerCollision(playerLayer, enemyLayer, ignoredBefore); };
             }
 
             // Clearing Cell frees the old cell. OnMoveFinished skips ActionPerformed when Cell is
