@@ -127,9 +127,9 @@ namespace TbsFramework.Grid
             get
             {
                 var teamUnitCount = this.Units.Where(unit => unit.PlayerNumber == 0).ToList().Count();
-                var unitsOnIslandCount = this.Units.Where(unit => unit.PlayerNumber == 0).ToList().Where(unit => !unit.Cell.IsEndPoint).Count();
+                var unitsOffEndPointCount = this.Units.Where(unit => unit.PlayerNumber == 0).ToList().Where(unit => !unit.Cell.IsEndPoint).Count();
 
-                return teamUnitCount > 0 && unitsOnIslandCount == 0;
+                return teamUnitCount > 0 && unitsOffEndPointCount == 0;
             }
         }
 

@@ -394,9 +394,9 @@ namespace TbsFramework.Players
                 {
                     // Only the square's border is kept. For example, radius 1 around (5,5) gives
                     // the 8 cells with x or y at 4 or 6.
-                    bool notXAxis = x != centerX - radius && x != centerX + radius;
-                    bool notYAxis = y != centerY - radius && y != centerY + radius;
-                    if (notXAxis && notYAxis) continue;
+                    bool xInside = x != centerX - radius && x != centerX + radius;
+                    bool yInside = y != centerY - radius && y != centerY + radius;
+                    if (xInside && yInside) continue;
                     Pair p = new Pair(x, y);
                     if (_cellGrid.CellsDictionary.TryGetValue(p, out Cell c) && myUnit.IsCellMovableTo(c))
                     {
