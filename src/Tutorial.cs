@@ -976,25 +976,25 @@ public class Tutorial : MonoBehaviour
 
     private void OnCellGridStateChanged(object sender, System.EventArgs e)
     {
-        var cgscea = e as CellGridStateChangedEventArgs;
+        var stateChangedArgs = e as CellGridStateChangedEventArgs;
 
-        if (cgscea.State is CellGridStateUnitSelected)
+        if (stateChangedArgs.State is CellGridStateUnitSelected)
         {
-            Unit unit = (cgscea.State as CellGridStateUnitSelected).Unit;
+            Unit unit = (stateChangedArgs.State as CellGridStateUnitSelected).Unit;
 
             // Replaces the framework state with the tutorial variant so selections can be
             // restricted to the marked targets.
             _cellGrid.CellGridState = new CellGridStateUnitSelectedTutorial(_cellGrid, unit, this);
         }
-        else if (cgscea.State is CellGridStateWaitingForInput)
+        else if (stateChangedArgs.State is CellGridStateWaitingForInput)
         {
             _cellGrid.CellGridState = new CellGridStateWaitingForInputTutorial(_cellGrid, this);
         }
-        else if (cgscea.State is CellGridStateTurnChanging)
+        else if (stateChangedArgs.State is CellGridStateTurnChanging)
         {
             _turnChanging = true;
         }
-        else if (cgscea.State is CellGridStateAiTurn)
+        else if (stateChangedArgs.State is CellGridStateAiTurn)
         {
             // The zombie rigging below shares _savedWeaponAccuracy with ChangeWeaponAccuracy. A
             // player weapon still rigged when the turn ends would have its saved value overwritten
@@ -1016,7 +1016,7 @@ public class Tutorial : MonoBehaviour
                 return;
             }
         }
-        else if (cgscea.State is CellGridStateWaitingForInputTutorial)
+        else if (stateChangedArgs.State is CellGridStateWaitingForInputTutorial)
         {
             // _turnChanging makes _turn count once per turn change, not on every return to the
             // input state. _turn starts at 1, so the first change yields 2.
@@ -1070,14 +1070,14 @@ public class Tutorial : MonoBehaviour
                 }
             }
         }
-        else if (cgscea.State is CellGridStateActionSelected)
+        else if (stateChangedArgs.State is CellGridStateActionSelected)
         {
-            var SelectedUnitState = cgscea.State as CellGridStateActionSelected;
+            var actionSelectedState = stateChangedArgs.State as CellGridStateActionSelected;
             // Keeps the selected unit and action range of the framework state so the tutorial
             // state acts on the same data.
-            _cellGrid.CellGridState = new CellGridStateActionSelectedTutorial(_cellGrid, SelectedUnitState.Unit, SelectedUnitState.ActionRange, this);
+            _cellGrid.CellGridState = new CellGridStateActionSelectedTutorial(_cellGrid, actionSelectedState.Unit, actionSelectedState.ActionRange, this);
         }
-        else if (cgscea.State is CellGridStateActionSelectedTutorial && !_1stUnit_Healed)
+        else if (stateChangedArgs.State is CellGridStateActionSelectedTutorial && !_1stUnit_Healed)
         {
             // This is the only place _1stUnit_Healed is set. The first report of the tutorial
             // action state counts as the heal.
