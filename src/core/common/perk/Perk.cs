@@ -99,8 +99,8 @@ namespace core.common.perk {
 
             foreach (EffectCauseInfo effectInfo in _effectInfo.effects)
             {
-                int triggerType = effectInfo.attributes.getInt(1100);
-                // Attribute 1100 of a sub-effect holds its trigger type. A value of -1 also counts
+                int triggerType = effectInfo.attributes.getInt(RPGAttribute.TRIGGER_ON);
+                // TRIGGER_ON of a sub-effect holds its trigger type. A value of -1 also counts
                 // as PARENT_EXECUTION.
                 bool doubleCondition = ((type == TriggerType.PARENT_EXECUTION) && (triggerType == -1));
                 if ((triggerType == type) || doubleCondition)
@@ -136,13 +136,13 @@ namespace core.common.perk {
         protected virtual void initConditions() { }
 
         /// <summary>
-        /// Gathers sub-effects whose attribute 1100 is TIMER into one SubEffects ticker. Nothing is
+        /// Gathers sub-effects whose TRIGGER_ON is TIMER into one SubEffects ticker. Nothing is
         /// created when there are none. Requires _effectInfo to be set.
         /// </summary>
         void initSubEffects() {
             VGVector<EffectCauseInfo> subEffects = null;
             foreach (EffectCauseInfo effect in _effectInfo.effects) {
-                if ((int)effect.attributes.getValue(1100) == TriggerType.TIMER) {
+                if ((int)effect.attributes.getValue(RPGAttribute.TRIGGER_ON) == TriggerType.TIMER) {
                     if (subEffects == null)
                         subEffects = new VGVector<EffectCauseInfo>();
                     subEffects.push(effect);
@@ -317,7 +317,7 @@ namespace core.common.perk {
 
         public virtual bool isEnvironment {
             get {
-                return hasTag(300);
+                return hasTag(PerkTag.ENVIRONMENT_EFFECT);
             }
         }
 
@@ -421,17 +421,17 @@ namespace core.common.perk {
         }
 
         public void initDuration() {
-            // Attribute 316, truncated to an int.
-            _duration = (int)getModifiedAttribute(316);
+            // DURATION, truncated to an int.
+            _duration = (int)getModifiedAttribute(RPGAttribute.DURATION);
         }
 
         public void initLooper() {
-            // Attribute 307 is the wave count and 308 the period. With no duration set it becomes
+            // NUM_WAVES is the wave count and WAVES_PERIOD the period. With no duration set it becomes
             // (waves + 1) * period: 3 waves of period 10 give 40 ticks.
-            if (getAttributeInt(307) > 0) {
+            if (getAttributeInt(RPGAttribute.NUM_WAVES) > 0) {
                 looper = new TickCounterLooper();
                 if (_duration == -1)
-                    _duration = (getAttributeInt(307) + 1) * getAttributeInt(308);
+                    _duration = (getAttributeInt(RPGAttribute.NUM_WAVES) + 1) * getAttributeInt(RPGAttribute.WAVES_PERIOD);
             }
         }
 
@@ -449,9 +449,9 @@ namespace core.common.perk {
         }
 
         protected void applyEfectToTarget(Perk effect) {
-            // Goes to the owner when there is no target or the effect info carries tag 204. The
+            // Goes to the owner when there is no target or the effect info carries tag SELF. The
             // owner must then be set.
-            if ((_targetUnit == null) || (effect.effectInfo.attributes.hasTag(204)))
+            if ((_targetUnit == null) || (effect.effectInfo.attributes.hasTag(PerkTag.SELF)))
             {
                 _ownerUnit.perkManager.add(effect);
             }else

@@ -4,7 +4,7 @@ using com.quarevex;
 
 namespace core.common.perk {
     /// <summary>
-    /// Fires each timer sub-effect on the tick whose counter equals its attribute 1103. The counter
+    /// Fires each timer sub-effect on the tick whose counter equals its EFFECT_TIME. The counter
     /// starts at 0 and only grows, so each fires at most once and a negative value never fires.
     /// </summary>
     public class SubEffects : VGObject, ITickable {
@@ -29,7 +29,7 @@ namespace core.common.perk {
             int len = _tickCounterEffects.Length;
             for (int i = 0; i < len; i++) {
                 AttributeList attributes = _tickCounterEffects.get(i).attributes;
-                if (_counter == attributes.getInt(1103)) {
+                if (_counter == attributes.getInt(RPGAttribute.EFFECT_TIME)) {
                     _parent.tryAddSecondaryEffect(_tickCounterEffects.get(i));
                 }
             }

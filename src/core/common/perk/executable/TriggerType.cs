@@ -3,7 +3,7 @@ using com.quarevex;
 namespace core.common.perk.executable
 {
     /// <summary>
-    /// Values for a perk's triggerOn and for sub-effect attribute 1100. PerkManager indexes every
+    /// Values for a perk's triggerOn and for a sub-effect's TRIGGER_ON. PerkManager indexes every
     /// perk whose trigger is not NONE. LEVEL_UP_PERK perks run from onLevelUpPerk, and TIMER
     /// sub-effects are ticked by SubEffects.
     /// </summary>

@@ -1,4 +1,5 @@
 using core.common.perk;
+using core.rpg.attribute;
 using com.quarevex;
 
 namespace core.common.perk.loopers
@@ -30,11 +31,11 @@ namespace core.common.perk.loopers
             set
             {
                 _perk = value;
-                // Wave count is attribute 307. The period, attribute 308, is read only with more
+                // Wave count is NUM_WAVES. The period, WAVES_PERIOD, is read only with more
                 // than one wave and stays 0 otherwise.
-                _numWaves = (int)_perk.getModifiedAttribute(307);
+                _numWaves = (int)_perk.getModifiedAttribute(RPGAttribute.NUM_WAVES);
                 if (_numWaves > 1)
-                    _wavesPeriod = (int)_perk.getModifiedAttribute(308);
+                    _wavesPeriod = (int)_perk.getModifiedAttribute(RPGAttribute.WAVES_PERIOD);
             }
         }
     }

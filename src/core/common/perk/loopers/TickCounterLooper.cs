@@ -32,8 +32,8 @@ namespace core.common.perk.loopers {
         }
 
         void updateNextActivationTime() {
-            int time = _perk.getAttributeInt(305);
-            // The first wave waits attribute 305 ticks, or 0 when that is -1. Later waves wait the
+            int time = _perk.getAttributeInt(RPGAttribute.ANIMATION_DELAY);
+            // The first wave waits ANIMATION_DELAY ticks, or 0 when that is -1. Later waves wait the
             // wave period.
             _nextActivationTime = _currentWave > 1 ? _wavesPeriod : (time != -1) ? time : 0;
         }
