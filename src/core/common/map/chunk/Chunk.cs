@@ -11,8 +11,8 @@ namespace core.common.map.chunk {
 	public class Chunk {
 		public int posX;
 		public int posY;
-		public int lastTestType = -1;
-		public int testType = -1;
+		public int lastTestType = ChunkTestType.NONE;
+		public int testType = ChunkTestType.NONE;
 
 		public int x;
 		public int y;
@@ -100,13 +100,13 @@ namespace core.common.map.chunk {
 		}
 
 		/// <summary>
-		/// testType 0 shows every item and any other value hides them all. It acts only when
-		/// testType differs from lastTestType, which this method does not update.
+		/// testType ALL_VISIBLE shows every item and any other value hides them all. It acts only
+		/// when testType differs from lastTestType, which this method does not update.
 		/// </summary>
 		public void showHideAll() {
 			if (lastTestType != testType) {
 				foreach (ChunkData item in _items) {
-					item.sceneObject.visible = (testType == 0) ? true : false;
+					item.sceneObject.visible = testType == ChunkTestType.ALL_VISIBLE;
                 }
 			}
 		}

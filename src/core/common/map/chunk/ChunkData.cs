@@ -47,8 +47,8 @@ namespace core.common.map.chunk {
 			List<Chunk> result = (_parentChunks.ContainsKey(chunkManagerId)) ? _parentChunks[chunkManagerId] : null;
 
 			if (result == null) {
-				result = new List<Chunk>(4);
-				for (int i = 0; i < 4; i++) {
+				result = new List<Chunk>(ChunkManager.MAX_PARENT_CHUNKS_OCCUPIED_BY_OBJECT);
+				for (int i = 0; i < ChunkManager.MAX_PARENT_CHUNKS_OCCUPIED_BY_OBJECT; i++) {
 					result.Add(null);
 				}
 
@@ -63,7 +63,7 @@ namespace core.common.map.chunk {
 		/// </summary>
 		public void assignNewParents(int id, List<Chunk> newParents) {
 			List<Chunk> chunks = getParentChunks(id);
-			for (int i = 0; i < 4; i++) {
+			for (int i = 0; i < ChunkManager.MAX_PARENT_CHUNKS_OCCUPIED_BY_OBJECT; i++) {
 				chunks[i] = newParents[i];
 			}
 		}
@@ -74,7 +74,7 @@ namespace core.common.map.chunk {
 		/// </summary>
 		public void removeFromAllParents(int id) {
 			List<Chunk> chunks = getParentChunks(id);
-			for (int i = 0; i < 4; i++) {
+			for (int i = 0; i < ChunkManager.MAX_PARENT_CHUNKS_OCCUPIED_BY_OBJECT; i++) {
 				if (chunks[i] == null) break;
 
 				chunks[i].removeItem(this);
