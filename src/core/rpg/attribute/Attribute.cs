@@ -1,9 +1,10 @@
+using com.galmetia.types;
 using com.quarevex;
 
 namespace core.rpg.attribute {
 /// <summary>
-/// Base attribute table. When no instance is set, every attribute reports type 5 and is read as an
-/// int.
+/// Base attribute table. When no instance is set, every attribute reports TYPE_INT and is read as
+/// an int.
 /// </summary>
 public class Attribute : VGObject {
     static Attribute _instance;
@@ -15,7 +16,7 @@ public class Attribute : VGObject {
     }
 
     public virtual int getType(int attribute) {
-        return 5;
+        return PrimitiveType.TYPE_INT;
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using com.quarevex;
+using com.galmetia.types;
 using com.galmetia.utils.maps;
 using com.galmetia.utils.serialization;
 
@@ -29,9 +30,9 @@ namespace core.rpg.attribute {
 		}
 
 		/// <summary>
-		/// Types 10 and 11 are read from the double map and everything else from the int map. For
-		/// example, with RPGAttribute set, BLOCK_CHANCE is type 11, so getInt(BLOCK_CHANCE) does
-		/// not see its value.
+		/// Float and double types are read from the double map and everything else from the int map.
+		/// For example, with RPGAttribute set, BLOCK_CHANCE is TYPE_DOUBLE, so getInt(BLOCK_CHANCE)
+		/// does not see its value.
 		/// </summary>
 		public double getValue(int attribute) {
 			if (Attribute.instance == null) {
@@ -42,8 +43,8 @@ namespace core.rpg.attribute {
 			int type = Attribute.instance.getType(attribute);
 
             switch (type) {
-                case 10:
-                case 11:
+                case PrimitiveType.TYPE_FLOAT:
+                case PrimitiveType.TYPE_DOUBLE:
                     return _attributesDouble.getByKey(attribute);
             }
 
@@ -108,34 +109,34 @@ namespace core.rpg.attribute {
 		public void deserializeAttribute(Pack pack, int attribute) {
 			int type = Attribute.instance.getType(attribute);
             switch (type) {
-                case 1:
+                case PrimitiveType.TYPE_BYTE:
                     setInt(attribute, pack.getByte());
                     break;
 
-                case 3:
+                case PrimitiveType.TYPE_SHORT:
                     setInt(attribute, pack.getShort());
                     break;
 
-                case 5:
+                case PrimitiveType.TYPE_INT:
                     setInt(attribute, pack.getInt());
                     break;
 
-                case 10:
+                case PrimitiveType.TYPE_FLOAT:
                     setDouble(attribute, pack.getFloat());
                     break;
 
-                case 11:
+                case PrimitiveType.TYPE_DOUBLE:
                     setDouble(attribute, pack.getDouble());
                     break;
 
-                case 20:
+                case PrimitiveType.TYPE_BOOLEAN:
                     bool b = pack.getBoolean();
                     setInt(attribute, b ? 1 : 0);
                     break;
 
-                // Types 2 and 4 read no bytes and store no value.
-                case 2:
-                case 4:
+                // Unsigned bytes and shorts read no bytes and store no value.
+                case PrimitiveType.TYPE_UBYTE:
+                case PrimitiveType.TYPE_USHORT:
                     break;
             }
         }

@@ -1,3 +1,4 @@
+using com.galmetia.types;
 using com.quarevex;
 
 namespace core.rpg.attribute {
@@ -269,8 +270,8 @@ public class RPGAttribute : Attribute {
     }
 
     /// <summary>
-    /// Returned codes match the cases in AttributeList.deserializeAttribute. Code 1 is read with
-    /// getByte, 11 with getDouble into the double map, and 5 with getInt.
+    /// Returned codes match the cases in AttributeList.deserializeAttribute. TYPE_BYTE is read with
+    /// getByte, TYPE_DOUBLE with getDouble into the double map, and TYPE_INT with getInt.
     /// </summary>
     public override int getType(int attribute) {
         switch (attribute) {
@@ -278,7 +279,7 @@ public class RPGAttribute : Attribute {
             case PROMOTION_LEVEL:
             case EVOLUTION_LEVEL:
             case AUTO_CASTING:
-                return 1;
+                return PrimitiveType.TYPE_BYTE;
 
             // Chances, resistances and multipliers are fractional. They go in the double map and
             // must be read with getDouble or getValue.
@@ -292,11 +293,11 @@ public class RPGAttribute : Attribute {
             case CRITICAL_HIT_CHANCE:
             case STUN_CHANCE:
             case PERCENT_INCREMENT:
-                return 11;
+                return PrimitiveType.TYPE_DOUBLE;
 
             // Every id not listed, including unknown ones, is read as an int.
             default:
-                return 5;
+                return PrimitiveType.TYPE_INT;
         }
     }
 }

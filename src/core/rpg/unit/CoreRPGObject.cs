@@ -1,4 +1,5 @@
 using com.galmetia.geometry;
+using com.galmetia.types;
 using core.rpg.attribute;
 using core.rpg.attribute.info;
 
@@ -65,15 +66,15 @@ namespace core.rpg.unit
         }
 
         /// <summary>
-        /// The unmodified value. Attributes of a double type (10 and 11 in Attribute.instance) read
+        /// The unmodified value. Attributes of a float or double type in Attribute.instance read
         /// the double store; the others read getAttributeInt.
         /// </summary>
         public double getAttributeBaseValue(int attribute)
         {
             switch (Attribute.instance.getType(attribute))
             {
-                case 10:
-                case 11:
+                case PrimitiveType.TYPE_FLOAT:
+                case PrimitiveType.TYPE_DOUBLE:
                     return attributesWith(attribute).getDouble(attribute);
             }
             return getAttributeInt(attribute);
