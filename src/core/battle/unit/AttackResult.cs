@@ -21,7 +21,7 @@ namespace core.battle.unit {
         public AttackResult() {
         }
 
-        public void De()
+        public void destroy()
         {
 
         }

@@ -13,7 +13,7 @@ namespace core.common.infos
         protected int _type;
         public Info() { }
 
-        public virtual void De() {
+        public virtual void destroy() {
 
         }
 

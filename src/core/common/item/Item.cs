@@ -24,7 +24,7 @@ namespace core.common.item {
 
         }
 
-        public override void De() {
+        public override void destroy() {
 
         }
 

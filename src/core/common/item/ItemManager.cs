@@ -12,7 +12,7 @@ namespace core.common.item {
             _tickable = new VGVector<Item>();
         }
 
-        public virtual void De() {
+        public virtual void destroy() {
             for (int i = 0; i < items.Length; i++) {
                 Item item = _items.get(i);
             }

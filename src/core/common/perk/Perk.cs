@@ -65,7 +65,7 @@ namespace core.common.perk {
 
         public Perk() { }
 
-        public override void De() {
+        public override void destroy() {
             if (_subPerks != null) {
                 for (int i = 0; i < _subPerks.Length; i++) {
                 }
@@ -74,8 +74,8 @@ namespace core.common.perk {
         }
 
         /// <summary>
-        /// Releases both unit links. Called from De, when PerkManager.tick drops a finished perk,
-        /// and right after an instant effect in applyEffect.
+        /// Releases both unit links. Called from destroy, when PerkManager.tick drops a finished
+        /// perk, and right after an instant effect in applyEffect.
         /// </summary>
         public void clearLinksToUnits() {
             if (_ownerUnit != null) {

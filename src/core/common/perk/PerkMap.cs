@@ -17,7 +17,7 @@ namespace core.common.perk {
                 _values.push(new VGVector<Perk>());
             }
         }
-        public void De() {
+        public void destroy() {
             for (int i = 0; i < _values.Length; i++) {
             }
         }

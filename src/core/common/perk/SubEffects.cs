@@ -19,7 +19,7 @@ namespace core.common.perk {
             _tickCounterEffects = effects;
         }
 
-        public void De() {
+        public void destroy() {
 
         }
 

@@ -18,7 +18,7 @@ namespace core.common.resources
             _values = new IntMap();
         }
         
-        public void De()
+        public void destroy()
         {
             
         }

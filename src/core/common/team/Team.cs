@@ -33,7 +33,7 @@ namespace core.common.team
         /// Takes this team out of each enemy's list and clears each player's team. The players
         /// remain in alliedPlayers.
         /// </summary>
-        public void De()
+        public void destroy()
         {
             foreach (var team in _enemyTeams)
             {

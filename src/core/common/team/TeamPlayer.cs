@@ -17,7 +17,7 @@ namespace core.common.team
         /// <summary>
         /// Leaving the team also strips this player's units from it and from the enemy teams.
         /// </summary>
-        public void De()
+        public void destroy()
         {
             if (_team != null)
             {

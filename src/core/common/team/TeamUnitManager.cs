@@ -13,7 +13,7 @@ namespace core.common.team
             _units = new VGVector<TeamUnit> ();
         }
 
-        public void De()
+        public void destroy()
         {
         }
 

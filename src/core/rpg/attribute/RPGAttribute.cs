@@ -188,7 +188,7 @@ public class RPGAttribute : Attribute {
         initAttributeList();
     }
 
-    public void De() {
+    public void destroy() {
     }
 
     public override VGVector<int> getAttributeList() {

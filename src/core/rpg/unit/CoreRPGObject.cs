@@ -21,7 +21,7 @@ namespace core.rpg.unit
         /// </summary>
         protected IControlledRandom _controlledRandom;
 
-        public virtual void De()
+        public virtual void destroy()
         {
         }
 

@@ -12,7 +12,7 @@ namespace core.common.map.chunk {
 			_chunkManagers = new List<ChunkManager>();
 		}
 
-		public void De() {
+		public void destroy() {
 			foreach (ChunkManager item in _chunkManagers) { }
 		}
 

@@ -23,7 +23,7 @@ namespace core.common.perk.management {
         protected PerkMap _triggers;
         protected PerkMap _modifiers;
 
-        public void De() {
+        public void destroy() {
             foreach (Perk perk in _allPerks) {
                 perk.manager = null;
             }

@@ -14,7 +14,7 @@ public class GrowingStatsTaggedInfo : InfoWithAttributes {
         _increments = new AttributeList();
     }
 
-    public override void De() {
+    public override void destroy() {
     }
 
     /// <summary>

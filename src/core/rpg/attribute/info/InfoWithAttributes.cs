@@ -11,7 +11,7 @@ public class InfoWithAttributes : Info {
         _attributes = new AttributeList();
     }
 
-    public override void De() {
+    public override void destroy() {
     }
 
     /// <summary>
