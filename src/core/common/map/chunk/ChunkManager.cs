@@ -92,10 +92,10 @@ namespace core.common.map.chunk
             // example, parentX -500 with visibleWidth 800 gives a window of 500..1300.
             var displayX = -parentX;
             var displayY = -parentY;
-            var dsx = displayX + visibleWidth;
-            var dsy = displayY + visibleHeight;
+            var rightBorderX = displayX + visibleWidth;
+            var bottomBorderY = displayY + visibleHeight;
 
-            Chunk.testItem(item.getChunkData(), displayX, displayY, dsx, dsy);
+            Chunk.testItem(item.getChunkData(), displayX, displayY, rightBorderX, bottomBorderY);
         }
 
         public void performCheck(int parentX, int parentY, int visibleWidth, int visibleHeight)
@@ -119,46 +119,46 @@ namespace core.common.map.chunk
 
             var displayX = -parentX;
             var displayY = -parentY;
-            var dsx = displayX + visibleWidth;
-            var dsy = displayY + visibleHeight;
+            var rightBorderX = displayX + visibleWidth;
+            var bottomBorderY = displayY + visibleHeight;
 
             // The middle column starts right of the window, so it and every column to its right
             // are hidden.
-            if (startContainer.x > dsx)
+            if (startContainer.x > rightBorderX)
             {
                 cutRightFromColumn(startColumn);
-                checkLeftFromColumn(startColumn, displayX, dsx);
+                checkLeftFromColumn(startColumn, displayX, rightBorderX);
             }
             else if (startContainer.x + startContainer.width < displayX)
             {
                 cutLeftFromColumn(startColumn);
-                checkRightFromColumn(startColumn, displayX, dsx);
+                checkRightFromColumn(startColumn, displayX, rightBorderX);
             }
             else
             {
-                checkLeftFromColumn(startColumn, displayX, dsx);
-                checkRightFromColumn(startColumn, displayX, dsx);
+                checkLeftFromColumn(startColumn, displayX, rightBorderX);
+                checkRightFromColumn(startColumn, displayX, rightBorderX);
             }
 
             // Same as the column step. A chunk hidden by either axis stays hidden.
-            if (startContainer.y > dsy)
+            if (startContainer.y > bottomBorderY)
             {
                 cutDownFromRow(startRow);
-                checkUpFromRow(startRow, displayY, dsy);
+                checkUpFromRow(startRow, displayY, bottomBorderY);
             }
             else if (startContainer.y + startContainer.height < displayY)
             {
                 cutUpFromRow(startRow);
-                checkDownFromRow(startRow, displayY, dsy);
+                checkDownFromRow(startRow, displayY, bottomBorderY);
             }
             else
             {
-                checkUpFromRow(startRow, displayY, dsy);
-                checkDownFromRow(startRow, displayY, dsy);
+                checkUpFromRow(startRow, displayY, bottomBorderY);
+                checkDownFromRow(startRow, displayY, bottomBorderY);
             }
 
             // Must run after the cuts, since only chunks still marked TEST can become ALL_VISIBLE.
-            checkInnerChunks(displayX, dsx, displayY, dsy);
+            checkInnerChunks(displayX, rightBorderX, displayY, bottomBorderY);
             updateItemsVisibility(displayX, displayY, visibleWidth, visibleHeight);
         }
 
@@ -410,10 +410,10 @@ namespace core.common.map.chunk
 
             _newParents[index++] = _chunks[chunkXIndex][chunkYIndex];
 
-            // Bounds are offset from the object position, so dsx, dsy is the bounds' top-left
-            // corner in map coordinates.
-            var dsx = (int) (sceneObject.x + bounds.x);
-            var dsy = (int) (sceneObject.y + bounds.y);
+            // Bounds are offset from the object position, so boundsLeft, boundsTop is the bounds'
+            // top-left corner in map coordinates.
+            var boundsLeft = (int) (sceneObject.x + bounds.x);
+            var boundsTop = (int) (sceneObject.y + bounds.y);
 
             bool isFirstColumn = chunkXIndex == 0;
             bool isLastColumn = chunkXIndex == _numColumns - 1;
@@ -422,30 +422,30 @@ namespace core.common.map.chunk
 
             // Bounds start left of the anchor chunk, so the left neighbour is a parent too. So is
             // one diagonal if the bounds also cross vertically.
-            if (!isFirstColumn && bottomChunk.x > dsx)
+            if (!isFirstColumn && bottomChunk.x > boundsLeft)
             {
                 _newParents[index++] = _chunks[chunkXIndex - 1][chunkYIndex];
 
-                if (!isFirstRow && bottomChunk.y > dsy)
+                if (!isFirstRow && bottomChunk.y > boundsTop)
                 {
                     _newParents[index++] = _chunks[chunkXIndex - 1][chunkYIndex - 1];
                 }
-                else if (!isLastRow && dsy + bounds.height > bottomChunk.y + _chunkHeight)
+                else if (!isLastRow && boundsTop + bounds.height > bottomChunk.y + _chunkHeight)
                 {
                     _newParents[index++] = _chunks[chunkXIndex - 1][chunkYIndex + 1];
                 }
             }
             // This cannot hold together with the left check, because bounds are narrower than a
             // chunk.
-            if (!isLastColumn && dsx + bounds.width > bottomChunk.x + _chunkWidth)
+            if (!isLastColumn && boundsLeft + bounds.width > bottomChunk.x + _chunkWidth)
             {
                 _newParents[index++] = _chunks[chunkXIndex + 1][chunkYIndex];
 
-                if (!isFirstRow && bottomChunk.y > dsy)
+                if (!isFirstRow && bottomChunk.y > boundsTop)
                 {
                     _newParents[index++] = _chunks[chunkXIndex + 1][chunkYIndex - 1];
                 }
-                else if (!isLastRow && dsy + bounds.height > bottomChunk.y + _chunkHeight)
+                else if (!isLastRow && boundsTop + bounds.height > bottomChunk.y + _chunkHeight)
                 {
                     _newParents[index++] = _chunks[chunkXIndex + 1][chunkYIndex + 1];
                 }
@@ -454,11 +454,11 @@ namespace core.common.map.chunk
             // The anchor's vertical neighbour is added only while a slot is free.
             if (index < MAX_PARENT_CHUNKS_OCCUPIED_BY_OBJECT)
             {
-                if (!isFirstRow && bottomChunk.y > dsy)
+                if (!isFirstRow && bottomChunk.y > boundsTop)
                 {
                     _newParents[index++] = _chunks[chunkXIndex][chunkYIndex - 1];
                 }
-                else if (!isLastRow && dsy + bounds.height > bottomChunk.y + _chunkHeight)
+                else if (!isLastRow && boundsTop + bounds.height > bottomChunk.y + _chunkHeight)
                 {
                     _newParents[index++] = _chunks[chunkXIndex][chunkYIndex + 1];
                 }
