@@ -154,10 +154,10 @@ namespace core.common.team
 
         public void onUnitRemoved(TeamUnit unit)
         {
-            var id = _alliedUnits.indexOf(unit, 0);
-            if (id != -1)
+            var index = _alliedUnits.indexOf(unit, 0);
+            if (index != -1)
             {
-                _alliedUnits.splice(id, 1);
+                _alliedUnits.splice(index, 1);
                 removeUnitFromEnemyTeams(unit);
             }
         }
@@ -172,10 +172,10 @@ namespace core.common.team
         
         public void removeEnemyUnit(TeamUnit unit)
         {
-            var id = _enemyUnits.indexOf(unit, 0);
-            if (id != -1)
+            var index = _enemyUnits.indexOf(unit, 0);
+            if (index != -1)
             {
-                _enemyUnits.splice(id, 1);
+                _enemyUnits.splice(index, 1);
             }
         }
 
@@ -193,11 +193,11 @@ namespace core.common.team
         /// </summary>
         public bool removePlayer(TeamPlayer player)
         {
-            var id = _alliedPlayers.indexOf(player, 0);
-            if (id != -1)
+            var index = _alliedPlayers.indexOf(player, 0);
+            if (index != -1)
             {
                 player.team = null;
-                _alliedPlayers.splice(id, 1);
+                _alliedPlayers.splice(index, 1);
                 foreach (var unit in player.units)
                 {
                     onUnitRemoved(unit);

@@ -42,10 +42,10 @@ namespace core.common.team
 
         public void removeUnit(TeamUnit unit)
         {
-            var id = _unitManager.units.indexOf(unit, 0);
-            if (id != -1)
+            var index = _unitManager.units.indexOf(unit, 0);
+            if (index != -1)
             {
-                _unitManager.units.splice(id, 1);
+                _unitManager.units.splice(index, 1);
                 if (_team != null)
                 {
                     _team.onUnitRemoved(unit);
