@@ -55,8 +55,7 @@ namespace core.battle.mechanics
 
             BattleUnit unit = (BattleUnit) ownerUnit;
 
-            double minimumDamage = 0;
-            minimumDamage = unit.getModifiedAttribute(RPGAttribute.DAMAGE);
+            double minimumDamage = unit.getModifiedAttribute(RPGAttribute.DAMAGE);
 
             double perkMinDamage = perk.getModifiedAttribute(RPGAttribute.DAMAGE);
             // A DAMAGE of -1 means unset. The unit's -1 becomes 0 and the perk's -1 is
@@ -99,18 +98,15 @@ namespace core.battle.mechanics
                 minimumDamage = minimumDamage*1.5;
                 }
 
-            int stunTime = 0;
-
-            Damage damage = new Damage
+            return new Damage
             {
                 Damager = unit,
-                StunTime = stunTime,
+                StunTime = 0,
                 Value = minimumDamage,
                 Point = null,
                 Critical = isCritical,
                 Perk = perk
             };
-            return damage;
         }
 
         private void dealDamage(BattleUnit targetUnit, Damage damage)
@@ -132,23 +128,23 @@ namespace core.battle.mechanics
             // Both attacker and target must be Hero, since the casts throw otherwise.
             Hero targetHero = (Hero)targetUnit;
             GazAttackSkill skill = (GazAttackSkill) hero.currentWeapon;
-            double shotType = 1;
+            double shotAccuracy = 1;
             // Unarmed and melee use doubled OFFHAND_ACCURACY.
             if (skill.weaponClass == WeaponClass.HANDS || skill.weaponClass == WeaponClass.MELEE)
             {
-                shotType = hero.getModifiedAttribute(RPGAttribute.OFFHAND_ACCURACY)*2;
+                shotAccuracy = hero.getModifiedAttribute(RPGAttribute.OFFHAND_ACCURACY)*2;
             }
             else if (skill.weaponClass == WeaponClass.PLASMAGUN)
             {
-                shotType = hero.getModifiedAttribute(RPGAttribute.OFFHAND_ACCURACY);
+                shotAccuracy = hero.getModifiedAttribute(RPGAttribute.OFFHAND_ACCURACY);
             }
             else if (skill.weaponClass == WeaponClass.FLAMETHROWER)
             {
-                shotType = hero.getModifiedAttribute(RPGAttribute.ARTILLERY_FIRING_ACCURACY);
+                shotAccuracy = hero.getModifiedAttribute(RPGAttribute.ARTILLERY_FIRING_ACCURACY);
             }
             else
             {
-                shotType = hero.getModifiedAttribute(RPGAttribute.ACCURACY);
+                shotAccuracy = hero.getModifiedAttribute(RPGAttribute.ACCURACY);
             }
 
             
@@ -165,9 +161,9 @@ namespace core.battle.mechanics
 
             double spread = skill.Weapon != null ? skill.Weapon.getModifiedAttribute(RPGAttribute.SPREAD) : 100;
 
-            // With shotType 40, dexterity 6 and spread 50: 20 + (20 + 30) * 50 / 100 = 45. At 7
-            // fields with range 5, subtract 2*4 and 7*2 for 23. Capped at 95, with no lower bound.
-            double chanceToHit = (20 + (((shotType/2) + hero.getModifiedAttribute(RPGAttribute.DEXTERITY)*5))*spread/100) - bonusDistance*4 -
+            // With shotAccuracy 40, dexterity 6 and spread 50: 20 + (20 + 30) * 50 / 100 = 45. At
+            // 7 fields with range 5, subtract 2*4 and 7*2 for 23. Capped at 95, with no lower bound.
+            double chanceToHit = (20 + (((shotAccuracy/2) + hero.getModifiedAttribute(RPGAttribute.DEXTERITY)*5))*spread/100) - bonusDistance*4 -
                          fieldsDistance*2;
             
             return Math.Min(95, chanceToHit);
