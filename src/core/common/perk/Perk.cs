@@ -126,8 +126,7 @@ namespace core.common.perk {
                 // 10, increment 5, level 3 gives 10 + 5 * 2 = 20. Level 1 keeps 10 and level 0
                 // gives 5.
                 if (inc != -1) {
-                    var result = value + inc * (_level - 1);
-                    return result;
+                    return value + inc * (_level - 1);
                 }
             }
             return base.innateModification(attribute, value);

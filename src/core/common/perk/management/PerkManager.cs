@@ -41,8 +41,7 @@ namespace core.common.perk.management {
                     add(perkLocal);
             } else {
                 if (perk.perkClass == PerkClass.IMMUNITY) {
-                    ImmunityPerk immunityPerk = (ImmunityPerk)perk;
-                    _immunityPerks.push(immunityPerk);
+                    _immunityPerks.push((ImmunityPerk)perk);
                 } else if (perk.perkClass == PerkClass.MODIFIER) {
                     addModifier(perk);
                 }
