@@ -6,7 +6,7 @@ namespace Malbers.Animations { }
 namespace rpg.model { }
 namespace core.rpg.item { }
 namespace Assets.Scripts.UI_controllers.view { }
-// GameController.main.cs names it; the TBS framework's cameras are not in this game.
+// WorldNavigator.cs names it; the TBS framework's cameras are not in this game.
 namespace TbsFramework.Cameras { }
 // Loader.cs imports Unity's navigation module; nothing of it is used, so no stand-in holds it.
 namespace UnityEngine.AI { }
