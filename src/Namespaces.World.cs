@@ -1,7 +1,5 @@
 // Namespaces that the world's root files name in usings while nothing in them is used.
 namespace WorldSceneObjects { }
-// WorldSceneObjectsAccessor names it; the horse rider package's namespace is MalbersAnimations.
-namespace Malbers.Animations { }
 // Named in usings by the world's dialogs and settings, nothing in them used.
 namespace rpg.model { }
 namespace core.rpg.item { }

@@ -1,4 +1,4 @@
-using Malbers.Animations;
+using MalbersAnimations;
 using Pathfinding;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
