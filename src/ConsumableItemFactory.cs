@@ -12,20 +12,20 @@ public class ConsumableItemFactory
         GazItem item;
         switch (type)
         {
-            case 301:
-            case 303:
-            case 304:
+            case ItemType.PUMPKIN:
+            case ItemType.MEAT:
+            case ItemType.MEAT_2:
                 item = new Food(7);
                 break;
-            case 302:
-            case 305:
-            case 306:
+            case ItemType.CARROT:
+            case ItemType.CABBAGE:
+            case ItemType.BREAD:
                 item = new Food(5);
                 break;
-            case 310:
+            case ItemType.MEDKIT:
                 item = new HealItem(10);
                 break;
-            case 311:
+            case ItemType.BANDAGE:
                 item = new HealItem(5);
                 break;
             default:
@@ -38,24 +38,24 @@ public class ConsumableItemFactory
         
         switch (type)
         {
-            case 301:
-            case 305:
-            case 310:
+            case ItemType.PUMPKIN:
+            case ItemType.CABBAGE:
+            case ItemType.MEDKIT:
                 item.SizeDelta = new Vector2(2,1) * inventoryCellSize;
                 break;
-            case 302:
-            case 303:
-            case 304:
-            case 306:
-            case 311:
-            case 312:
+            case ItemType.CARROT:
+            case ItemType.MEAT:
+            case ItemType.MEAT_2:
+            case ItemType.BREAD:
+            case ItemType.BANDAGE:
+            case ItemType.LOCKPICK:
                 item.SizeDelta = new Vector2(1,1) * inventoryCellSize;
                 break;
-            case 401:
-            case 402:
+            case ItemType.BAG_SMALL:
+            case ItemType.BAG_MEDIUM:
                 item.SizeDelta = new Vector2(2,2) * inventoryCellSize;
                 break;
-            case 403:
+            case ItemType.BAG_BIG:
                 item.SizeDelta = new Vector2(2,3) * inventoryCellSize;
                 break;
             // Types not listed take a single cell, like the plain GazItem fallback above.

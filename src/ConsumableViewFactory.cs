@@ -6,7 +6,7 @@ public class ConsumableViewFactory : ItemViewFactory
     [SerializeField] private IntSpriteDictionary itemUiIcons;
 
     /// <summary>
-    /// A missing icon falls back to the type 301 icon. If that is also absent, null is returned.
+    /// A missing icon falls back to the PUMPKIN icon. If that is also absent, null is returned.
     /// </summary>
     public override Sprite getItemUIIcon(int type)
     {
@@ -15,7 +15,7 @@ public class ConsumableViewFactory : ItemViewFactory
 
         if (sprite == null)
         {
-            this.itemUiIcons.TryGetValue(301, out sprite);
+            this.itemUiIcons.TryGetValue(ItemType.PUMPKIN, out sprite);
         }
 
         return sprite;

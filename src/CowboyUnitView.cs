@@ -208,7 +208,7 @@ public class CowboyUnitView : UnitView
                 // E.g. perception 100 and stealth 10 take (int)(2 + 2) = 4 off 18, giving 14.
                 int radius = checkDistance - (int) (_hero.getModifiedAttribute(RPGAttribute.PERCEPTION) / 50.0 +
                                                     _hero.getModifiedAttribute(RPGAttribute.STEALTH) / 5.0);
-                if (_hero.type == 5)
+                if (_hero.type == UnitType.RANGER)
                 {
                     radius -= 2; 
                 }

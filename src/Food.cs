@@ -1,4 +1,5 @@
 using UnityEngine;
+using core.rpg.attribute;
 
 
 public class Food : GazItem
@@ -11,14 +12,14 @@ public class Food : GazItem
     }
 
     /// <summary>
-    /// Returns the points added, or -1 if refused. Attribute 10313 is checked against modified
-    /// 10314 before use, so a hero already at the cap gets -1 and nothing is added.
+    /// Returns the points added, or -1 if refused. CURRENT_SATIETY is checked against modified
+    /// MAX_SATIETY before use, so a hero already at the cap gets -1 and nothing is added.
     /// </summary>
     public override int useItem(Hero hero, WorldNavigator worldNavigator)
     {
         CanvasUIController canvas = worldNavigator.WorldSceneObjectsAccessor.Canvas;
 
-        if (hero.getAttributeInt(10313) >= hero.getModifiedAttribute(10314))
+        if (hero.getAttributeInt(RPGAttribute.CURRENT_SATIETY) >= hero.getModifiedAttribute(RPGAttribute.MAX_SATIETY))
         {
             canvas.showInfoText("Cowboy doesn't need food", 3f);
             return -1;
@@ -26,7 +27,7 @@ public class Food : GazItem
 
         hero.addSatiety(_foodPoints);
 
-        if (hero.getAttributeInt(10313) >= hero.getModifiedAttribute(10314))
+        if (hero.getAttributeInt(RPGAttribute.CURRENT_SATIETY) >= hero.getModifiedAttribute(RPGAttribute.MAX_SATIETY))
         {
             canvas.showInfoText("You restored all satiety points.", 3f);
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using core.rpg.attribute;
 
 
 public class HealItem : GazItem
@@ -14,19 +15,19 @@ public class HealItem : GazItem
     {
         CanvasUIController canvas = worldNavigator.WorldSceneObjectsAccessor.Canvas;
 
-        // Type 310 is limited to heroes of type 2. Other heal items skip this check.
-        if (this.type == 310)
+        // A MEDKIT is limited to DOCTOR heroes. Other heal items skip this check.
+        if (this.type == ItemType.MEDKIT)
         {
-            if (hero.type != 2)
+            if (hero.type != UnitType.DOCTOR)
             {
                 canvas.showInfoText("Only Doctor can use medkit", 3f);
                 return -1;
             }
         }
         
-        // Attribute 1 is compared with modified attribute 2. At the cap the item is refused and no
+        // CURRENT_HP is compared with modified MAX_HP. At the cap the item is refused and no
         // squad experience is granted.
-        if (hero.getAttributeInt(1) >= hero.getModifiedAttribute(2))
+        if (hero.getAttributeInt(RPGAttribute.CURRENT_HP) >= hero.getModifiedAttribute(RPGAttribute.MAX_HP))
         {
             canvas.showInfoText("Cowboy health points are already full", 3f);
             return -1;
@@ -34,7 +35,7 @@ public class HealItem : GazItem
 
         hero.heal(_healPoints);
 
-        if (hero.getAttributeInt(1) >= hero.getModifiedAttribute(2))
+        if (hero.getAttributeInt(RPGAttribute.CURRENT_HP) >= hero.getModifiedAttribute(RPGAttribute.MAX_HP))
         {
             canvas.showInfoText("You restored all health points.", 3f);
         }

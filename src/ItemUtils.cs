@@ -32,13 +32,13 @@ public class ItemUtils
     {
         switch (type)
         {
-            case 201:
+            case ItemType.SL44:
                 return "Pistol bullets";
-            case 203:
+            case ItemType.GA_12:
                 return "Shotgun bullets";
-            case 207:
+            case ItemType.WCF_30_30:
                 return "Rifle bullets";
-            case 312:
+            case ItemType.LOCKPICK:
                 return "Lockpick";
             default:
                 return "";

@@ -2,6 +2,7 @@ using UnityEngine;
 using rpg.model;
 using UnityEngine.UI;
 using Assets.Scripts.UI_controllers.view;
+using core.rpg.attribute;
 
 /// <summary>
 /// дает герою возможность распределить свободные очки характеристик и навыков
@@ -40,15 +41,15 @@ public class LevelUpDialog : DialogController
     public void Start()
     {
         base.Start();
-        addStrength.onClick.AddListener(()=> addStatButtonPressed(100));
-        addAgility.onClick.AddListener(()=> addStatButtonPressed(102));
-        addEndurance.onClick.AddListener(()=> addStatButtonPressed(10303));
-        addPerception.onClick.AddListener(()=> addStatButtonPressed(10302));
+        addStrength.onClick.AddListener(()=> addStatButtonPressed(RPGAttribute.STRENGTH));
+        addAgility.onClick.AddListener(()=> addStatButtonPressed(RPGAttribute.AGILITY));
+        addEndurance.onClick.AddListener(()=> addStatButtonPressed(RPGAttribute.ENDURANCE));
+        addPerception.onClick.AddListener(()=> addStatButtonPressed(RPGAttribute.PERCEPTION));
 
-        addGunSkill.onClick.AddListener(()=> addSkillButtonPressed(10306));
-        addMeleeSkill.onClick.AddListener(()=> addSkillButtonPressed(10307));
-        addLockpickSkill.onClick.AddListener(() => addSkillButtonPressed(10308));
-        addSurvivalSkill.onClick.AddListener(() => addSkillButtonPressed(10310));
+        addGunSkill.onClick.AddListener(()=> addSkillButtonPressed(RPGAttribute.GUNS));
+        addMeleeSkill.onClick.AddListener(()=> addSkillButtonPressed(RPGAttribute.MELEE));
+        addLockpickSkill.onClick.AddListener(() => addSkillButtonPressed(RPGAttribute.LOCKPICK));
+        addSurvivalSkill.onClick.AddListener(() => addSkillButtonPressed(RPGAttribute.SURVIVAL));
 
         okButton.onClick.AddListener(OnCloseButtonClicked);
 
@@ -63,18 +64,18 @@ public class LevelUpDialog : DialogController
         _hero = _worldNavigator.UnitsController.ActiveUnit.Hero;
         _title.text = _hero.heroTypeName.ToUpper() + " lvl. " + _hero.level;
 
-        totalStat.text = "Total stat points: " + _hero.getModifiedAttribute(10315);
-        totalSkill.text = "Total skill points: " + _hero.getModifiedAttribute(10316);
+        totalStat.text = "Total stat points: " + _hero.getModifiedAttribute(RPGAttribute.STAT_POINTS);
+        totalSkill.text = "Total skill points: " + _hero.getModifiedAttribute(RPGAttribute.SKILL_POINTS);
 
-        strength.text = "Strength: " + _hero.getModifiedAttribute(100);
-        agility.text = "Agility: " + _hero.getModifiedAttribute(102);
-        endurance.text = "Endurance: " + _hero.getModifiedAttribute(10303);
-        perception.text = "Perception: " + _hero.getModifiedAttribute(10302);
+        strength.text = "Strength: " + _hero.getModifiedAttribute(RPGAttribute.STRENGTH);
+        agility.text = "Agility: " + _hero.getModifiedAttribute(RPGAttribute.AGILITY);
+        endurance.text = "Endurance: " + _hero.getModifiedAttribute(RPGAttribute.ENDURANCE);
+        perception.text = "Perception: " + _hero.getModifiedAttribute(RPGAttribute.PERCEPTION);
 
-        guns.text = "Guns: " + _hero.getModifiedAttribute(10306);
-        melee.text = "Melee: " + _hero.getModifiedAttribute(10307);
-        lockpick.text = "Lockpick: " + _hero.getModifiedAttribute(10308);
-        survival.text = "Survival: " + _hero.getModifiedAttribute(10310);
+        guns.text = "Guns: " + _hero.getModifiedAttribute(RPGAttribute.GUNS);
+        melee.text = "Melee: " + _hero.getModifiedAttribute(RPGAttribute.MELEE);
+        lockpick.text = "Lockpick: " + _hero.getModifiedAttribute(RPGAttribute.LOCKPICK);
+        survival.text = "Survival: " + _hero.getModifiedAttribute(RPGAttribute.SURVIVAL);
     }
 
     public void init(WorldNavigator worldNavigator, Hero hero)
@@ -93,9 +94,9 @@ public class LevelUpDialog : DialogController
     {
         // Spends a point only while the pool shown as total stat points is positive and the stat
         // is below 10, so stats stop at 10; any other press does nothing.
-        if (_hero.getModifiedAttribute(10315) > 0 && _hero.getModifiedAttribute(statType) < 10)
+        if (_hero.getModifiedAttribute(RPGAttribute.STAT_POINTS) > 0 && _hero.getModifiedAttribute(statType) < 10)
         {
-            _hero.modifyAttributeInt(10315, -1);
+            _hero.modifyAttributeInt(RPGAttribute.STAT_POINTS, -1);
             _hero.modifyAttributeInt(statType, 1);
 
             // These events let the HP, experience, stamina and satiety displays refresh after the
@@ -114,9 +115,9 @@ public class LevelUpDialog : DialogController
     {
         // Skills stop at 100, not 10, and draw on a separate pool, so stat and skill points never
         // mix.
-        if (_hero.getModifiedAttribute(10316) > 0 && _hero.getModifiedAttribute(skillType) < 100)
+        if (_hero.getModifiedAttribute(RPGAttribute.SKILL_POINTS) > 0 && _hero.getModifiedAttribute(skillType) < 100)
         {
-            _hero.modifyAttributeInt(10316, -1);
+            _hero.modifyAttributeInt(RPGAttribute.SKILL_POINTS, -1);
             _hero.modifyAttributeInt(skillType, 1);
         }
     }

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using rpg.model;
 using core.rpg.item;
+using core.rpg.attribute;
 
 
 public class LockPickDialogController : DialogController
@@ -34,7 +35,7 @@ public class LockPickDialogController : DialogController
 
         // Buttons for more lock picks than the hero owns are removed; the first button always
         // stays.
-        int numOfLockpicks = hero.inventory.itemManager.getAmountOf(312);
+        int numOfLockpicks = hero.inventory.itemManager.getAmountOf(ItemType.LOCKPICK);
 
         if (numOfLockpicks < 3)
         {
@@ -46,7 +47,7 @@ public class LockPickDialogController : DialogController
             MonoBehaviour.Destroy(this._button2.gameObject);
         }
 
-        int lockpickSkill = (int) hero.getModifiedAttribute(10308);
+        int lockpickSkill = (int) hero.getModifiedAttribute(RPGAttribute.LOCKPICK);
         // Base 25 plus skill minus lock difficulty, clamped to 0..100: skill 40 against difficulty
         // 30 gives 35 percent, and against difficulty 80 it gives 0.
         int chance = System.Math.Max(0, 25 + lockpickSkill - _lootableContainerView.Item.LockDifficult);

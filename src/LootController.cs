@@ -40,7 +40,7 @@ public class LootController : MonoBehaviour
         
         if (activeUnit.isInInteractiveZone(container.transform))
         {
-            GameObject lootMenu = _worldSceneObjectAccesor.DialogsFactory.GetDialog(2);
+            GameObject lootMenu = _worldSceneObjectAccesor.DialogsFactory.GetDialog(DialogType.LootMenu);
             this._hero = activeUnit.Hero;
             this._currentLootContainer = container.Item;
             showLootMenu(activeUnit, lootMenu, container);

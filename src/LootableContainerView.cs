@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using core.rpg.attribute;
 
 
 /// <summary>
@@ -73,9 +74,9 @@ public class LootableContainerView : MonoBehaviour
         {
             if (_item.IsLocked)
             {
-                // Per ItemUtils, type 312 is the lockpick. Without one, only an info dialog is
+                // Without a lockpick, only an info dialog is
                 // shown.
-                if (activeUnit.Hero.inventory.itemManager.getAmountOf(312) > 0)
+                if (activeUnit.Hero.inventory.itemManager.getAmountOf(ItemType.LOCKPICK) > 0)
                 {
                     this._worldNavigator.DialogsNavigator.showLockpickDialog(this, this._worldNavigator.UnitsController.ActiveUnit.Hero);
                 }
@@ -95,9 +96,9 @@ public class LootableContainerView : MonoBehaviour
     {
         Hero hero = this._worldNavigator.UnitsController.ActiveUnit.Hero;
         
-        // Chance = 25 + attribute 10308 + 5 per lockpick − difficulty, clamped to 0..100. Example:
+        // Chance = 25 + the LOCKPICK attribute + 5 per lockpick − difficulty, clamped to 0..100. Example:
         // skill 10, 2 lockpicks, difficulty 30 gives 25 + 10 + 10 − 30 = 15.
-        var skillLevel = (int)hero.getModifiedAttribute(10308);
+        var skillLevel = (int)hero.getModifiedAttribute(RPGAttribute.LOCKPICK);
         var dice = Mathf.Max(0, 25 + skillLevel + (numberOfLockpick * 5) - this._item.LockDifficult);
         dice = System.Math.Min(100, dice);
 
@@ -116,7 +117,7 @@ public class LootableContainerView : MonoBehaviour
         {
             this._item.IsLocked = false;
             // The lockpicks used are spent whether the lock opens or not.
-            hero.inventory.itemManager.removeByType(312, numberOfLockpick);
+            hero.inventory.itemManager.removeByType(ItemType.LOCKPICK, numberOfLockpick);
             this._lootController.onOpenContainer(this);
             ExpManager.addExpLimitedByLevelToSquad(_worldNavigator.UnitsController.Cowboys, 15, 30);
             
@@ -124,7 +125,7 @@ public class LootableContainerView : MonoBehaviour
         else
         {
             _worldSceneObjectAccesor.Canvas.showInfoText("You failed to open the lock", 3f);
-            hero.inventory.itemManager.removeByType(312, numberOfLockpick);
+            hero.inventory.itemManager.removeByType(ItemType.LOCKPICK, numberOfLockpick);
         }
     }
 

@@ -1,5 +1,6 @@
 using core.common.atrribute;
 using UnityEngine;
+using core.rpg.attribute;
 
 public class WeaponFactory {
     /// <summary>
@@ -24,14 +25,14 @@ public class WeaponFactory {
 
                 //weapon attributes
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 1);
-                weapon.setAttributeInt(300, 0);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 0);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.NONE);
                 weapon.setAttributeInt(Attributes.ACCURATION, 90);
                 // A -1 clip makes reload return 0 and makes useItem omit the clip entry.
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, -1);
-                weapon.setAttributeInt(110, 2);
-                weapon.setAttributeInt(112, 1);
-                weapon.setAttributeInt(113, 1);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 2);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 1);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 1);
                 weapon.setAttributeInt(Attributes.PRICE, 2);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 0);
@@ -41,13 +42,13 @@ public class WeaponFactory {
             case ItemType.KNIFE:
                 weapon.Name = "Knife";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 2);
-                weapon.setAttributeInt(300, 0);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 0);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.NONE);
                 weapon.setAttributeInt(Attributes.ACCURATION, 90);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, -1);
-                weapon.setAttributeInt(110, 2);
-                weapon.setAttributeInt(112, 1);
-                weapon.setAttributeInt(113, 1);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 2);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 1);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 1);
                 weapon.setAttributeInt(Attributes.PRICE, 15);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 0);
@@ -58,13 +59,13 @@ public class WeaponFactory {
             case ItemType.THROWING_KNIFE:
                 weapon.Name = "Throwing knife";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 3);
-                weapon.setAttributeInt(300, 2);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.NONE);
                 weapon.setAttributeInt(Attributes.ACCURATION, 80);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, -1);
-                weapon.setAttributeInt(110, 1);
-                weapon.setAttributeInt(112, 1);
-                weapon.setAttributeInt(113, 1);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 1);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 1);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 1);
                 weapon.setAttributeInt(Attributes.PRICE, 20);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 1);
@@ -76,13 +77,13 @@ public class WeaponFactory {
             case ItemType.TRIPLE_DERRINGER:
                 weapon.Name = "Triple Derringer";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 4);
-                weapon.setAttributeInt(300, 1);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 1);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.SL44);
                 weapon.setAttributeInt(Attributes.ACCURATION, 84);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 2);
-                weapon.setAttributeInt(110, 2);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 2);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 2);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 2);
                 weapon.setAttributeInt(Attributes.PRICE, 15);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 1);
@@ -92,13 +93,13 @@ public class WeaponFactory {
             case ItemType.REUNION_NEW_MODEL_ARMY_1858:
                 weapon.Name = "1858 Reunion New Model Army";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 5);
-                weapon.setAttributeInt(300, 2);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.SL44);
                 weapon.setAttributeInt(Attributes.ACCURATION, 77);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 6);
-                weapon.setAttributeInt(110, 3);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 3);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 3);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 3);
                 weapon.setAttributeInt(Attributes.PRICE, 20);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 3);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 2);
@@ -108,13 +109,13 @@ public class WeaponFactory {
             case ItemType.BOLT_SINGLE_ACTION_ARMY_1873:
                 weapon.Name = "1873 Bolt Single Action Army";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 8);
-                weapon.setAttributeInt(300, 2);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.SL44);
                 weapon.setAttributeInt(Attributes.ACCURATION, 84);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 6);
-                weapon.setAttributeInt(110, 3);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 2);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 3);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 2);
                 weapon.setAttributeInt(Attributes.PRICE, 15);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 4);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 3);
@@ -124,13 +125,13 @@ public class WeaponFactory {
             case ItemType.SWEET_AND_LESSON_MODEL_3_1870:
                 weapon.Name = "1870 Sweet&Lesson Model 3";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 6);
-                weapon.setAttributeInt(300, 2);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.SL44);
                 weapon.setAttributeInt(Attributes.ACCURATION, 80);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 6);
-                weapon.setAttributeInt(110, 3);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 3);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 3);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 3);
                 weapon.setAttributeInt(Attributes.PRICE, 10);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 3);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 2);
@@ -141,13 +142,13 @@ public class WeaponFactory {
             case ItemType.SAWED_OFF_DOUBLE_BARREL_SHOTGUN:
                 weapon.Name = "Double barrel shotgun";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 8);
-                weapon.setAttributeInt(300, 1);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 1);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.GA_12);
                 weapon.setAttributeInt(Attributes.ACCURATION, 73);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 2);
-                weapon.setAttributeInt(110, 4);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 4);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 4);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 4);
                 weapon.setAttributeInt(Attributes.PRICE, 10);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 4);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 3);
@@ -157,13 +158,13 @@ public class WeaponFactory {
             case ItemType.HEREFORD_COACH_GUN_1878:
                 weapon.Name = "1878 Hereford Coach Gun";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 10);
-                weapon.setAttributeInt(300, 2);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.GA_12);
                 weapon.setAttributeInt(Attributes.ACCURATION, 77);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 2);
-                weapon.setAttributeInt(110, 4);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 8);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 4);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 8);
                 weapon.setAttributeInt(Attributes.PRICE, 15);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 5);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 4);
@@ -173,13 +174,13 @@ public class WeaponFactory {
             case ItemType.WINBUSTER_1887_LEVER_ACTION:
                 weapon.Name = "Winbuster 1887 lever-action";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 12);
-                weapon.setAttributeInt(300, 2);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.GA_12);
                 weapon.setAttributeInt(Attributes.ACCURATION, 77);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 5);
-                weapon.setAttributeInt(110, 5);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 8);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 5);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 8);
                 weapon.setAttributeInt(Attributes.PRICE, 15);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 5);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 4);
@@ -190,13 +191,13 @@ public class WeaponFactory {
             case ItemType.MARYLIN_MODEL_38B_1891:
                 weapon.Name = "1891 Marylin Model 38B";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 13);
-                weapon.setAttributeInt(300, 2);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.WCF_30_30);
                 weapon.setAttributeInt(Attributes.ACCURATION, 85);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 19);
-                weapon.setAttributeInt(110, 5);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 7);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 5);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 7);
                 weapon.setAttributeInt(Attributes.PRICE, 25);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 4);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 3);
@@ -206,13 +207,13 @@ public class WeaponFactory {
             case ItemType.WINBUSTER_1866:
                 weapon.Name = "1866 Winbuster";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 10);
-                weapon.setAttributeInt(300, 3);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 3);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.WCF_30_30);
                 weapon.setAttributeInt(Attributes.ACCURATION, 88);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 15);
-                weapon.setAttributeInt(110, 5);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 10);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 5);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 10);
                 weapon.setAttributeInt(Attributes.PRICE, 10);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 5);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 4);
@@ -222,13 +223,13 @@ public class WeaponFactory {
             case ItemType.WUNBUSTER_1894:
                 weapon.Name = "1894 Winbuster";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 15);
-                weapon.setAttributeInt(300, 3);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 3);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.WCF_30_30);
                 weapon.setAttributeInt(Attributes.ACCURATION, 85);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, 7);
-                weapon.setAttributeInt(110, 5);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 7);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 5);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 7);
                 weapon.setAttributeInt(Attributes.PRICE, 10);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 6);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 5);
@@ -239,12 +240,12 @@ public class WeaponFactory {
             case ItemType.STICK:
                 weapon.Name = "Stick";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 1);
-                weapon.setAttributeInt(300, 0);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 0);
                 weapon.setAttributeInt(Attributes.ACCURATION, 90);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, -1);
-                weapon.setAttributeInt(110, 3);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 1);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 3);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 1);
                 weapon.setAttributeInt(Attributes.PRICE, 10);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 1);
                 weapon.SizeDelta = new Vector2(3f, 2f) * gridSlotSize;
@@ -252,12 +253,12 @@ public class WeaponFactory {
             case ItemType.BOARD_WITH_NAILS:
                 weapon.Name = "Board with nails";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 3);
-                weapon.setAttributeInt(300, 0);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 0);
                 weapon.setAttributeInt(Attributes.ACCURATION, 90);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, -1);
-                weapon.setAttributeInt(110, 3);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 2);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 3);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 2);
                 weapon.setAttributeInt(Attributes.PRICE, 10);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 2);
                 weapon.SizeDelta = new Vector2(3f, 2f) * gridSlotSize;
@@ -266,12 +267,12 @@ public class WeaponFactory {
             case ItemType.BRASS_KNUCKELS:
                 weapon.Name = "Brass knuckles";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 3);
-                weapon.setAttributeInt(300, 0);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 0);
                 weapon.setAttributeInt(Attributes.ACCURATION, 90);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, -1);
-                weapon.setAttributeInt(110, 2);
-                weapon.setAttributeInt(112, 2);
-                weapon.setAttributeInt(113, 2);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 2);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 2);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 2);
                 weapon.setAttributeInt(Attributes.PRICE, 15);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 1);
                 weapon.SizeDelta = new Vector2(1f, 1f) * gridSlotSize;
@@ -281,13 +282,13 @@ public class WeaponFactory {
             default:
                 weapon.Name = "Hand";
                 weapon.setAttributeInt(Attributes.ATTACK_DAMAGE, 1);
-                weapon.setAttributeInt(300, 0);
+                weapon.setAttributeInt(RPGAttribute.RANGE, 0);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_TYPE, ItemType.NONE);
                 weapon.setAttributeInt(Attributes.ACCURATION, 90);
                 weapon.setAttributeInt(Attributes.MAX_WEAPON_CLIP, -1);
-                weapon.setAttributeInt(110, 2);
-                weapon.setAttributeInt(112, 1);
-                weapon.setAttributeInt(113, 1);
+                weapon.setAttributeInt(RPGAttribute.WIDTH, 2);
+                weapon.setAttributeInt(RPGAttribute.HEIGHT, 1);
+                weapon.setAttributeInt(RPGAttribute.WEIGHT, 1);
                 weapon.setAttributeInt(Attributes.PRICE, 2);
                 weapon.setAttributeInt(Attributes.ATTACK_POINT, 2);
                 weapon.setAttributeInt(AmmoAttributes.AMMO_USING, 0);

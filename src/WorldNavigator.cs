@@ -167,15 +167,15 @@ public class WorldNavigator : MonoBehaviour {
     /// </summary>
     public GazItem generateItem(int itemType, int itemClass, int amount = -1) {
         switch (itemClass) {
-            case 0:
+            case ItemClass.WEAPON:
                 return WeaponFactory.getWeaponByType(itemType, SeedRandom);
-            case 1:
+            case ItemClass.AMMO:
                 if (amount == -1) {
                     amount = 20;
                 }
 
                 return AmmoFactory.getAmmoByType(itemType, amount);
-            case 2:
+            case ItemClass.CONSUMABLE:
                 if (amount == -1) {
                     amount = 1;
                 }

@@ -93,7 +93,7 @@ public class WorldSceneObjectsAccessor : MonoBehaviour {
         horsePrefab.ActiveUnitMark = Instantiate(_spriteActiveUnit, horsePrefab.transform);
         horsePrefab.ActiveUnitMark.transform.localScale = new Vector3(1.5f, 1.5f, 1f);
         horsePrefab.ActiveUnitMark.transform.position += new Vector3(0, 0.17f, .5f);
-        horsePrefab.gameObject.SetLayer(20, true);
+        horsePrefab.gameObject.SetLayer(LayerType.ANIMAL, true);
         return horsePrefab;
     }
 
