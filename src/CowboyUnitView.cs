@@ -4,7 +4,6 @@ using core.rpg.attribute;
 using MalbersAnimations.HAP;
 using Pathfinding;
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// Squad member view: right-click movement with double-click running, zombie detection while
@@ -26,10 +25,10 @@ public class CowboyUnitView : UnitView
         _rigidbody = GetComponent<Rigidbody>();
         // These four handlers keep _mountedHorse, the mount layer weight and the rigidbody mass in
         // step with the rider's mounting and dismounting phases.
-        _rider.OnEndDismounting.AddListener((UnityAction) onDismountingEnd);
-        _rider.OnStartMounting.AddListener((UnityAction) onMountingStart);
-        _rider.OnStartDismounting.AddListener((UnityAction) onDismountingStart);
-        _rider.OnEndMounting.AddListener((UnityAction) onMountingEnd);
+        _rider.OnEndDismounting.AddListener(onDismountingEnd);
+        _rider.OnStartMounting.AddListener(onMountingStart);
+        _rider.OnStartDismounting.AddListener(onDismountingStart);
+        _rider.OnEndMounting.AddListener(onMountingEnd);
         // Cached once; onMountingStart sets this layer's weight to 1 and onDismountingEnd sets it
         // back to 0.
         _mountLayerIndex = Animator.GetLayerIndex("Mount");
@@ -242,7 +241,7 @@ public class CowboyUnitView : UnitView
         {
             if (this._worldNavigator.IsInterfaceMode || unitView == null)
                 return;
-            if ((double) Vector3.Distance(unitView.transform.position, this.transform.position) < 4.0)
+            if (Vector3.Distance(unitView.transform.position, this.transform.position) < 4.0)
             {
                 this._hero.InventoryController.InventoryUIController.DisplayInventory(false);
                 return;
@@ -257,7 +256,7 @@ public class CowboyUnitView : UnitView
         }
         else if (this._hero.IsNpc || (this._hero.WasAddedToSquad && unitView == this))
         {
-            if (unitView != null && (double) Vector3.Distance(this.transform.position, unitView.transform.position) < 4.0)
+            if (unitView != null && Vector3.Distance(this.transform.position, unitView.transform.position) < 4.0)
             {
                 // NPCs that were in the squad before are offered to rejoin, and those in it to leave;
                 // the rest only show their story.
@@ -281,7 +280,7 @@ public class CowboyUnitView : UnitView
         }
         else if (this._hero.GuardController.IsGuard)
         {
-            if (unitView != null && (double) Vector3.Distance(this.transform.position, unitView.transform.position) < 4.0)
+            if (unitView != null && Vector3.Distance(this.transform.position, unitView.transform.position) < 4.0)
             {
                 this._worldNavigator.DialogsNavigator.ShowGuardDialog("Add to team", "Do you want " + this._hero.heroTypeName + " leave camp and join to your team?", this);
                 return;
@@ -298,20 +297,20 @@ public class CowboyUnitView : UnitView
         {
             this._unitController.ClearSelectedUnits();
             ((AIPath) this.Agent).endReachedDistance = _standartStopDistance;
-            this._unitController.AddSelectedUnit((UnitView) this);
+            this._unitController.AddSelectedUnit(this);
             // Clicking the active unit again deactivates it and leaves no active unit; otherwise
             // the previous one is deactivated first so only one stays active.
             if (this._unitController.ActiveUnit != null && this._isActive)
             {
-                this._unitController.DeSelectedUnit((UnitView) this);
-                this._unitController.ActiveUnit = (UnitView) null;
+                this._unitController.DeSelectedUnit(this);
+                this._unitController.ActiveUnit = null;
                 this._isActive = false;
             }
             else
             {
                 if (this._unitController.ActiveUnit != null)
                     this._unitController.ActiveUnit.IsActive = false;
-                this._unitController.ActiveUnit = (UnitView) this;
+                this._unitController.ActiveUnit = this;
                 this._isActive = true;
             }
         }
@@ -396,7 +395,7 @@ public class CowboyUnitView : UnitView
                 bool canMountToHorse = false;
                 foreach (HorseView horseView in _unitController.Horses)
                 {
-                    if ((double) Vector3.Distance(this.transform.position, horseView.transform.position) <= 2.5 && horseView.Tamed && this._rider.CanMount && !horseView.Mount)
+                    if (Vector3.Distance(this.transform.position, horseView.transform.position) <= 2.5 && horseView.Tamed && this._rider.CanMount && !horseView.Mount)
                     {
                         canMountToHorse = true;
                         if (_mountedHorse != null)

@@ -59,7 +59,7 @@ public class OutpostManager
             
             if(pos != Vector2Int.zero)
             {
-                Outpost outpost = new Outpost(new Vector2((float)pos.x, (float)pos.y));
+                Outpost outpost = new Outpost(new Vector2(pos.x, pos.y));
                 _outposts.Add(outpost);
                 placeBuilding(outpost, "Outpost "+i);
             }

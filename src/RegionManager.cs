@@ -289,7 +289,7 @@ public class RegionManager
     /// </summary>
     private static Color getColor(int region, int regions)
     {
-        float h = 1f / (float)regions;
+        float h = 1f / regions;
         float s = 1;
         float v = 1;
         return Color.HSVToRGB(h*region, s, v);
