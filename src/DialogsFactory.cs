@@ -21,7 +21,6 @@ public class DialogsFactory : MonoBehaviour
     public GameObject createDialog(int dialogType, Transform parent)
     {
         // An unregistered type passes null to Instantiate, which Unity rejects with an exception.
-        GameObject dialogGameObject = Instantiate(GetDialog(dialogType),parent);
-        return dialogGameObject;
+        return Instantiate(GetDialog(dialogType),parent);
     }
 }

@@ -71,8 +71,7 @@ public class WeaponViewFactory : ItemViewFactory {
         // Only x is checked. A root scale of 0.01 with a model scale of 1 becomes 100 locally,
         // which is 1 after the root's scale.
         if (rootLocalScale.x <= 0.1) {
-            Vector3 baseScale = result.transform.localScale * 100;
-            result.transform.localScale = baseScale;
+            result.transform.localScale = result.transform.localScale * 100;
         }
         return result;
     }

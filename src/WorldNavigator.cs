@@ -195,13 +195,11 @@ public class WorldNavigator : MonoBehaviour {
     /// </summary>
     private void showMapIcons(CityManager cityManager, OutpostManager outpostManager) {
         foreach (City city in cityManager.Cities) {
-            GameObject mapIcon = WorldSceneObjectsAccessor.showMapIconByType(1, city);
-            city.MapIcon = mapIcon;
+            city.MapIcon = WorldSceneObjectsAccessor.showMapIconByType(1, city);
         }
 
         foreach (Outpost outpost in outpostManager.Outposts) {
-            GameObject mapIcon = WorldSceneObjectsAccessor.showMapIconByType(2, outpost);
-            outpost.MapIcon = mapIcon;
+            outpost.MapIcon = WorldSceneObjectsAccessor.showMapIconByType(2, outpost);
         }
     }
 
