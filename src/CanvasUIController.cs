@@ -57,7 +57,7 @@ public class CanvasUIController : MonoBehaviour {
         _infoText.text = "";
     }
 
-    public GameObject createUnitUiButtonForMap(UnitView unit) {
+    public GameObject createUnitMapIcon(UnitView unit) {
         GameObject mapIcon = Instantiate(_worldNavigator.WorldSceneObjectsAccessor.GetMapIconByType(0));
         MapUIController.addIcon(mapIcon, unit);
         unit.MapIcon = mapIcon;

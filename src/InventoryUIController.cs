@@ -79,13 +79,13 @@ public class InventoryUIController : MonoBehaviour
     private void instantiateInventoryPanelView()
     {
         // create inventory window dialog
-        var testWindow = _worldNavigator.WorldSceneObjectsAccessor.DialogsFactory.GetDialog(DialogsFactory.INVENTORY_DIALOG_PATTERN);
+        var inventoryDialogPrefab = _worldNavigator.WorldSceneObjectsAccessor.DialogsFactory.GetDialog(DialogsFactory.INVENTORY_DIALOG_PATTERN);
 
         // Interface mode is cleared only by the panel's destroy handler.
         _worldNavigator.IsInterfaceMode = true;
 
         // Instantiate inventory dialog inside canvas
-        _inventoryObject = Object.Instantiate(testWindow, _worldSceneObjectAccesor.Canvas.transform);
+        _inventoryObject = Object.Instantiate(inventoryDialogPrefab, _worldSceneObjectAccesor.Canvas.transform);
         _inventoryPanel = _inventoryObject.GetComponent<InventoryPanel>();
         // The panel stays inactive until DisplayInventory has filled it, so it is never shown half
         // built.

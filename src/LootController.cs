@@ -89,9 +89,9 @@ public class LootController : MonoBehaviour
             // addItemToInventory disappear from both.
             _currentLootContainer.GeneratedItems = _currentLootContainer.ItemGenerator.GeneratedItems;
             
-            GameObject inventoryWidget = GameObject.Instantiate(lootMenu, _worldSceneObjectAccesor.Canvas.transform);
+            GameObject lootMenuObject = GameObject.Instantiate(lootMenu, _worldSceneObjectAccesor.Canvas.transform);
             
-            this._lootMenuWidget = inventoryWidget.GetComponent<LootMenu>();
+            this._lootMenuWidget = lootMenuObject.GetComponent<LootMenu>();
             this._lootMenuWidget.Title.text = title;
             this._lootMenuWidget.OnCloseContainerEvent += this._lootMenuWidget_OnCloseContainerEvent;
             

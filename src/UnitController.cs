@@ -77,7 +77,7 @@ public class UnitController
             Hero hero = createHero(member.GetProperty("type").GetInt32(), member.GetProperty("viewType").GetInt32(), member.GetProperty("name").GetString(), "");
             UnitView unitView = createUnitView(hero, new Vector3(coord.x, 0.17f, coord.y), _worldNavigator.Player, "Cowboy " + index);
             Cowboys.Add(unitView);
-            canvas.createUnitUiButtonForMap(unitView);
+            canvas.createUnitMapIcon(unitView);
             canvas.createUnitUiButton(unitView, this);
             index++;
         }

@@ -8,8 +8,8 @@ public class ZombieUnitView : UnitView {
 
         // Yields -1, 0 or 1, and only 1 runs the loop, so a zombie gets at most one generated
         // item.
-        int num = _worldNavigator.SeedRandom.Next(0, 3) - 1;       
-        for (int i = 0; i < num; i++) {
+        int itemCount = _worldNavigator.SeedRandom.Next(0, 3) - 1;       
+        for (int i = 0; i < itemCount; i++) {
             int type = _worldNavigator.ItemProbabilisticGenerator.generate();
             int itemClass = ItemUtils.getItemClassByType(type);
             GazItem item = _worldNavigator.generateItem(type, itemClass, -1);
