@@ -50,7 +50,7 @@ public class CowboyUnitView : UnitView
         }
         if (_mapIcon != null)
         {
-            _mapIcon.transform.position = new Vector3(transform.position.x, transform.position.y + 50, transform.position.z);
+            _mapIcon.transform.position = new Vector3(transform.position.x, transform.position.y + WorldNavigator.MAP_ICON_LAYER_HEIGHT, transform.position.z);
         }
 
         // Only the active unit handles right-clicks, and it then orders every selected unit, only
