@@ -326,11 +326,11 @@ public class InventoryPanel : MonoBehaviour, IPointerClickHandler
 
             for (int j = 0; j < child.childCount; j++)
             {
-                var child_child = child.transform.GetChild(j)?.GetComponent<IInventoryItemSlot>();
+                var itemSlot = child.transform.GetChild(j)?.GetComponent<IInventoryItemSlot>();
 
-                if (child_child != null)
+                if (itemSlot != null)
                 {
-                    child_child.OnItemClickEvent += ItemSlotComponent_onItemClickEvent;
+                    itemSlot.OnItemClickEvent += ItemSlotComponent_onItemClickEvent;
                 }
             }
         }
@@ -382,11 +382,11 @@ public class InventoryPanel : MonoBehaviour, IPointerClickHandler
         for (int i = 0; i < transform.childCount; i++)
         {
             var child = transform.GetChild(i);
-            var childChild_CanvasGroup = child.GetComponent<CanvasGroup>();
+            var childCanvasGroup = child.GetComponent<CanvasGroup>();
 
-            if (childChild_CanvasGroup != null)
+            if (childCanvasGroup != null)
             {
-                childChild_CanvasGroup.blocksRaycasts = value;
+                childCanvasGroup.blocksRaycasts = value;
             }
         }
     }
@@ -395,7 +395,7 @@ public class InventoryPanel : MonoBehaviour, IPointerClickHandler
     {
         // Turns false once any slot fails to hand over its item, and that shows the message. Slots
         // after a failure are still tried.
-        bool invenroryIsFull = true;
+        bool allItemsTaken = true;
 
         for (int i = 0; i < this.transform.childCount; i++)
         {
@@ -403,20 +403,20 @@ public class InventoryPanel : MonoBehaviour, IPointerClickHandler
 
             for (int j = 0; j < child.childCount; j++)
             {
-                var child_child = child.transform.GetChild(j)?.GetComponent<IInventoryItemSlot>();
-                if (child_child != null)
+                var itemSlot = child.transform.GetChild(j)?.GetComponent<IInventoryItemSlot>();
+                if (itemSlot != null)
                 {
-                    var success = child_child.takeItem();
+                    var success = itemSlot.takeItem();
 
                     if (!success)
                     {
-                        invenroryIsFull = false;
+                        allItemsTaken = false;
                     }
                 }
             }
         }
 
-        if (!invenroryIsFull)
+        if (!allItemsTaken)
         {
             canvas.GetComponent<CanvasUIController>().showInfoText("There is no place in inventory.", 3f);
         }

@@ -57,17 +57,17 @@ public class NatureObjectsFactory : MonoBehaviour
         }
 
         collection.TryGetValue(type, out GameObject chosenPrefab);
-        GameObject spawnRock = Instantiate(chosenPrefab, transform);
-        if (spawnRock == null)
+        GameObject spawnedObject = Instantiate(chosenPrefab, transform);
+        if (spawnedObject == null)
         {
             Debug.LogError("ERROR: can't instantiate "+whatObject+" of type:" + type);
             return null;
         }
 
-        SceneObjectView view = spawnRock.GetComponent<SceneObjectView>();
+        SceneObjectView view = spawnedObject.GetComponent<SceneObjectView>();
         if (view == null)
         {
-            Debug.LogError("ERROR: Add SceneObjectView script to:"+spawnRock.name);
+            Debug.LogError("ERROR: Add SceneObjectView script to:"+spawnedObject.name);
         }
 
         return view;

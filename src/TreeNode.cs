@@ -30,19 +30,19 @@ public class TreeNode
     {
         if (this.Left != null)
         {
-            TreeNode treeNode1 = this.Left.Insert(previewItem);
-            if (treeNode1 != null)
-                return treeNode1;
-            TreeNode treeNode2 = this.Right.Insert(previewItem);
-            if (treeNode2 != null)
-                return treeNode2;
+            TreeNode leftNode = this.Left.Insert(previewItem);
+            if (leftNode != null)
+                return leftNode;
+            TreeNode rightNode = this.Right.Insert(previewItem);
+            if (rightNode != null)
+                return rightNode;
             return null;
         }
         if (this.Right != null)
         {
-            TreeNode treeNode = this.Right.Insert(previewItem);
-            if (treeNode != null)
-                return treeNode;
+            TreeNode rightNode = this.Right.Insert(previewItem);
+            if (rightNode != null)
+                return rightNode;
         }
         if (this.Filled)
             return null;
