@@ -117,7 +117,7 @@ public class LootSpawningManager : PlaceWorldObjectsManager
         if (!isIntersectsWithWorldObjects(x, y, 2f) && 
             !checkIntersectionWithSpawningPoints(x, y, 4f))
         {
-            var type = 0;
+            var type = LootableContainerType.CHEST;
             var viewType = 0; 
             
             SpawningPoint sp = new LootContainerSpawningPoint(this._worldNavigator, type, viewType, 

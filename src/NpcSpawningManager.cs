@@ -34,14 +34,14 @@ public class NpcSpawningManager : PlaceWorldObjectsManager
     public void placeNpcSpawningPointsOnStart()
     {
         _worldNavigator = WorldNavigator.instance;
-        _npcs.Add(new NpcParams(NPCType.SOLDIER, SoldierViewType.SOLDIER_VIEW_TYPE_16, -1));
-        _npcs.Add(new NpcParams(NPCType.SOLDIER, SoldierViewType.SOLDIER_VIEW_TYPE_12, -1));
-        _npcs.Add(new NpcParams(NPCType.SNIPER, SoldierViewType.SOLDIER_VIEW_TYPE_15, -1));
-        _npcs.Add(new NpcParams(NPCType.GRASSHOPPER, SoldierViewType.SOLDIER_VIEW_TYPE_22, -1));
-        _npcs.Add(new NpcParams(NPCType.COURTESAN, SoldierViewType.SOLDIER_VIEW_TYPE_11, -1));
-        _npcs.Add(new NpcParams(NPCType.COURTESAN, SoldierViewType.SOLDIER_VIEW_TYPE_18, -1));
-        _npcs.Add(new NpcParams(NPCType.ENGINEER, SoldierViewType.SOLDIER_VIEW_TYPE_21, -1));
-        _npcs.Add(new NpcParams(NPCType.DOCTOR, SoldierViewType.SOLDIER_VIEW_TYPE_13, -1));
+        _npcs.Add(new NpcParams(NPCType.SOLDIER, SoldierViewType.SOLDIER_VIEW_TYPE_16, WeaponType.UNDEFINED));
+        _npcs.Add(new NpcParams(NPCType.SOLDIER, SoldierViewType.SOLDIER_VIEW_TYPE_12, WeaponType.UNDEFINED));
+        _npcs.Add(new NpcParams(NPCType.SNIPER, SoldierViewType.SOLDIER_VIEW_TYPE_15, WeaponType.UNDEFINED));
+        _npcs.Add(new NpcParams(NPCType.GRASSHOPPER, SoldierViewType.SOLDIER_VIEW_TYPE_22, WeaponType.UNDEFINED));
+        _npcs.Add(new NpcParams(NPCType.COURTESAN, SoldierViewType.SOLDIER_VIEW_TYPE_11, WeaponType.UNDEFINED));
+        _npcs.Add(new NpcParams(NPCType.COURTESAN, SoldierViewType.SOLDIER_VIEW_TYPE_18, WeaponType.UNDEFINED));
+        _npcs.Add(new NpcParams(NPCType.ENGINEER, SoldierViewType.SOLDIER_VIEW_TYPE_21, WeaponType.UNDEFINED));
+        _npcs.Add(new NpcParams(NPCType.DOCTOR, SoldierViewType.SOLDIER_VIEW_TYPE_13, WeaponType.UNDEFINED));
 
         if (_cityManager.Cities.Count > 0)
         {
@@ -122,7 +122,7 @@ public class NpcSpawningManager : PlaceWorldObjectsManager
             !checkIntersectionWithSpawningPoints(x, y, MULTIPLICATIVE_OFFSET_FOR_FLAT_POINT))
         {
             // The city's 2D coordinate becomes world x and z.
-            NpcSpawningPoint spawningPoint = new NpcSpawningPoint(_worldNavigator, type, viewType, new Vector3(x, 0.17f, y), -1, modifier, skillModifier);
+            NpcSpawningPoint spawningPoint = new NpcSpawningPoint(_worldNavigator, type, viewType, new Vector3(x, 0.17f, y), WeaponType.UNDEFINED, modifier, skillModifier);
             _worldNavigator.UnitsController.SpawningPoints.Add(spawningPoint);
             if (city != null)
             {

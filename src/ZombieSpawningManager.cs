@@ -137,7 +137,7 @@ public class ZombieSpawningManager : PlaceWorldObjectsManager {
             return false;
         }
 
-        int type = 10; //10 - zombie
+        int type = UnitType.ZOMBIE_TYPE_1;
         // The bound is exclusive, so this yields 50 to 60 inclusive.
         int viewType = _randomSeed.Next(50, 60 + 1); //zombie view type
         // The map y coordinate becomes world z, and the height is fixed.
