@@ -167,15 +167,15 @@ public class WorldNavigator : MonoBehaviour {
     /// </summary>
     public GazItem generateItem(int itemType, int itemClass, int amount = -1) {
         switch (itemClass) {
-            case 0:
+            case ItemClass.WEAPON:
                 return WeaponFactory.getWeaponByType(itemType, SeedRandom);
-            case 1:
+            case ItemClass.AMMO:
                 if (amount == -1) {
                     amount = 20;
                 }
 
                 return AmmoFactory.getAmmoByType(itemType, amount);
-            case 2:
+            case ItemClass.CONSUMABLE:
                 if (amount == -1) {
                     amount = 1;
                 }
@@ -195,13 +195,11 @@ public class WorldNavigator : MonoBehaviour {
     /// </summary>
     private void showMapIcons(CityManager cityManager, OutpostManager outpostManager) {
         foreach (City city in cityManager.Cities) {
-            GameObject mapIcon = WorldSceneObjectsAccessor.showMapIconByType(1, city);
-            city.MapIcon = mapIcon;
+            city.MapIcon = WorldSceneObjectsAccessor.showMapIconByType(1, city);
         }
 
         foreach (Outpost outpost in outpostManager.Outposts) {
-            GameObject mapIcon = WorldSceneObjectsAccessor.showMapIconByType(2, outpost);
-            outpost.MapIcon = mapIcon;
+            outpost.MapIcon = WorldSceneObjectsAccessor.showMapIconByType(2, outpost);
         }
     }
 
