@@ -74,8 +74,7 @@ public class LootableContainerView : MonoBehaviour
         {
             if (_item.IsLocked)
             {
-                // Without a lockpick, only an info dialog is
-                // shown.
+                // Without a lockpick, only an info dialog is shown.
                 if (activeUnit.Hero.inventory.itemManager.getAmountOf(ItemType.LOCKPICK) > 0)
                 {
                     this._worldNavigator.DialogsNavigator.showLockpickDialog(this, this._worldNavigator.UnitsController.ActiveUnit.Hero);
